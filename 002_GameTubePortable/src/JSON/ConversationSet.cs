@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Json;
+
+namespace GameTubePortable.JSON
+{
+    [DataContract]
+    public class ConversationSet
+    {
+
+    }
+}
