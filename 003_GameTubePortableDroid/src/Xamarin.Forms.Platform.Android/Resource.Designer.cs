@@ -9,7 +9,6 @@ namespace GameTubePortable.Droid {
     ///  comments, any modifications made to the "Resource" class will
     ///  be overwritten if/when this code is regenerated.
     /// </summary>
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "12.3.3.31")]
     public partial class Resource {
         static Resource() {
             global::Android.Runtime.ResourceIdManager.UpdateIdValues();

@@ -1,0 +1,1 @@
+[assembly: Android.Runtime.ResourceDesignerAttribute("GameTubePortable.Droid.Resource", IsApplication = true)]
