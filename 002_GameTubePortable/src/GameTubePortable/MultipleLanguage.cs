@@ -995,7 +995,7 @@ namespace GameTubePortable
             _LanguageTable.Add(35, message_or);
         }
 
-        public static string Description(MultipleLanguage.DESCRIPTION_CONTENT _Description)
+        public static string Description(DESCRIPTION_CONTENT _Description)
             {
                 string[] arrayString = _LanguageTable[(int)_Description];
 

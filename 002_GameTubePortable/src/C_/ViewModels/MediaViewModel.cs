@@ -1,5 +1,4 @@
 using GameTubePortable.Models;
-using GameTubePortable.Sound;
 using GameTubePortable.XboxLive;
 using System;
 using System.Collections.Generic;
@@ -107,19 +106,19 @@ namespace GameTubePortable.ViewModels
         {
             switch (inState)
             {
-                case DvrHubDownload.DOWNLOAD_STATE.PREPARE:
+                case DvrHubDownload.DOWNLOAD_STATE.START:
                     if (Delegate_Notify_Messgae_Updated != null)
                     {
                         Delegate_Notify_Messgae_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_PREPARE), DebugLevel.MANDATORY);
                     }
                     break;
-                case DvrHubDownload.DOWNLOAD_STATE.REDOWNLOAD:
+                case DvrHubDownload.DOWNLOAD_STATE.DOWNLOAD_AGAIN:
                     if (Delegate_Notify_Messgae_Updated != null)
                     {
                         Delegate_Notify_Messgae_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_REDOWNLOAD), DebugLevel.MANDATORY);
                     }
                     break;
-                case DvrHubDownload.DOWNLOAD_STATE.ERRORQUIT:
+                case DvrHubDownload.DOWNLOAD_STATE.FAIL:
 					if (Delegate_Notify_Download_Error != null)
 					{
 						Delegate_Notify_Download_Error("FAIL", inMessage);
@@ -141,7 +140,7 @@ namespace GameTubePortable.ViewModels
                     }
                     HandleExitShareTypeMessage();
                     break;
-                case DvrHubDownload.DOWNLOAD_STATE.NETWORKUNSTABLE:
+                case DvrHubDownload.DOWNLOAD_STATE.PAUSE:
                     {
                         if (inMessage == "1" || inMessage == "2")
                         {
@@ -165,7 +164,7 @@ namespace GameTubePortable.ViewModels
                         HandleExitShareTypeMessage();
                         break;
                     }
-                case DvrHubDownload.DOWNLOAD_STATE.CANCELED:
+                case DvrHubDownload.DOWNLOAD_STATE.CANCEL:
                     {
 						if (Delegate_Notify_Messgae_Updated != null)
 						{
@@ -186,38 +185,39 @@ namespace GameTubePortable.ViewModels
         {
             switch (inStatus)
             {
-                case DvrHubShare.SHARE_STATUS.INIT:
+                case DvrHubShare.SHARE_STATUS.SHARE_DOWNLOAD:
                     if (Delegate_Notify_Messgae_Updated != null)
                     {
                         Delegate_Notify_Messgae_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_PREPARE), DebugLevel.MANDATORY);
                     }
                     break;
-                case DvrHubShare.SHARE_STATUS.SETUP:
+                case DvrHubShare.SHARE_STATUS.SHARE_START:
                     if (Delegate_Notify_Messgae_Updated != null)
                     {
                         Delegate_Notify_Messgae_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.SETUP_SHARE), DebugLevel.MANDATORY);
                     }
                     break;
-                case DvrHubShare.SHARE_STATUS.ACTIVE:
+                case DvrHubShare.SHARE_STATUS.DOWNLOAD_RUNNING:
                     _LoadingAnimation.ShowLoading(LOADING_TYPE.START_LOADING_MASK, MultipleLanguage.Description(DESCRIPTION_CONTENT.LOADING_SHARE), GetCurrentMenuItemType(), false, GetCurrentPageType());
                     break;
-                case DvrHubShare.SHARE_STATUS.COMPLETED:
+                case DvrHubShare.SHARE_STATUS.SHARE_FINISH:
                     _LoadingAnimation.ShowLoading(LOADING_TYPE.STOP_LOADING, MultipleLanguage.Description(DESCRIPTION_CONTENT.LOADING_SHARE_DONE), GetCurrentMenuItemType(), false, GetCurrentPageType());
                     break;
-                case DvrHubShare.SHARE_STATUS.CANCELED:
+                case DvrHubShare.SHARE_STATUS.SHARE_CANCEL:
                     if (Delegate_Notify_Messgae_Updated != null)
                     {
                         Delegate_Notify_Messgae_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_CANCELED), DebugLevel.MANDATORY);
                     }
                     HandleExitShareTypeMessage();
                     break;
-                case DvrHubShare.SHARE_STATUS.ERROR_BLOCKED:
+                case DvrHubShare.SHARE_STATUS.DOWNLOAD_IS_BUSY:
                     if (Delegate_Notify_Messgae_Updated != null)
                     {
                         Delegate_Notify_Messgae_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_CANNOT_SHARE), DebugLevel.MANDATORY);
                     }
                     break;
-                case DvrHubShare.SHARE_STATUS.ERROR_SOMETHING:
+                case DvrHubShare.SHARE_STATUS.DOWNLOAD_FAIL:
+                case DvrHubShare.SHARE_STATUS.DOWNLOAD_PAUSE:
                     _LoadingAnimation.ShowLoading(LOADING_TYPE.SHOW_TOAST_MESSAGE, MultipleLanguage.Description(DESCRIPTION_CONTENT.SETUP_GAMERTAG_STATUS_UNEXCEPTION), GetCurrentMenuItemType(), false, GetCurrentPageType());
                     break;
             }
@@ -889,7 +889,7 @@ namespace GameTubePortable.ViewModels
             }
             if (_Type == SHARE_TYPE.TEXT)
             {
-                _ShareItem.ShareMediaType = DvrHubShare.SHARE_TYPE.DC_SHARE_WIN8_TEXT;
+                _ShareItem.ShareMediaType = DvrHubShare.SHARE_TYPE.TEXT;
                 _ShareItem.Text = _Data.mainUri;
                 _ShareItem.MainURL = _Data.titleName;
                 _ShareItem.Title = _Data.titleName;
@@ -903,11 +903,11 @@ namespace GameTubePortable.ViewModels
                     {
                         _Data.mainUri = _TempuriSource;
                     }
-                    _ShareItem.ShareMediaType = DvrHubShare.SHARE_TYPE.DC_SHARE_WIN8_VIDEO;
+                    _ShareItem.ShareMediaType = DvrHubShare.SHARE_TYPE.VIDEO;
                 }
                 else if (_Type == SHARE_TYPE.IMAGE || _Type == SHARE_TYPE.DOWNLOAD_IMAGE || _Type == SHARE_TYPE.DOWNLOAD_SHOWCASE_IMAGE)
                 {
-                    _ShareItem.ShareMediaType = DvrHubShare.SHARE_TYPE.DC_SHARE_WIN8_PICTURE;
+                    _ShareItem.ShareMediaType = DvrHubShare.SHARE_TYPE.IMAGE;
                 }
 
                 _ShareItem.Text = _Data.id;
@@ -1206,7 +1206,7 @@ namespace GameTubePortable.ViewModels
         }
         private string GetFolderName(DvrHubShare.SHARE_TYPE inType)
         {
-            if (inType == DvrHubShare.SHARE_TYPE.DC_SHARE_WIN8_PICTURE)
+            if (inType == DvrHubShare.SHARE_TYPE.IMAGE)
             {
                 return "DVRXBOX/Screenshots";
             }
@@ -1217,7 +1217,7 @@ namespace GameTubePortable.ViewModels
         }
         private string GetFileName(string inID, string inTitle, DvrHubShare.SHARE_TYPE inType)
         {
-            if (inType == DvrHubShare.SHARE_TYPE.DC_SHARE_WIN8_PICTURE)
+            if (inType == DvrHubShare.SHARE_TYPE.IMAGE)
             {
                 return (inID + @".png");
             }
@@ -1249,13 +1249,13 @@ namespace GameTubePortable.ViewModels
 
             if (inType == SHARE_TYPE.DOWNLOAD_VIDEO || inType == SHARE_TYPE.VIDEO)
             {
-                _DownloadData.TargetFolderName = GetFolderName(DvrHubShare.SHARE_TYPE.DC_SHARE_WIN8_VIDEO);
-                _DownloadData.TargetFileName = GetFileName(_item.id, _item.titleName, DvrHubShare.SHARE_TYPE.DC_SHARE_WIN8_VIDEO);
+                _DownloadData.TargetFolderName = GetFolderName(DvrHubShare.SHARE_TYPE.VIDEO);
+                _DownloadData.TargetFileName = GetFileName(_item.id, _item.titleName, DvrHubShare.SHARE_TYPE.VIDEO);
             }
             else
             {
-                _DownloadData.TargetFolderName = GetFolderName(DvrHubShare.SHARE_TYPE.DC_SHARE_WIN8_PICTURE);
-                _DownloadData.TargetFileName = GetFileName(_item.id, _item.titleName, DvrHubShare.SHARE_TYPE.DC_SHARE_WIN8_PICTURE);
+                _DownloadData.TargetFolderName = GetFolderName(DvrHubShare.SHARE_TYPE.IMAGE);
+                _DownloadData.TargetFileName = GetFileName(_item.id, _item.titleName, DvrHubShare.SHARE_TYPE.IMAGE);
             }
             _DownloadData.MimeType = inMimeType;
             return _DownloadData;

@@ -1,10 +1,8 @@
-using GameTubePortable.Helper.DataHelper;
 using GameTubePortable.Models;
 using System;
 using Plugin.Settings;
 using Plugin.Settings.Abstractions;
 using GameTubePortable.XboxLive;
-using GameTubePortable.Helper;
 
 namespace GameTubePortable.ViewModels
 {

@@ -1,5 +1,3 @@
-using GameTubePortable.Helper;
-using GameTubePortable.Helper.DataHelper;
 using GameTubePortable.Models;
 using GameTubePortable.XboxLive;
 using System.Threading.Tasks;

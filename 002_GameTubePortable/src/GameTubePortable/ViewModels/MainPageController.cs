@@ -2,7 +2,6 @@ using GameTubePortable.Models;
 using System;
 using Plugin.Settings;
 using Plugin.Settings.Abstractions;
-using GameTubePortable.Helper;
 namespace GameTubePortable.ViewModels
 {
     public class MainPageController : NotifyPropertyClass

@@ -1,4 +1,3 @@
-using GameTubePortable.Helper;
 using GameTubePortable.Models;
 using System;
 

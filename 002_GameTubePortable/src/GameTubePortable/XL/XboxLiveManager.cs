@@ -12,7 +12,6 @@ using utilityWebServiceApi;
 using GameTubePortable.JSON;
 using GameTubePortable.Models;
 using GameTubePortable.Helpers;
-using GameTubePortable.Pages;
 using Newtonsoft.Json;
 using System.ComponentModel;
 
@@ -122,10 +121,10 @@ namespace GameTubePortable.XboxLive
         }
         protected string GetUriByPageType(SERVER_URL_TYPE _PageType, int _Set, string _ContinueToken = "")
         {
-            XboxLiveApi.HOSTNAME_TYPE selectedHostNameType = XboxLiveApi.HOSTNAME_TYPE.API_SERVER;
+            XboxLiveApi.HOSTNAME_TYPE selectedHostNameType = XboxLiveApi.HOSTNAME_TYPE.DOMAIN_NAME;
             if (_Set == 1)
             {
-                selectedHostNameType = XboxLiveApi.HOSTNAME_TYPE.LIST_SERVER;
+                selectedHostNameType = XboxLiveApi.HOSTNAME_TYPE.IP_ADDRESS;
             }
             switch (_PageType)
             {
@@ -141,11 +140,11 @@ namespace GameTubePortable.XboxLive
                     GameIDString = GameIDString.Substring(storeIDIndex + 1);
                     return gXboxLiveAPI.GetGameDetails(GameIDString, MultipleLanguage.GetCurrentCulture(), selectedHostNameType);
                 case SERVER_URL_TYPE.GAME_INFO_POPULAR:
-                    return gXboxLiveAPI.GetGameShowRoomTrending(XboxLiveApi.GAME_TRENDING_TYPE.GAME_POPULAR, selectedHostNameType);
+                    return gXboxLiveAPI.GetGameShowRoomTrending(XboxLiveApi.GAME_TRENDING_TYPE.POPULAR, selectedHostNameType);
                 case SERVER_URL_TYPE.GAME_INFO_RELEASE:
-                    return gXboxLiveAPI.GetGameShowRoomTrending(XboxLiveApi.GAME_TRENDING_TYPE.GAME_RELEASE, selectedHostNameType);
+                    return gXboxLiveAPI.GetGameShowRoomTrending(XboxLiveApi.GAME_TRENDING_TYPE.NEW_RELEASE, selectedHostNameType);
                 case SERVER_URL_TYPE.GAME_INFO_GAMEPASS:
-                    return gXboxLiveAPI.GetGameShowRoomTrending(XboxLiveApi.GAME_TRENDING_TYPE.GAMEPASS, selectedHostNameType);
+                    return gXboxLiveAPI.GetGameShowRoomTrending(XboxLiveApi.GAME_TRENDING_TYPE.XBOX_GAME_PASS, selectedHostNameType);
                 case SERVER_URL_TYPE.SINGLE_GAMECLIP:
                     return gXboxLiveAPI.GetGameGameclipLink(Settings.GameSCID, Settings.GameClipID, selectedHostNameType);
                 case SERVER_URL_TYPE.GAME_DISCOUNT_GAME:
@@ -183,17 +182,17 @@ namespace GameTubePortable.XboxLive
             var response = gHTTPRequest.HandleResponse(inURL);
             switch (response.RequestState)
             {
-                case HTTPRequest.REQUEST_STATE.STATE_SUCCESS:
-                case HTTPRequest.REQUEST_STATE.STATE_CANCELLED:
-                case HTTPRequest.REQUEST_STATE.STATE_FAULTED:
-                case HTTPRequest.REQUEST_STATE.STATE_UNKNOW:
+                case HTTPRequest.REQUEST_STATE.EXCEPTION:
+                case HTTPRequest.REQUEST_STATE.CREATE_REQUEST_FAIL:
+                case HTTPRequest.REQUEST_STATE.BEGIN_GET_RQUEST_FAIL:
                     _ConnectStatus = NETWORK_STATUS.NO_SERVER;
                     break;
-                case HTTPRequest.REQUEST_STATE.STATE_NO_NETWORK:
+                case HTTPRequest.REQUEST_STATE.EMPTY_RESULT:
+                case HTTPRequest.REQUEST_STATE.REQUEST_TIMEOUT:
                     // Network Status
                     _ConnectStatus = NETWORK_STATUS.NO_NETWORK;
                     break;
-                case HTTPRequest.REQUEST_STATE.STATE_GET_WEB_RESPONSE:
+                case HTTPRequest.REQUEST_STATE.COMPLETE:
                     if (IsInvalidStatusCode((int)response.RequestResult.StatusCode) == true)
                     {
                         // Server Status

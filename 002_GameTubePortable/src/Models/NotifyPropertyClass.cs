@@ -1,0 +1,6 @@
+namespace GameTubePortable.Models
+{
+    public class NotifyPropertyClass
+    {
+    }
+}
