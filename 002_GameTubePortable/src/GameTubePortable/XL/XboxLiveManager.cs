@@ -918,7 +918,7 @@ namespace GameTubePortable.XboxLive
 
         private async Task<ScreenshotPackage> GetUserScreenshots(string inContinueToken="")
         {
-            var client = this.ClientFactory("https://screenshotsmetadata.xboxlive.com/");
+            var client = this.ClientFactory(XboxLiveApi.UseServerSetting("https://screenshotsmetadata.xboxlive.com/"));
             var request = new HttpRequestMessage(HttpMethod.Get, "users/xuid(" + Helpers.Settings.GamerXUID + ")/screenshots?maxItems=100&continuationToken=" + inContinueToken);
             request.Headers.Add("Accept-Language", "en-us");
             request.Headers.Add("Authorization", GameTubePortable.Helpers.Settings.XSTSToken.Substring(GameTubePortable.Helpers.Settings.XSTSToken.IndexOf("XBL3.0")));
@@ -988,7 +988,7 @@ namespace GameTubePortable.XboxLive
         private async Task<GameClipPackage> GetUserGameclips(string inContinueToken = "")
         {
 
-            var client = this.ClientFactory("https://gameclipsmetadata.xboxlive.com/");
+            var client = this.ClientFactory(XboxLiveApi.UseServerSetting("https://gameclipsmetadata.xboxlive.com/"));
             var request = new HttpRequestMessage(HttpMethod.Get, "users/xuid(" + Helpers.Settings.GamerXUID + ")/clips?maxItems=100&continuationToken=" + inContinueToken);
             request.Headers.Add("Accept-Language", "en-us");
             request.Headers.Add("Authorization", GameTubePortable.Helpers.Settings.XSTSToken.Substring(GameTubePortable.Helpers.Settings.XSTSToken.IndexOf("XBL3.0")));

@@ -55,13 +55,25 @@ namespace utilityWebServiceApi
         {
             if (inHostnameType == HOSTNAME_TYPE.DOMAIN_NAME)
             {
-                return HOSTNAME_DOMAIN;
+                return UseServerSetting(HOSTNAME_DOMAIN);
             }
 
             else
             {
-                return HOSTNAME_IP;
+                return UseServerSetting(HOSTNAME_IP);
             }
+        }
+
+        public static String UseServerSetting(String inUrl)
+        {
+            String server = Environment.GetEnvironmentVariable("GAMETUBE_SERVER");
+            if (String.IsNullOrEmpty(server))
+            {
+                return inUrl;
+            }
+
+            int pathIndex = inUrl.StartsWith(HOSTNAME_IP) ? HOSTNAME_IP.Length - 1 : inUrl.IndexOf('/', inUrl.IndexOf("://") + 3);
+            return server.TrimEnd('/') + "/" + ((pathIndex < 0) ? "" : inUrl.Substring(pathIndex + 1));
         }
 
         public String GetGamertagProfile(
