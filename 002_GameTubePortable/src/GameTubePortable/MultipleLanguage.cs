@@ -12,7 +12,7 @@ namespace GameTubePortable
 
         public static void Initialize()
         {
-            if(_LanguageTable == null)
+            if(_LanguageTable.Count > 0)
             {
                 _LanguageTable = new Dictionary<int, string[]>();
             }

@@ -960,14 +960,15 @@ namespace GameTubePortable.ViewModels
             {
                 return;
             }
-            CachedSortedList.ElementAt(0).SHOW_HEADER = true;
+            MediaDataModel _First = CachedSortedList.First(_item => _item.ID != "Advert");
+            _First.SHOW_HEADER = true;
             if (_CurrentFilterType == FilterType.PUBLISHED_DATE)
             {
-                CachedSortedList.ElementAt(0).TAG = CachedSortedList.ElementAt(0).PublishedDate.ToString("yyyy/MM/dd");
+                _First.TAG = _First.PublishedDate.ToString("yyyy/MM/dd");
             }
             else
             {
-                CachedSortedList.ElementAt(0).TAG = CachedSortedList.ElementAt(0).Title.ToString();
+                _First.TAG = _First.Title.ToString();
             }
 
             MediaDataModel _Last = null;
