@@ -11,6 +11,7 @@
 //   MainLiveServer/GetGameDetailData.php?gid=PRODUCTID   a title's detail
 //   MainLiveServer/getPromotionGameList.php?reg=en-US    the deals whose Country is the region's country (US)
 //   MainLiveServer/getBulletinBoard.php                  the bulletin board
+//   A gamertag listed in private.json keeps its clips, screenshots and friends private: those answer "permission denied".
 //   Gameinfo/Popular, Gameinfo/Release, Gameinfo/GamePass   the Show Room lists
 //   users/xuid(X)/screenshots?maxItems=N&continuationToken=T   needs "Authorization: XBL3.0 x={uhs};{token}" with an
 //       issued XSTS token, else 401; answers { "screenshots": [...], "pagingInfo": { "continuationToken": T or null } }
@@ -79,8 +80,9 @@ namespace DvrHubServer
                 JsonNode clip = Items(c, "gameclips.json", "gameClipId", Query(c, "clipid")).FirstOrDefault(i => (String)i["scid"] == Query(c, "scid"));
                 return (clip == null) ? Results.NotFound() : Results.Text((String)clip["gameClipUris"][0]["uri"]);
             });
-            app.MapGet("/MainLiveServer/getFriendList.php", (HttpContext c) =>
-                Results.Json(Load(c, "friends.json").AsObject().FirstOrDefault(f => Same(f.Key, Query(c, "gamertag"))).Value ?? new JsonArray()));
+            app.MapGet("/MainLiveServer/getFriendList.php", (HttpContext c) => IsPrivate(c, FindProfile(c, Query(c, "gamertag")))
+                ? Results.Text("permission denied")
+                : Results.Json(Load(c, "friends.json").AsObject().FirstOrDefault(f => Same(f.Key, Query(c, "gamertag"))).Value ?? new JsonArray()));
             app.MapGet("/MainLiveServer/GetGameDetailData.php", (HttpContext c) =>
             {
                 JsonNode detail = Load(c, "details.json")[Query(c, "gid")];
@@ -101,7 +103,7 @@ namespace DvrHubServer
                 {
                     return Results.Unauthorized();
                 }
-                int size = Int32.TryParse(Query(c, "maxItems"), out int maxItems) ? maxItems : PAGE_SIZE;
+                int size = (Int32.TryParse(Query(c, "maxItems"), out int maxItems) && maxItems > 0) ? maxItems : PAGE_SIZE;
                 List<JsonNode> page = Page(Items(c, "screenshots.json", "xuid", xuid), Query(c, "continuationToken"), size, out String next);
                 return Results.Json(new { screenshots = page, pagingInfo = new { continuationToken = (next == "") ? null : next } });
             });
@@ -149,8 +151,12 @@ namespace DvrHubServer
 
         private static IResult UserPage(HttpContext inContext, String inFile)
         {
-            String xuid = (Query(inContext, "gamertag") != "") ? (String)FindProfile(inContext, Query(inContext, "gamertag"))?["id"] ?? "" : Query(inContext, "xuid");
-            List<JsonNode> page = Page(Items(inContext, inFile, "xuid", xuid), Query(inContext, "token"), PAGE_SIZE, out String next);
+            JsonNode profile = (Query(inContext, "gamertag") != "") ? FindProfile(inContext, Query(inContext, "gamertag")) : Items(inContext, "profiles.json", "id", Query(inContext, "xuid")).FirstOrDefault();
+            if (IsPrivate(inContext, profile))
+            {
+                return Results.Text("permission denied");
+            }
+            List<JsonNode> page = Page(Items(inContext, inFile, "xuid", (String)profile?["id"] ?? ""), Query(inContext, "token"), PAGE_SIZE, out String next);
             if (page.Count > 0)
             {
                 page[0]["state"] = next;
@@ -183,6 +189,11 @@ namespace DvrHubServer
         private static JsonNode FindProfile(HttpContext inContext, String inGamertag)
         {
             return Items(inContext, "profiles.json", "Gamertag", inGamertag).FirstOrDefault();
+        }
+
+        private static bool IsPrivate(HttpContext inContext, JsonNode inProfile)
+        {
+            return (inProfile != null) && Load(inContext, "private.json").AsArray().Any(g => Same((String)g, (String)inProfile["Gamertag"]));
         }
 
         private static JsonNode Load(HttpContext inContext, String inFile)
