@@ -9,11 +9,13 @@ namespace Android.Content
     public enum ActivityFlags
     {
         GrantReadUriPermission = 0x1,
+        SingleTop = 0x20000000,
         NewTask = 0x10000000
     }
 
     public class Intent : Java.Lang.Object
     {
+        public const string ActionView = "android.intent.action.VIEW";
         public const string ActionSend = "android.intent.action.SEND";
         public const string ActionMediaScannerScanFile = "android.intent.action.MEDIA_SCANNER_SCAN_FILE";
         public const string ExtraStream = "android.intent.extra.STREAM";
@@ -33,6 +35,19 @@ namespace Android.Content
         {
             _Action = action;
         }
+
+        public Intent(string action, Android.Net.Uri uri) : this(action)
+        {
+            _Data = uri;
+        }
+
+        public Intent(Context packageContext, Type type)
+        {
+            Component = type;
+        }
+
+        // The class an explicit intent names.
+        internal Type Component { get; }
 
         public static Intent CreateChooser(Intent target, string title)
         {
@@ -72,11 +87,29 @@ namespace Android.Content
             return this;
         }
 
+        public Intent PutExtra(string name, int value)
+        {
+            _Extras[name] = value;
+            return this;
+        }
+
+        public Intent PutExtra(string name, string[] value)
+        {
+            _Extras[name] = value;
+            return this;
+        }
+
         public Intent PutExtra(string name, Android.OS.IParcelable value)
         {
             _Extras[name] = value;
             return this;
         }
+
+        public string GetStringExtra(string name) => _Extras.GetValueOrDefault(name) as string;
+
+        public int GetIntExtra(string name, int defaultValue) => _Extras.GetValueOrDefault(name) is int tValue ? tValue : defaultValue;
+
+        public string[] GetStringArrayExtra(string name) => _Extras.GetValueOrDefault(name) as string[];
 
         public override string ToString()
         {

@@ -12,3 +12,13 @@ namespace Android.Media
         }
     }
 }
+
+namespace Android.Media
+{
+    public class MediaPlayer : Java.Lang.Object
+    {
+        public class ErrorEventArgs : System.EventArgs
+        {
+        }
+    }
+}

@@ -39,9 +39,19 @@ namespace Android.OS
 
     public sealed class Bundle : BaseBundle
     {
+        internal readonly Dictionary<string, string> Values = new Dictionary<string, string>();
+
+        public void PutString(string key, string value)
+        {
+            Values[key] = value;
+        }
     }
 
     public sealed class PersistableBundle : BaseBundle
+    {
+    }
+
+    public class Handler : Java.Lang.Object
     {
     }
 
