@@ -245,7 +245,7 @@ namespace AndroidX.Core.Content
 {
     public class ContextCompat : Java.Lang.Object
     {
-        public static int GetColor(Context context, int id) => 0;
+        public static int GetColor(Context context, int id) => Android.Stub.Resources.Color(id);
 
         // A dangerous permission is granted once the app has asked for it (the answer is kept on the phone).
         public static Android.Content.PM.Permission CheckSelfPermission(Context context, string permission) => Android.Stub.Phone.GetSetting(permission) == null ? Android.Content.PM.Permission.Denied : Android.Content.PM.Permission.Granted;

@@ -123,6 +123,14 @@ namespace Android.Stub
             return tView;
         }
 
+        // A colour of Resources/values/*.xml, "#RRGGBB" or "#AARRGGBB", as an ARGB int.
+        internal static int Color(int id)
+        {
+            string tName = Name("Color", id);
+            string tValue = Directory.GetFiles(Path.Combine(Folder, "values"), "*.xml").SelectMany(f => Read("values", Path.GetFileNameWithoutExtension(f)).Elements("color")).First(c => (string)c.Attribute("name") == tName).Value.Trim().TrimStart('#');
+            return (int)(Convert.ToUInt32(tValue, 16) | (tValue.Length == 6 ? 0xFF000000 : 0));
+        }
+
         internal static IEnumerable<(int Id, string Title)> MenuItems(XElement menu)
         {
             return menu.Descendants("item").Select(i => (Value("Id", Reference((string)i.Attribute(_Android + "id"))), (string)i.Attribute(_Android + "title")));

@@ -7,7 +7,7 @@ using System.Threading;
 
 namespace Android.Stub
 {
-    public sealed class UiThread : SynchronizationContext
+    internal sealed class UiThread : SynchronizationContext
     {
         private static readonly Lazy<UiThread> _Instance = new Lazy<UiThread>(() => new UiThread());
         private readonly BlockingCollection<Action> _Queue = new BlockingCollection<Action>();
@@ -22,6 +22,9 @@ namespace Android.Stub
         public static UiThread Instance => _Instance.Value;
 
         public bool IsCurrent => Thread.CurrentThread == _Thread;
+
+        // Nothing is waiting to run.
+        internal bool Idle => _Queue.Count == 0;
 
         public override void Post(SendOrPostCallback d, object state)
         {
