@@ -77,18 +77,6 @@ namespace Java.Lang
             new System.Threading.Thread(() => _Runnable()) { IsBackground = true }.Start();
         }
     }
-
-    public class Throwable : System.Exception
-    {
-    }
-
-    public class Exception : Throwable
-    {
-    }
-
-    public class RuntimeException : Exception
-    {
-    }
 }
 
 namespace Java.Util.Regex

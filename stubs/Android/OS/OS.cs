@@ -55,7 +55,8 @@ namespace Android.OS
     {
     }
 
-    public class OperationCanceledException : Java.Lang.RuntimeException
+    // Java.Lang.RuntimeException is left out: files import Java.Lang beside System and name System.Exception.
+    public class OperationCanceledException : System.Exception
     {
     }
 }
