@@ -39,13 +39,24 @@ namespace Android.OS
 
     public sealed class Bundle : BaseBundle
     {
+        internal readonly Dictionary<string, string> Values = new Dictionary<string, string>();
+
+        public void PutString(string key, string value)
+        {
+            Values[key] = value;
+        }
     }
 
     public sealed class PersistableBundle : BaseBundle
     {
     }
 
-    public class OperationCanceledException : Java.Lang.RuntimeException
+    public class Handler : Java.Lang.Object
+    {
+    }
+
+    // Java.Lang.RuntimeException is left out: files import Java.Lang beside System and name System.Exception.
+    public class OperationCanceledException : System.Exception
     {
     }
 }
