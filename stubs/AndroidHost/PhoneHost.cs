@@ -189,7 +189,7 @@ namespace AndroidHost
             }
             if (view is TextView)
             {
-                output.Append(" \"").Append(view.Content).Append('"');
+                output.Append(" \"").Append(view.Content).Append('"').Append(view is CompoundButton tButton && tButton.Checked ? " checked" : "");
             }
             else if (view.Content != null)
             {

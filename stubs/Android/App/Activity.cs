@@ -192,9 +192,14 @@ namespace Android.App
             }
         }
 
-        internal void DeliverPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults)
+        // The user grants every permission asked for; the answer comes back on the UI thread.
+        public void RequestPermissions(string[] permissions, int requestCode)
         {
-            OnRequestPermissionsResult(requestCode, permissions, grantResults);
+            foreach (string tPermission in permissions)
+            {
+                Android.Stub.Phone.SetSetting(tPermission, "granted");
+            }
+            Android.Stub.UiThread.Instance.Post(_ => OnRequestPermissionsResult(requestCode, permissions, Array.ConvertAll(permissions, p => Permission.Granted)), null);
         }
     }
 }

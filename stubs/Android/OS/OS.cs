@@ -13,14 +13,15 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
-        Lollipop = 21
+        Lollipop = 21,
+        M = 23
     }
 
     public class Build : Java.Lang.Object
     {
         public class VERSION : Java.Lang.Object
         {
-            public static BuildVersionCodes SdkInt => BuildVersionCodes.Lollipop;
+            public static BuildVersionCodes SdkInt => BuildVersionCodes.M;
         }
     }
 

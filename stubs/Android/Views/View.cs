@@ -46,7 +46,7 @@ namespace Android.Views
 
         public event EventHandler Click;
 
-        public bool PerformClick()
+        public virtual bool PerformClick()
         {
             if (Click == null)
             {
