@@ -246,5 +246,24 @@ namespace AndroidX.Core.Content
     public class ContextCompat : Java.Lang.Object
     {
         public static int GetColor(Context context, int id) => Android.Stub.Resources.Color(id);
+
+        // A dangerous permission is granted once the app has asked for it (the answer is kept on the phone).
+        public static Android.Content.PM.Permission CheckSelfPermission(Context context, string permission) => Android.Stub.Phone.GetSetting(permission) == null ? Android.Content.PM.Permission.Denied : Android.Content.PM.Permission.Granted;
+    }
+}
+
+namespace AndroidX.Core.App
+{
+    public class ActivityCompat : Java.Lang.Object
+    {
+        // The user grants every permission asked for; the answer comes back to the activity on the UI thread.
+        public static void RequestPermissions(global::Android.App.Activity activity, string[] permissions, int requestCode)
+        {
+            foreach (string tPermission in permissions)
+            {
+                Android.Stub.Phone.SetSetting(tPermission, "granted");
+            }
+            Android.Stub.UiThread.Instance.Post(_ => activity.DeliverPermissionsResult(requestCode, permissions, permissions.Select(p => Android.Content.PM.Permission.Granted).ToArray()), null);
+        }
     }
 }

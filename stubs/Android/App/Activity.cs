@@ -192,14 +192,9 @@ namespace Android.App
             }
         }
 
-        // The user grants every permission asked for; the answer comes back on the UI thread.
-        public void RequestPermissions(string[] permissions, int requestCode)
+        internal void DeliverPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults)
         {
-            foreach (string tPermission in permissions)
-            {
-                Android.Stub.Phone.SetSetting(tPermission, "granted");
-            }
-            Android.Stub.UiThread.Instance.Post(_ => OnRequestPermissionsResult(requestCode, permissions, Array.ConvertAll(permissions, p => Permission.Granted)), null);
+            OnRequestPermissionsResult(requestCode, permissions, grantResults);
         }
     }
 }

@@ -47,9 +47,6 @@ namespace Android.Content
             }
         }
 
-        // A dangerous permission is granted once the app has asked for it (the answer is kept on the phone).
-        public Android.Content.PM.Permission CheckSelfPermission(string permission) => Android.Stub.Phone.GetSetting(permission) == null ? Android.Content.PM.Permission.Denied : Android.Content.PM.Permission.Granted;
-
         public void SendBroadcast(Intent intent)
         {
         }

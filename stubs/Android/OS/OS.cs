@@ -13,15 +13,14 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
-        Lollipop = 21,
-        M = 23
+        Lollipop = 21
     }
 
     public class Build : Java.Lang.Object
     {
         public class VERSION : Java.Lang.Object
         {
-            public static BuildVersionCodes SdkInt => BuildVersionCodes.M;
+            public static BuildVersionCodes SdkInt => BuildVersionCodes.Lollipop;
         }
     }
 

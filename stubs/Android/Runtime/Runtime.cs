@@ -1,5 +1,5 @@
 // Stands in for Android.Runtime of Mono.Android (the attributes of generated code) and for the framework's own
-// resource ids and permission names; also holds the namespaces the app only imports.
+// resource ids; also holds the namespaces the app only imports.
 using System;
 
 namespace Android.Runtime
@@ -34,14 +34,6 @@ namespace Android.Runtime
 
 namespace Android
 {
-    public sealed class Manifest
-    {
-        public sealed class Permission
-        {
-            public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
-        }
-    }
-
     public sealed class Resource
     {
         public sealed class Id

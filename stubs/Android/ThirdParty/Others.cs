@@ -3,7 +3,6 @@
 // imports from Xamarin.Essentials, XboxWebApi and the xboxapi wrapper.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using global::Android.App;
 using global::Android.Content;
 
@@ -55,11 +54,6 @@ namespace Firebase.Analytics
         {
         }
 
-        public static class Param
-        {
-            public const string ItemName = "item_name";
-        }
-
         // The events logged so far: name and parameters.
         public static List<string> Events { get; } = new List<string>();
 
@@ -83,134 +77,24 @@ namespace Android.BillingClient.Api
         UserCanceled = 1
     }
 
-    public enum PurchaseState
-    {
-        Purchased = 1
-    }
-
-    public sealed class BillingResult : Java.Lang.Object
-    {
-        internal BillingResult(BillingResponseCode responseCode)
-        {
-            ResponseCode = responseCode;
-        }
-
-        public BillingResponseCode ResponseCode { get; }
-    }
-
-    public interface IBillingClientStateListener
-    {
-        void OnBillingSetupFinished(BillingResult billingResult);
-
-        void OnBillingServiceDisconnected();
-    }
-
-    public interface IPurchasesUpdatedListener
-    {
-        void OnPurchasesUpdated(BillingResult billingResult, IList<Purchase> purchases);
-    }
-
-    public interface ISkuDetailsResponseListener
-    {
-        void OnSkuDetailsResponse(BillingResult billingResult, IList<SkuDetails> skuDetailsList);
-    }
-
-    public class Purchase : Java.Lang.Object
-    {
-        internal Purchase(string sku)
-        {
-            Sku = sku;
-        }
-
-        public string Sku { get; }
-
-        public PurchaseState PurchaseState => PurchaseState.Purchased;
-
-        public class PurchasesResult : Java.Lang.Object
-        {
-            internal PurchasesResult(IList<Purchase> purchasesList)
-            {
-                PurchasesList = purchasesList;
-            }
-
-            public IList<Purchase> PurchasesList { get; }
-        }
-    }
-
-    public class SkuDetails : Java.Lang.Object
-    {
-        internal SkuDetails(string sku)
-        {
-            Sku = sku;
-        }
-
-        internal string Sku { get; }
-    }
-
-    public class SkuDetailsParams : Java.Lang.Object
-    {
-        internal IList<string> Skus { get; private set; }
-
-        public static Builder NewBuilder() => new Builder();
-
-        public class Builder : Java.Lang.Object
-        {
-            private readonly SkuDetailsParams _Params = new SkuDetailsParams();
-
-            public Builder SetSkusList(IList<string> skusList)
-            {
-                _Params.Skus = skusList;
-                return this;
-            }
-
-            public Builder SetType(string type) => this;
-
-            public SkuDetailsParams Build() => _Params;
-        }
-    }
-
-    public class BillingFlowParams : Java.Lang.Object
-    {
-        public static Builder NewBuilder() => new Builder();
-
-        public class Builder : Java.Lang.Object
-        {
-            public Builder SetSkuDetails(SkuDetails skuDetails) => this;
-
-            public BillingFlowParams Build() => new BillingFlowParams();
-        }
-    }
-
-    // The store answers on the UI thread. It sells every product asked for, but the user leaves each purchase
-    // unpaid; only a test may mark a product purchased (for the phone's account, until the phone is reset).
     public class BillingClient : Java.Lang.Object
     {
         internal static readonly HashSet<string> Purchased = new HashSet<string>();
-        private IPurchasesUpdatedListener _Listener;
 
-        private BillingClient()
+        public BillingClient(Context context)
         {
         }
 
         public bool IsReady { get; private set; }
 
-        public static Builder NewBuilder(Context context) => new Builder();
-
-        public static void SetPurchasedForTest(string sku)
+        // Connects to the store; the answer comes on the UI thread.
+        public void StartConnection(Action<BillingResponseCode> setupFinished)
         {
-            lock (Purchased)
-            {
-                Purchased.Add(sku);
-            }
-        }
-
-        public void StartConnection(IBillingClientStateListener listener)
-        {
-            Post(() =>
+            global::Android.Stub.UiThread.Instance.Post(_ =>
             {
                 IsReady = true;
-                listener.OnBillingSetupFinished(new BillingResult(BillingResponseCode.Ok));
-            });
+                setupFinished(BillingResponseCode.Ok);
+            }, null);
         }
 
         public void EndConnection()
@@ -218,48 +102,24 @@ namespace Android.BillingClient.Api
             IsReady = false;
         }
 
-        public Purchase.PurchasesResult QueryPurchases(string skuType)
+        public bool IsPurchased(string productId)
         {
             lock (Purchased)
             {
-                return new Purchase.PurchasesResult(Purchased.Select(s => new Purchase(s)).ToList());
+                return Purchased.Contains(productId);
             }
         }
 
-        public void QuerySkuDetailsAsync(SkuDetailsParams @params, ISkuDetailsResponseListener listener)
-        {
-            Post(() => listener.OnSkuDetailsResponse(new BillingResult(BillingResponseCode.Ok), @params.Skus.Select(s => new SkuDetails(s)).ToList()));
-        }
+        // The user is shown the purchase and leaves it unpaid.
+        public BillingResponseCode LaunchBillingFlow(Activity activity, string productId) => BillingResponseCode.UserCanceled;
 
-        public BillingResult LaunchBillingFlow(Activity activity, BillingFlowParams @params)
+        // For tests only: the phone's account owns the product.
+        public static void SetPurchasedForTest(string productId)
         {
-            Post(() => _Listener.OnPurchasesUpdated(new BillingResult(BillingResponseCode.UserCanceled), null));
-            return new BillingResult(BillingResponseCode.Ok);
-        }
-
-        private static void Post(Action action)
-        {
-            global::Android.Stub.UiThread.Instance.Post(_ => action(), null);
-        }
-
-        public static class SkuType
-        {
-            public const string Inapp = "inapp";
-        }
-
-        public class Builder : Java.Lang.Object
-        {
-            private readonly BillingClient _Client = new BillingClient();
-
-            public Builder SetListener(IPurchasesUpdatedListener listener)
+            lock (Purchased)
             {
-                _Client._Listener = listener;
-                return this;
+                Purchased.Add(productId);
             }
-
-            public Builder EnablePendingPurchases() => this;
-
-            public BillingClient Build() => _Client;
         }
     }
 }

@@ -54,42 +54,17 @@ namespace Android.Widget
 
     public class CompoundButton : Button
     {
-        private bool _Checked;
-
         public CompoundButton(Context context) : base(context)
         {
         }
 
-        public bool Checked
-        {
-            get => _Checked;
-            set
-            {
-                if (_Checked != value)
-                {
-                    _Checked = value;
-                    CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
-                }
-            }
-        }
-
-        public event EventHandler<CheckedChangeEventArgs> CheckedChange;
+        public bool Checked { get; set; }
 
         // A tap toggles it.
         public override bool PerformClick()
         {
             Checked = !Checked;
             return base.PerformClick();
-        }
-
-        public class CheckedChangeEventArgs : EventArgs
-        {
-            internal CheckedChangeEventArgs(bool isChecked)
-            {
-                IsChecked = isChecked;
-            }
-
-            public bool IsChecked { get; }
         }
     }
 
