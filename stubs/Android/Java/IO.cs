@@ -51,7 +51,5 @@ namespace Java.IO
         }
 
         public string[] List() => Directory.Exists(Path) ? Directory.EnumerateFileSystemEntries(Path).Select(System.IO.Path.GetFileName).ToArray() : null;
-
-        public override string ToString() => Path;
     }
 }

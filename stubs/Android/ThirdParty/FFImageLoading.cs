@@ -31,10 +31,16 @@ namespace FFImageLoading
 
     public static class TaskParameterPlatformExtensions
     {
+        // The image is shown on the UI thread; the task ends then.
         public static Task<IScheduledWork> IntoAsync(this TaskParameter parameters, ImageViewAsync imageView)
         {
-            Android.Stub.UiThread.Instance.Send(_ => imageView.Show(parameters.Source), null);
-            return Task.FromResult<IScheduledWork>(parameters);
+            TaskCompletionSource<IScheduledWork> tShown = new TaskCompletionSource<IScheduledWork>();
+            Android.Stub.UiThread.Instance.Post(_ =>
+            {
+                imageView.Show(parameters.Source);
+                tShown.SetResult(parameters);
+            }, null);
+            return tShown.Task;
         }
     }
 }

@@ -55,7 +55,7 @@ namespace Firebase.Analytics
         }
 
         // The events logged so far: name and parameters.
-        public static List<string> Events { get; } = new List<string>();
+        internal static List<string> Events { get; } = new List<string>();
 
         public static FirebaseAnalytics GetInstance(Context context) => _Instance;
 

@@ -9,10 +9,7 @@ namespace Android.Webkit
         {
             { "png", "image/png" },
             { "jpg", "image/jpeg" },
-            { "jpeg", "image/jpeg" },
-            { "gif", "image/gif" },
-            { "mp4", "video/mp4" },
-            { "txt", "text/plain" }
+            { "mp4", "video/mp4" }
         };
 
         public static MimeTypeMap Singleton { get; } = new MimeTypeMap();
