@@ -191,7 +191,7 @@ namespace AndroidHost
             {
                 output.Append(" \"").Append(view.Content).Append('"').Append(view is CompoundButton tButton && tButton.Checked ? " checked" : "");
             }
-            else if (view.Content != null)
+            else if (!string.IsNullOrEmpty(view.Content))
             {
                 output.Append(' ').Append(view.Content);
             }

@@ -1,8 +1,10 @@
 // Stands in for the Xamarin ExoPlayer 2.x binding (old API): the player keeps its playlist and, once prepared and
-// told to play, renders a first frame and counts the position from then on; nothing is decoded.
+// told to play, loads the first item, renders a first frame and counts the position from then on; nothing is decoded.
 using System;
 using System.Diagnostics;
 using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
 using global::Android.Content;
 using Com.Google.Android.Exoplayer2.Source;
 using Com.Google.Android.Exoplayer2.Trackselection;
@@ -20,8 +22,10 @@ namespace Com.Google.Android.Exoplayer2
 
     public class SimpleExoPlayer : Java.Lang.Object, IPlayer
     {
+        private static readonly HttpClient _Http = new HttpClient();
         private readonly Stopwatch _Clock = new Stopwatch();
         private bool _PlayWhenReady;
+        private bool _Loading;
 
         internal SimpleExoPlayer()
         {
@@ -60,16 +64,35 @@ namespace Com.Google.Android.Exoplayer2
             _Clock.Stop();
         }
 
-        // The first frame is rendered on the player's looper (the UI thread) once the player is prepared and playing.
+        // Once prepared and playing, the player loads the first item; its first frame is then rendered on the player's
+        // looper (the UI thread). An item that cannot be loaded shows nothing.
         private void Play()
         {
-            if (_PlayWhenReady && Playlist.Length > 0 && !_Clock.IsRunning)
+            if (_PlayWhenReady && Playlist.Length > 0 && !_Loading)
             {
-                global::Android.Stub.UiThread.Instance.Post(_ =>
+                _Loading = true;
+                Task.Run(async () =>
                 {
-                    _Clock.Start();
-                    RenderedFirstFrame?.Invoke(this, EventArgs.Empty);
-                }, null);
+                    try
+                    {
+                        using (HttpResponseMessage tResponse = await _Http.GetAsync(Playlist[0].ToString(), HttpCompletionOption.ResponseHeadersRead))
+                        {
+                            if (!tResponse.IsSuccessStatusCode)
+                            {
+                                return;
+                            }
+                        }
+                    }
+                    catch (Exception e) when (e is HttpRequestException || e is InvalidOperationException)
+                    {
+                        return;
+                    }
+                    global::Android.Stub.UiThread.Instance.Post(_ =>
+                    {
+                        _Clock.Start();
+                        RenderedFirstFrame?.Invoke(this, EventArgs.Empty);
+                    }, null);
+                });
             }
         }
     }
