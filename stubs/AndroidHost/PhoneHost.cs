@@ -189,9 +189,9 @@ namespace AndroidHost
             }
             if (view is TextView)
             {
-                output.Append(" \"").Append(view.Content).Append('"');
+                output.Append(" \"").Append(view.Content).Append('"').Append(view is CompoundButton tButton && tButton.Checked ? " checked" : "");
             }
-            else if (view.Content != null)
+            else if (!string.IsNullOrEmpty(view.Content))
             {
                 output.Append(' ').Append(view.Content);
             }

@@ -52,6 +52,29 @@ namespace Android.Widget
         }
     }
 
+    public class CompoundButton : Button
+    {
+        public CompoundButton(Context context) : base(context)
+        {
+        }
+
+        public bool Checked { get; set; }
+
+        // A tap toggles it.
+        public override bool PerformClick()
+        {
+            Checked = !Checked;
+            return base.PerformClick();
+        }
+    }
+
+    public class Switch : CompoundButton
+    {
+        public Switch(Context context) : base(context)
+        {
+        }
+    }
+
     public class EditText : TextView
     {
         public EditText(Context context) : base(context)
