@@ -11,7 +11,6 @@ using GameTubePortable.ViewModels;
 using Android.Views;
 using Android.Widget;
 using System.Linq;
-using GameTubePortable.Settings;
 using System.Threading.Tasks;
 
 namespace GameTubePortable.Droid.Classes

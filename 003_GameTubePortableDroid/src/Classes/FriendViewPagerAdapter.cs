@@ -8,7 +8,6 @@ using GameTubePortable.Droid.Fragments;
 using GameTubePortable.Models;
 using GameTubePortable.ViewModels;
 using Google.Android.Material.Tabs;
-using static GameTubePortable.Settings;
 using AndroidX.ViewPager.Widget;
 using AndroidApp = Android.App;
 using DialogFragment = AndroidX.Fragment.App.DialogFragment;

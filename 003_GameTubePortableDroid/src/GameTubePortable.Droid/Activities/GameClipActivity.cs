@@ -20,7 +20,6 @@ using Com.Google.Android.Exoplayer2.Util;
 using FFImageLoading;
 using GameTubePortable.Droid.Classes;
 using GameTubePortable.Models;
-using GameTubePortable.Resources.Languages;
 using GameTubePortable.ViewModels;
 using System;
 using System.Threading;

@@ -6,7 +6,6 @@ using Android.Widget;
 using AndroidX.Fragment.App;
 using FFImageLoading;
 using GameTubePortable.Droid.Activities;
-using GameTubePortable.Droid.Adapters;
 using GameTubePortable.Droid.Classes;
 using GameTubePortable.Models;
 using GameTubePortable.ViewModels;

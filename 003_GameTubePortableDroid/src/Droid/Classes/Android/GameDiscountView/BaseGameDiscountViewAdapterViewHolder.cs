@@ -11,7 +11,6 @@ using AndroidX.Core.Content;
 
 using GameTubePortable.Models;
 using GameTubePortable.ViewModels;
-using GameTubePortable.iOS.Interface;
 
 using Debug = System.Diagnostics.Debug;
 using Android.Gms.Ads;

@@ -13,7 +13,6 @@ using AndroidX.Fragment.App;
 
 using GameTubePortable.Models;
 using GameTubePortable.ViewModels;
-using GameTubePortable.iOS.Interface;
 
 using Debug = System.Diagnostics.Debug;
 

@@ -14,7 +14,6 @@ using AndroidX.Core.Content;
 
 using GameTubePortable.Models;
 using GameTubePortable.ViewModels;
-using GameTubePortable.iOS.Interface;
 
 using Android.Gms.Ads;
 

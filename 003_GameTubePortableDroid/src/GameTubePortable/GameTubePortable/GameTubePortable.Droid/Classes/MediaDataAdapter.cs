@@ -12,7 +12,6 @@ namespace GameTubePortable.Droid.Classes
     using System;
     using System.Collections.Generic;
     using System.Threading;
-    using utility;
     using utilityDvrHub;
 
     public class MediaDataAdapter : BaseAdapter<MediaDataModel>

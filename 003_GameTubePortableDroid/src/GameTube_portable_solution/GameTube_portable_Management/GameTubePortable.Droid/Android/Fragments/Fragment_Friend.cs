@@ -5,8 +5,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
-using GameTubePortable.Common;
-using GameTubePortable.GoogleAnalytics;
 using GameTubePortable.Models;
 using GameTubePortable.ViewModels;
 using GameTubePortable.Droid.Classes;
