@@ -13,7 +13,6 @@ using GameTubePortable.Droid.Fragments;
 using GameTubePortable.Models;
 using GameTubePortable.ViewModels;
 using Xamarin.Essentials;
-using static GameTubePortable.Settings;
 
 namespace GameTubePortable.Droid.Classes
 {
@@ -259,7 +258,7 @@ namespace GameTubePortable.Droid.Classes
                 }
                 else
                 {
-                    if (_DownloadType == DOWNLOAD_TYPE.SHARE_IMAGE_DISPLAY) _ShareType = SHARE_TYPE.SHARE_IMAGE;
+                    if (_DownloadType == DOWNLOAD_TYPE.SHARE_IMAGE_DISPLAY) _ShareType = SHARE_TYPE.VIDEO;
                     else _ShareType = SHARE_TYPE.SHARE_URL_GAMECLIP;
 
                     if (_GameclipFragment != null)

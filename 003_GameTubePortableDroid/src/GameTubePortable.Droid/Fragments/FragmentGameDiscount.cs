@@ -215,7 +215,7 @@ namespace GameTubePortable.Droid.Fragments
 			_GameDiscountList = _GameDiscountViewModel.GetSortedList();
             if(_GameDiscountList.Count == 0)
             {
-				_LoadingAnimation.ShowLoading(LOADING_TYPE.LOADING_LIST_GENRE_ALL_EMPTY, MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_NO_GAME_ON_SALE), MENU_ITEM.BUTTON_DISCOUNT, false, PAGE_TYPE.PAGE_FIRST);
+				_LoadingAnimation.ShowLoading(LOADING_TYPE.LOADING_LIST_GENRE_ALL_EMPTY, MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_NO_GAME_ON_SALE), MENU_ITEM.BUTTON_DISCOUNT, false, _GameDiscountViewModel.GetPageType());
             }
 		}
 

@@ -12,11 +12,11 @@ using AndroidX.SwipeRefreshLayout.Widget;
 using GameTubePortable;
 using GameTubePortable.Droid;
 using GameTubePortable.Models;
-using static MENU_ITEM;
+using static GameTubePortable.MENU_ITEM;
 using static GameTubePortable.Models.MEDIA_TYPE;
 using static GameTubePortable.Models.LOADING_TYPE;
-using static PAGE_TYPE;
-using static FRAGMENT_TYPE;
+using static GameTubePortable.PAGE_TYPE;
+using static GameTubePortable.FRAGMENT_TYPE;
 using GameTubePortable.ViewModels;
 
 

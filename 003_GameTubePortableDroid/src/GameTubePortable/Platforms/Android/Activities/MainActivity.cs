@@ -1215,7 +1215,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         var _Result = string.Empty;
         if (gXboxLiveApi != null)
         {
-            var _BulletinBoard = gHTTPRequest.HandleResponse(gXboxLiveApi.GetBulletinBoard(XboxLiveApi.HOSTNAME_TYPE.development));
+            var _BulletinBoard = gHTTPRequest.HandleResponse(gXboxLiveApi.GetBulletinBoard(XboxLiveApi.HOSTNAME_TYPE.DOMAIN_NAME));
             if (_BulletinBoard != null)
             {
                 _Result = gHTTPRequest.ExtractContent(_BulletinBoard.RequestResult);

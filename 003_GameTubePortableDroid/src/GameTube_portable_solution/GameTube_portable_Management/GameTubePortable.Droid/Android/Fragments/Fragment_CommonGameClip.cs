@@ -145,7 +145,7 @@ namespace GameTubePortable.Droid.Fragments
                 return;
             }
 
-            if (_Page != PAGE_TYPE.FRIEND_PROFILE)
+            if (_Page != PAGE_TYPE.FRIEND_GAMECLIP)
             {
                 return;
             }
