@@ -1,0 +1,54 @@
+using Android.App;
+using Android.Content.PM;
+using Android.OS;
+
+namespace GameTubePortable.Droid.Classes
+{
+    public class PermissionRequest
+    {
+        public enum REQUEST_RESULT
+        {
+            NO_NEED_PERMISSION,
+            ALREADY_GRANTED,
+            NOT_GRANTED,
+            REQUESTING
+        }
+
+        private const int _RequestCode = 0;
+        private readonly string[] _Permissions = { Android.Manifest.Permission.WriteExternalStorage };
+        private Activity _Activity = null;
+
+        public PAGE_TYPE _Page_Type_Selected;
+        public DOWNLOAD_TYPE _Download_Type_Selected;
+
+        public PermissionRequest(Activity _ParentActivity)
+        {
+            _Activity = _ParentActivity;
+        }
+
+        public REQUEST_RESULT CheckPermission()
+        {
+            if (Build.VERSION.SdkInt < BuildVersionCodes.M)
+            {
+                return REQUEST_RESULT.NO_NEED_PERMISSION;
+            }
+
+            if (_Activity.CheckSelfPermission(_Permissions[0]) == Permission.Granted)
+            {
+                return REQUEST_RESULT.ALREADY_GRANTED;
+            }
+            return REQUEST_RESULT.NOT_GRANTED;
+        }
+
+        public REQUEST_RESULT TryGetPermission()
+        {
+            var _Result = CheckPermission();
+            if (_Result == REQUEST_RESULT.NOT_GRANTED)
+            {
+                _Activity.RequestPermissions(_Permissions, _RequestCode);
+                return REQUEST_RESULT.REQUESTING;
+            }
+            return _Result;
+        }
+    }
+}

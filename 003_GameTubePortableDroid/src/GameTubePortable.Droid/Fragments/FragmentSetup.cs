@@ -1,0 +1,372 @@
+using System;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+using Android.App;
+using Android.OS;
+using Android.Views;
+using Android.Webkit;
+using Android.Widget;
+using AndroidX.Fragment.App;
+using GameTubePortable.Droid.Classes;
+using GameTubePortable.Models;
+using GameTubePortable.ViewModels;
+using Newtonsoft.Json.Linq;
+using utilityWebServiceApi;
+using AppSettings = GameTubePortable.Helpers.Settings;
+
+namespace GameTubePortable.Droid.Fragments
+{
+    public class FragmentSetup : Fragment
+    {
+        public enum SETUP_ACTION
+        {
+            SKIP_LOGIN,
+            EMPTY_GAMERTAG,
+            RESET_LOGIN,
+            APPLY_LOGIN_WITH_GAMERTAG,
+            CONTINUE_WITH_GAMERTAG,
+            APPLY_LOGIN,
+            AUTHORIZE_FAILED,
+            CANCEL_LOGIN,
+            REFRESH_TOKEN_SUCCESS,
+            REFRESH_TOKEN_FAIL
+        }
+
+        private const string TOKEN_URL = "https://login.live.com/oauth20_token.srf";
+        private const string REDIRECT_URL = "https://login.live.com/oauth20_desktop.srf";
+
+        public delegate void Notify_FragmentReady(FRAGMENT_TYPE _Type);
+        public event Notify_FragmentReady Delegate_Notify_FragmentReady;
+
+        public delegate void Notify_Setup_Action(SETUP_ACTION _Action);
+        public event Notify_Setup_Action Delegate_Notify_Setup_Action;
+
+        private SettingViewModel _SettingViewModel = SettingViewModel.Instance;
+        private XBOXLiveAuthorization _XBOXLiveAuthorization = new XBOXLiveAuthorization();
+
+        private bool _ShowLogin = true;
+        private bool _Authorized = false;
+        private string _Message = "";
+        private string _Gamertag = "";
+
+        private View _View = null;
+        private LinearLayout _LoginLayout = null;
+        private LinearLayout _SettingsLayout = null;
+        private TextView _MessageText = null;
+        private EditText _GamertagText = null;
+        private Button _ApplyButton = null;
+        private Button _SigninButton = null;
+        private Button _SignoutButton = null;
+        private Button _LaterButton = null;
+        private WebView _WebView = null;
+        private TextView _LanguageTitle = null;
+        private ListView _LanguageList = null;
+        private Button _NotificationButton = null;
+
+        public static FragmentSetup NewInstance()
+        {
+            return new FragmentSetup { Arguments = new Bundle() };
+        }
+
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            _View = inflater.Inflate(Resource.Layout.fragment_setup, container, false);
+            _LoginLayout = _View.FindViewById<LinearLayout>(Resource.Id.setup_login_layout);
+            _SettingsLayout = _View.FindViewById<LinearLayout>(Resource.Id.setup_settings_layout);
+            _MessageText = _View.FindViewById<TextView>(Resource.Id.setup_message);
+            _GamertagText = _View.FindViewById<EditText>(Resource.Id.setup_gamertag_text);
+            _ApplyButton = _View.FindViewById<Button>(Resource.Id.setup_gamertag_apply);
+            _SigninButton = _View.FindViewById<Button>(Resource.Id.setup_signin);
+            _SignoutButton = _View.FindViewById<Button>(Resource.Id.setup_signout);
+            _LaterButton = _View.FindViewById<Button>(Resource.Id.setup_later);
+            _WebView = _View.FindViewById<WebView>(Resource.Id.setup_webview);
+            _LanguageTitle = _View.FindViewById<TextView>(Resource.Id.setup_language_title);
+            _LanguageList = _View.FindViewById<ListView>(Resource.Id.setup_language_list);
+            _NotificationButton = _View.FindViewById<Button>(Resource.Id.setup_notification);
+
+            _ApplyButton.Click += HandleApplyClicked;
+            _SigninButton.Click += HandleSigninClicked;
+            _SignoutButton.Click += HandleSignoutClicked;
+            _LaterButton.Click += HandleLaterClicked;
+            _NotificationButton.Click += HandleNotificationClicked;
+            _LanguageList.ItemClick += HandleLanguageClicked;
+            _LanguageList.Adapter = new LanguageAdapter(Activity);
+            _XBOXLiveAuthorization.Delegate_Notify_Login_State += HandleLoginState;
+            LoadingAnimation.Instance.Delegate_Notify_LoadingStatus_Updated += HandleLoadingUpdated;
+
+            _GamertagText.Text = _SettingViewModel.GetGamertag();
+            UpdatePage();
+            return _View;
+        }
+
+        public override void OnStart()
+        {
+            base.OnStart();
+            Delegate_Notify_FragmentReady?.Invoke(FRAGMENT_TYPE.SETUP);
+        }
+
+        public override void OnDestroyView()
+        {
+            base.OnDestroyView();
+            _ApplyButton.Click -= HandleApplyClicked;
+            _SigninButton.Click -= HandleSigninClicked;
+            _SignoutButton.Click -= HandleSignoutClicked;
+            _LaterButton.Click -= HandleLaterClicked;
+            _NotificationButton.Click -= HandleNotificationClicked;
+            _LanguageList.ItemClick -= HandleLanguageClicked;
+            _XBOXLiveAuthorization.Delegate_Notify_Login_State -= HandleLoginState;
+            LoadingAnimation.Instance.Delegate_Notify_LoadingStatus_Updated -= HandleLoadingUpdated;
+            _View = null;
+        }
+
+        public void ShowLoginPage(bool _Show)
+        {
+            _ShowLogin = _Show;
+            UpdatePage();
+        }
+
+        public void ShowGamertagLogin(bool _IsAuthorized)
+        {
+            _Authorized = _IsAuthorized;
+            UpdatePage();
+        }
+
+        public void ShowAuthorizePrompt()
+        {
+            _Message = Text(DESCRIPTION_CONTENT.LOGIN_GAMERTAG_COMMENT);
+            UpdatePage();
+        }
+
+        public void UpdateSetupInfoOnView(bool _Reset, string _Info)
+        {
+            _Message = _Info;
+            if (_Reset && _View != null)
+            {
+                Application.SynchronizationContext.Send(_ => _GamertagText.Text = _SettingViewModel.GetGamertag(), null);
+            }
+            UpdatePage();
+        }
+
+        public void TriggerLoginApply()
+        {
+            _SettingViewModel.Initialize(_Gamertag);
+        }
+
+        public void CancelLogin()
+        {
+            if (_WebView != null)
+            {
+                Application.SynchronizationContext.Send(_ => _XBOXLiveAuthorization.CancelLogin(_WebView), null);
+            }
+            _Message = "";
+            UpdatePage();
+        }
+
+        public bool CheckTokenExpiration()
+        {
+            if (_SettingViewModel.IsAuthorized() == false || AppSettings.TokenRefreshExpire > DateTime.Now)
+            {
+                return false;
+            }
+            Application.SynchronizationContext.Post(_ => Task.Factory.StartNew(RefreshAuthorization), null);
+            return true;
+        }
+
+        private void RefreshAuthorization()
+        {
+            bool _Success = RequestToken("grant_type=refresh_token&refresh_token=" + Uri.EscapeDataString(AppSettings.RefreshToken));
+            NotifySetupAction(_Success ? SETUP_ACTION.REFRESH_TOKEN_SUCCESS : SETUP_ACTION.REFRESH_TOKEN_FAIL);
+        }
+
+        private void HandleAuthorizationCode(string _Url)
+        {
+            string _Code = _Url.Substring(_Url.IndexOf("code=") + 5).Split('&')[0];
+            if (RequestToken("grant_type=authorization_code&code=" + Uri.EscapeDataString(_Code)) == false)
+            {
+                _Message = Text(DESCRIPTION_CONTENT.SETUP_GAMERTAG_STATUS_UNEXCEPTION);
+                UpdatePage();
+                NotifySetupAction(SETUP_ACTION.AUTHORIZE_FAILED);
+                return;
+            }
+
+            NotifySetupAction(SETUP_ACTION.REFRESH_TOKEN_SUCCESS);
+            _Authorized = true;
+            _Message = Text(DESCRIPTION_CONTENT.SETUP_LOGINED_ACCOUNT);
+            UpdatePage();
+            if (_SettingViewModel.IsGamertagLogined())
+            {
+                NotifySetupAction(SETUP_ACTION.CONTINUE_WITH_GAMERTAG);
+            }
+        }
+
+        private bool RequestToken(string _Grant)
+        {
+            try
+            {
+                using (var _Client = new HttpClient())
+                {
+                    var _Form = new StringContent("client_id=" + GameTubeConfiguration.CLIENT_ID + "&redirect_uri=" + Uri.EscapeDataString(REDIRECT_URL) + "&" + _Grant,
+                        Encoding.UTF8, "application/x-www-form-urlencoded");
+                    var _Response = _Client.PostAsync(XboxLiveApi.UseServerSetting(TOKEN_URL), _Form).Result;
+                    if (_Response.IsSuccessStatusCode == false)
+                    {
+                        return false;
+                    }
+
+                    JObject _Token = JObject.Parse(_Response.Content.ReadAsStringAsync().Result);
+                    AppSettings.AccessToken = (string)_Token["access_token"];
+                    AppSettings.RefreshToken = (string)_Token["refresh_token"];
+                    AppSettings.TokenRefreshExpire = DateTime.Now.AddSeconds((int)_Token["expires_in"]);
+                    AppSettings.XSTSToken = "XBL3.0 x=" + (string)_Token["user_id"] + ";" + AppSettings.AccessToken;
+                    return true;
+                }
+            }
+            catch (Exception _Exception)
+            {
+                DebugMessage.Instance.CriticalError(_Exception.Message);
+                return false;
+            }
+        }
+
+        private void HandleLoginState(XBOXLiveAuthorization.XBOXLIVE_AUTHORIZE_STATE _State, XBOXLiveAuthorization.XBOXLIVE_ACTION_STATE _ActionState, string _Url)
+        {
+            if (_ActionState != XBOXLiveAuthorization.XBOXLIVE_ACTION_STATE.SIGN_IN)
+            {
+                return;
+            }
+
+            if (_State == XBOXLiveAuthorization.XBOXLIVE_AUTHORIZE_STATE.START)
+            {
+                _Message = Text(DESCRIPTION_CONTENT.LOADING_AUTHORIZING);
+                UpdatePage();
+            }
+            else if (_State == XBOXLiveAuthorization.XBOXLIVE_AUTHORIZE_STATE.FINISH)
+            {
+                Task.Factory.StartNew(() => HandleAuthorizationCode(_Url));
+            }
+            else if (_State == XBOXLiveAuthorization.XBOXLIVE_AUTHORIZE_STATE.CANCEL)
+            {
+                NotifySetupAction(SETUP_ACTION.CANCEL_LOGIN);
+            }
+        }
+
+        private void HandleLoadingUpdated(LOADING_TYPE _Type, string _Label, MENU_ITEM _MenuItem, bool _UpdateTextOnly, PAGE_TYPE _Page)
+        {
+            if (_MenuItem == MENU_ITEM.SETUP || _MenuItem == MENU_ITEM.GAMERTAG_CONNECTION_OPTION || _MenuItem == MENU_ITEM.GAMERTAG_LOGIN)
+            {
+                _Message = _Label;
+                UpdatePage();
+            }
+        }
+
+        private void HandleApplyClicked(object sender, EventArgs e)
+        {
+            _Gamertag = _GamertagText.Text.Trim();
+            NotifySetupAction(_Gamertag == "" ? SETUP_ACTION.EMPTY_GAMERTAG : SETUP_ACTION.APPLY_LOGIN_WITH_GAMERTAG);
+        }
+
+        private void HandleSigninClicked(object sender, EventArgs e)
+        {
+            NotifySetupAction(SETUP_ACTION.APPLY_LOGIN);
+            _XBOXLiveAuthorization.SigninXBOXLive(_WebView);
+        }
+
+        private void HandleSignoutClicked(object sender, EventArgs e)
+        {
+            AppSettings.XSTSToken = "";
+            AppSettings.AccessToken = "";
+            AppSettings.RefreshToken = "";
+            _XBOXLiveAuthorization.SignoutXBOXLive(_WebView);
+            _Authorized = false;
+            _Message = "";
+            UpdatePage();
+            NotifySetupAction(SETUP_ACTION.RESET_LOGIN);
+        }
+
+        private void HandleLaterClicked(object sender, EventArgs e)
+        {
+            _SettingViewModel.IsDoItLater = true;
+            NotifySetupAction(SETUP_ACTION.SKIP_LOGIN);
+        }
+
+        private void HandleNotificationClicked(object sender, EventArgs e)
+        {
+            _SettingViewModel.IsNofitication = !_SettingViewModel.IsNofitication;
+            UpdatePage();
+        }
+
+        private void HandleLanguageClicked(object sender, AdapterView.ItemClickEventArgs e)
+        {
+            _SettingViewModel.Language = AppSettings._CultureInfo[e.Position];
+            UpdatePage();
+            _SettingViewModel.NotifySetupLanguageChanged();
+        }
+
+        private void NotifySetupAction(SETUP_ACTION _Action)
+        {
+            Delegate_Notify_Setup_Action?.Invoke(_Action);
+        }
+
+        private void UpdatePage()
+        {
+            if (_View == null)
+            {
+                return;
+            }
+
+            Application.SynchronizationContext.Send(_ =>
+            {
+                _LoginLayout.Visibility = _ShowLogin ? ViewStates.Visible : ViewStates.Gone;
+                _SettingsLayout.Visibility = _ShowLogin ? ViewStates.Gone : ViewStates.Visible;
+                _SigninButton.Visibility = _Authorized ? ViewStates.Gone : ViewStates.Visible;
+                _SignoutButton.Visibility = _Authorized ? ViewStates.Visible : ViewStates.Gone;
+                _MessageText.Text = _Message;
+                _GamertagText.Hint = Text(DESCRIPTION_CONTENT.SETUP_GAMERTAG_SUB);
+                _ApplyButton.Text = Text(DESCRIPTION_CONTENT.LOGIN_TEXT_APPLY);
+                _SigninButton.Text = Text(DESCRIPTION_CONTENT.SETUP_GAMERTAG_LOGIN);
+                _SignoutButton.Text = Text(DESCRIPTION_CONTENT.LOGOUT);
+                _LaterButton.Text = Text(DESCRIPTION_CONTENT.LOGIN_DO_IT_LATER);
+                _LanguageTitle.Text = Text(DESCRIPTION_CONTENT.SETUP_LANGUAGE) + " : " + _SettingViewModel.Language;
+                _NotificationButton.Text = Text(DESCRIPTION_CONTENT.SETUP_NOTIFICATION_TITLE) + " : "
+                    + Text(_SettingViewModel.IsNofitication ? DESCRIPTION_CONTENT.SETUP_NOTIFICATION_ENABLE : DESCRIPTION_CONTENT.SETUP_NOTIFICATION_DISABLE);
+            }, null);
+        }
+
+        private static string Text(DESCRIPTION_CONTENT _Content)
+        {
+            return MultipleLanguage.Description(_Content);
+        }
+
+        class LanguageAdapter : BaseAdapter<string>
+        {
+            private Activity _Activity = null;
+
+            public LanguageAdapter(Activity _ParentActivity)
+            {
+                _Activity = _ParentActivity;
+            }
+
+            public override string this[int position] => AppSettings._CultureInfo[position];
+
+            public override int Count => AppSettings._CultureInfo.Length;
+
+            public override Java.Lang.Object GetItem(int position)
+            {
+                return position;
+            }
+
+            public override long GetItemId(int position)
+            {
+                return position;
+            }
+
+            public override View GetView(int position, View convertView, ViewGroup parent)
+            {
+                TextView _Row = convertView as TextView ?? new TextView(_Activity);
+                _Row.Text = this[position];
+                return _Row;
+            }
+        }
+    }
+}
