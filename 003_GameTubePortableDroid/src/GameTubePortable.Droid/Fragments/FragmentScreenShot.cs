@@ -28,11 +28,11 @@ namespace GameTubePortable.Droid.Fragments
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            View _View = inflater.Inflate(Resource.Layout.ScreenShotListView, container, attachToRoot: false);
-            _MediaDataListView = _View.FindViewById<ListView>(Resource.Id.ScreenShotsListView);
-            _MediaDataSwipeView = _View.FindViewById<SwipeRefreshLayout>(Resource.Id.ScreenShotsSwipeRefreshLayout);
+            View _View = inflater.Inflate(Resource.Layout.GameClipListView, container, attachToRoot: false);
+            _MediaDataListView = _View.FindViewById<ListView>(Resource.Id.GameClipsListView);
+            _MediaDataSwipeView = _View.FindViewById<SwipeRefreshLayout>(Resource.Id.GameClipsSwipeRefreshLayout);
             _ListHeaderLayout = _View.FindViewById<LinearLayout>(Resource.Id.ListHeaderLayout);
-            _MediaDataLayout = _View.FindViewById<LinearLayout>(Resource.Id.ScreenShotsMediaHeader);
+            _MediaDataLayout = _View.FindViewById<LinearLayout>(Resource.Id.GameClipsMediaHeader);
             _TopHeader = _View.FindViewById<TextView>(Resource.Id.MediaHeaderTextView);
             _LoadingVisualManager.InitializeView(_View);
             _LoadingVisualManager.Initialize();

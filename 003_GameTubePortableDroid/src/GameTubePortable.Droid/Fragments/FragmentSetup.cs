@@ -57,12 +57,10 @@ namespace GameTubePortable.Droid.Fragments
         private EditText _GamertagText = null;
         private Button _ApplyButton = null;
         private Button _SigninButton = null;
-        private Button _SignoutButton = null;
         private Button _LaterButton = null;
         private WebView _WebView = null;
-        private TextView _LanguageTitle = null;
         private ListView _LanguageList = null;
-        private Button _NotificationButton = null;
+        private Switch _NotificationSwitch = null;
 
         public static FragmentSetup NewInstance()
         {
@@ -72,24 +70,21 @@ namespace GameTubePortable.Droid.Fragments
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             _View = inflater.Inflate(Resource.Layout.fragment_setup, container, false);
-            _LoginLayout = _View.FindViewById<LinearLayout>(Resource.Id.setup_login_layout);
-            _SettingsLayout = _View.FindViewById<LinearLayout>(Resource.Id.setup_settings_layout);
-            _MessageText = _View.FindViewById<TextView>(Resource.Id.setup_message);
+            _LoginLayout = _View.FindViewById<LinearLayout>(Resource.Id.setup_login_page);
+            _SettingsLayout = _View.FindViewById<LinearLayout>(Resource.Id.setup_settings_page);
+            _MessageText = _View.FindViewById<TextView>(Resource.Id.setup_info_text);
             _GamertagText = _View.FindViewById<EditText>(Resource.Id.setup_gamertag_text);
-            _ApplyButton = _View.FindViewById<Button>(Resource.Id.setup_gamertag_apply);
-            _SigninButton = _View.FindViewById<Button>(Resource.Id.setup_signin);
-            _SignoutButton = _View.FindViewById<Button>(Resource.Id.setup_signout);
-            _LaterButton = _View.FindViewById<Button>(Resource.Id.setup_later);
+            _ApplyButton = _View.FindViewById<Button>(Resource.Id.setup_apply_button);
+            _SigninButton = _View.FindViewById<Button>(Resource.Id.setup_signin_button);
+            _LaterButton = _View.FindViewById<Button>(Resource.Id.setup_skip_button);
             _WebView = _View.FindViewById<WebView>(Resource.Id.setup_webview);
-            _LanguageTitle = _View.FindViewById<TextView>(Resource.Id.setup_language_title);
             _LanguageList = _View.FindViewById<ListView>(Resource.Id.setup_language_list);
-            _NotificationButton = _View.FindViewById<Button>(Resource.Id.setup_notification);
+            _NotificationSwitch = _View.FindViewById<Switch>(Resource.Id.setup_notification_switch);
 
             _ApplyButton.Click += HandleApplyClicked;
             _SigninButton.Click += HandleSigninClicked;
-            _SignoutButton.Click += HandleSignoutClicked;
             _LaterButton.Click += HandleLaterClicked;
-            _NotificationButton.Click += HandleNotificationClicked;
+            _NotificationSwitch.CheckedChange += HandleNotificationChanged;
             _LanguageList.ItemClick += HandleLanguageClicked;
             _LanguageList.Adapter = new LanguageAdapter(Activity);
             _XBOXLiveAuthorization.Delegate_Notify_Login_State += HandleLoginState;
@@ -111,9 +106,8 @@ namespace GameTubePortable.Droid.Fragments
             base.OnDestroyView();
             _ApplyButton.Click -= HandleApplyClicked;
             _SigninButton.Click -= HandleSigninClicked;
-            _SignoutButton.Click -= HandleSignoutClicked;
             _LaterButton.Click -= HandleLaterClicked;
-            _NotificationButton.Click -= HandleNotificationClicked;
+            _NotificationSwitch.CheckedChange -= HandleNotificationChanged;
             _LanguageList.ItemClick -= HandleLanguageClicked;
             _XBOXLiveAuthorization.Delegate_Notify_Login_State -= HandleLoginState;
             LoadingAnimation.Instance.Delegate_Notify_LoadingStatus_Updated -= HandleLoadingUpdated;
@@ -175,14 +169,15 @@ namespace GameTubePortable.Droid.Fragments
 
         private void RefreshAuthorization()
         {
-            bool _Success = RequestToken("grant_type=refresh_token&refresh_token=" + Uri.EscapeDataString(AppSettings.RefreshToken));
+            bool _Success = Authorize("grant_type=refresh_token&refresh_token=" + Uri.EscapeDataString(AppSettings.RefreshToken)) != null;
             NotifySetupAction(_Success ? SETUP_ACTION.REFRESH_TOKEN_SUCCESS : SETUP_ACTION.REFRESH_TOKEN_FAIL);
         }
 
         private void HandleAuthorizationCode(string _Url)
         {
             string _Code = _Url.Substring(_Url.IndexOf("code=") + 5).Split('&')[0];
-            if (RequestToken("grant_type=authorization_code&code=" + Uri.EscapeDataString(_Code)) == false)
+            JObject _Xsts = Authorize("grant_type=authorization_code&code=" + Uri.EscapeDataString(_Code));
+            if (_Xsts == null)
             {
                 _Message = Text(DESCRIPTION_CONTENT.SETUP_GAMERTAG_STATUS_UNEXCEPTION);
                 UpdatePage();
@@ -192,15 +187,20 @@ namespace GameTubePortable.Droid.Fragments
 
             NotifySetupAction(SETUP_ACTION.REFRESH_TOKEN_SUCCESS);
             _Authorized = true;
-            _Message = Text(DESCRIPTION_CONTENT.SETUP_LOGINED_ACCOUNT);
+            _Message = Text(DESCRIPTION_CONTENT.SETUP_LOGINED_ACCOUNT) + " : " + (string)_Xsts["gamertag"];
             UpdatePage();
-            if (_SettingViewModel.IsGamertagLogined())
+
+            if (_SettingViewModel.IsGamertagLogined() && _SettingViewModel.GetGamertag() == (string)_Xsts["gamertag"])
             {
                 NotifySetupAction(SETUP_ACTION.CONTINUE_WITH_GAMERTAG);
             }
+            else
+            {
+                _SettingViewModel.Initialize((string)_Xsts["gamertag"]);
+            }
         }
 
-        private bool RequestToken(string _Grant)
+        private JObject RequestToken(string _Grant)
         {
             try
             {
@@ -211,22 +211,37 @@ namespace GameTubePortable.Droid.Fragments
                     var _Response = _Client.PostAsync(XboxLiveApi.UseServerSetting(TOKEN_URL), _Form).Result;
                     if (_Response.IsSuccessStatusCode == false)
                     {
-                        return false;
+                        return null;
                     }
-
-                    JObject _Token = JObject.Parse(_Response.Content.ReadAsStringAsync().Result);
-                    AppSettings.AccessToken = (string)_Token["access_token"];
-                    AppSettings.RefreshToken = (string)_Token["refresh_token"];
-                    AppSettings.TokenRefreshExpire = DateTime.Now.AddSeconds((int)_Token["expires_in"]);
-                    AppSettings.XSTSToken = "XBL3.0 x=" + (string)_Token["user_id"] + ";" + AppSettings.AccessToken;
-                    return true;
+                    return JObject.Parse(_Response.Content.ReadAsStringAsync().Result);
                 }
             }
             catch (Exception _Exception)
             {
                 DebugMessage.Instance.CriticalError(_Exception.Message);
-                return false;
+                return null;
             }
+        }
+
+        private JObject Authorize(string _Grant)
+        {
+            JObject _Token = RequestToken(_Grant);
+            if (_Token == null)
+            {
+                return null;
+            }
+
+            JObject _Xsts = RequestToken("grant_type=xsts&access_token=" + Uri.EscapeDataString((string)_Token["access_token"]));
+            if (_Xsts == null)
+            {
+                return null;
+            }
+
+            AppSettings.AccessToken = (string)_Token["access_token"];
+            AppSettings.RefreshToken = (string)_Token["refresh_token"];
+            AppSettings.TokenRefreshExpire = DateTime.Now.AddSeconds((int)_Token["expires_in"]);
+            AppSettings.XSTSToken = "XBL3.0 x=" + (string)_Xsts["uhs"] + ";" + (string)_Xsts["token"];
+            return _Xsts;
         }
 
         private void HandleLoginState(XBOXLiveAuthorization.XBOXLIVE_AUTHORIZE_STATE _State, XBOXLiveAuthorization.XBOXLIVE_ACTION_STATE _ActionState, string _Url)
@@ -268,11 +283,16 @@ namespace GameTubePortable.Droid.Fragments
 
         private void HandleSigninClicked(object sender, EventArgs e)
         {
+            if (_Authorized)
+            {
+                Signout();
+                return;
+            }
             NotifySetupAction(SETUP_ACTION.APPLY_LOGIN);
             _XBOXLiveAuthorization.SigninXBOXLive(_WebView);
         }
 
-        private void HandleSignoutClicked(object sender, EventArgs e)
+        private void Signout()
         {
             AppSettings.XSTSToken = "";
             AppSettings.AccessToken = "";
@@ -290,10 +310,9 @@ namespace GameTubePortable.Droid.Fragments
             NotifySetupAction(SETUP_ACTION.SKIP_LOGIN);
         }
 
-        private void HandleNotificationClicked(object sender, EventArgs e)
+        private void HandleNotificationChanged(object sender, CompoundButton.CheckedChangeEventArgs e)
         {
-            _SettingViewModel.IsNofitication = !_SettingViewModel.IsNofitication;
-            UpdatePage();
+            _SettingViewModel.IsNofitication = e.IsChecked;
         }
 
         private void HandleLanguageClicked(object sender, AdapterView.ItemClickEventArgs e)
@@ -319,17 +338,13 @@ namespace GameTubePortable.Droid.Fragments
             {
                 _LoginLayout.Visibility = _ShowLogin ? ViewStates.Visible : ViewStates.Gone;
                 _SettingsLayout.Visibility = _ShowLogin ? ViewStates.Gone : ViewStates.Visible;
-                _SigninButton.Visibility = _Authorized ? ViewStates.Gone : ViewStates.Visible;
-                _SignoutButton.Visibility = _Authorized ? ViewStates.Visible : ViewStates.Gone;
                 _MessageText.Text = _Message;
                 _GamertagText.Hint = Text(DESCRIPTION_CONTENT.SETUP_GAMERTAG_SUB);
                 _ApplyButton.Text = Text(DESCRIPTION_CONTENT.LOGIN_TEXT_APPLY);
-                _SigninButton.Text = Text(DESCRIPTION_CONTENT.SETUP_GAMERTAG_LOGIN);
-                _SignoutButton.Text = Text(DESCRIPTION_CONTENT.LOGOUT);
+                _SigninButton.Text = Text(_Authorized ? DESCRIPTION_CONTENT.LOGOUT : DESCRIPTION_CONTENT.SETUP_GAMERTAG_LOGIN);
                 _LaterButton.Text = Text(DESCRIPTION_CONTENT.LOGIN_DO_IT_LATER);
-                _LanguageTitle.Text = Text(DESCRIPTION_CONTENT.SETUP_LANGUAGE) + " : " + _SettingViewModel.Language;
-                _NotificationButton.Text = Text(DESCRIPTION_CONTENT.SETUP_NOTIFICATION_TITLE) + " : "
-                    + Text(_SettingViewModel.IsNofitication ? DESCRIPTION_CONTENT.SETUP_NOTIFICATION_ENABLE : DESCRIPTION_CONTENT.SETUP_NOTIFICATION_DISABLE);
+                _NotificationSwitch.Text = Text(DESCRIPTION_CONTENT.SETUP_NOTIFICATION_TITLE);
+                _NotificationSwitch.Checked = _SettingViewModel.IsNofitication;
             }, null);
         }
 
