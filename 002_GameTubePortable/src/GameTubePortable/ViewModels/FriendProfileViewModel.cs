@@ -6,7 +6,6 @@ namespace GameTubePortable.ViewModels
 {
     public class FriendProfileViewModel
     {
-        public delegate void Notify_ProfileUpdated(ProfileStub _ProfileStub);
         public event Notify_ProfileUpdated Delegate_Notify_Profile_Updated;
 
         private static readonly FriendProfileViewModel _Instance = new FriendProfileViewModel();

@@ -6,7 +6,6 @@ namespace GameTubePortable.ViewModels
 {
     public class GameInfoProfileViewModel
     {
-        public delegate void Notify_GameProfileUpdated(GameDetailStub _GameDetailStub);
         public event Notify_GameProfileUpdated Delegate_Notify_Game_Profile_Updated;
 
         private static readonly GameInfoProfileViewModel _Instance = new GameInfoProfileViewModel();
