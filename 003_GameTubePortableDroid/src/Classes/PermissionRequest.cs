@@ -1,6 +1,7 @@
 using Android.App;
 using Android.Content.PM;
-using Android.OS;
+using AndroidX.Core.App;
+using AndroidX.Core.Content;
 
 namespace GameTubePortable.Droid.Classes
 {
@@ -15,7 +16,7 @@ namespace GameTubePortable.Droid.Classes
         }
 
         private const int _RequestCode = 0;
-        private readonly string[] _Permissions = { Android.Manifest.Permission.WriteExternalStorage };
+        private readonly string[] _Permissions = { "android.permission.WRITE_EXTERNAL_STORAGE" };
         private Activity _Activity = null;
 
         public PAGE_TYPE _Page_Type_Selected;
@@ -28,12 +29,7 @@ namespace GameTubePortable.Droid.Classes
 
         public REQUEST_RESULT CheckPermission()
         {
-            if (Build.VERSION.SdkInt < BuildVersionCodes.M)
-            {
-                return REQUEST_RESULT.NO_NEED_PERMISSION;
-            }
-
-            if (_Activity.CheckSelfPermission(_Permissions[0]) == Permission.Granted)
+            if (ContextCompat.CheckSelfPermission(_Activity, _Permissions[0]) == Permission.Granted)
             {
                 return REQUEST_RESULT.ALREADY_GRANTED;
             }
@@ -45,7 +41,7 @@ namespace GameTubePortable.Droid.Classes
             var _Result = CheckPermission();
             if (_Result == REQUEST_RESULT.NOT_GRANTED)
             {
-                _Activity.RequestPermissions(_Permissions, _RequestCode);
+                ActivityCompat.RequestPermissions(_Activity, _Permissions, _RequestCode);
                 return REQUEST_RESULT.REQUESTING;
             }
             return _Result;

@@ -28,7 +28,7 @@ namespace GameTubePortable.Droid.Classes
             }
 
             var _Bundle = new Bundle();
-            _Bundle.PutString(FirebaseAnalytics.Param.ItemName, _Message);
+            _Bundle.PutString("item_name", _Message);
             _FirebaseAnalytics.LogEvent(_Type.ToString(), _Bundle);
         }
     }

@@ -1,11 +1,10 @@
-using System.Collections.Generic;
 using Android.App;
 using Android.BillingClient.Api;
 using Android.Content;
 
 namespace GameTubePortable.Droid.Classes
 {
-    public class IAP : Java.Lang.Object, IPurchasesUpdatedListener, IBillingClientStateListener, ISkuDetailsResponseListener
+    public class IAP
     {
         public enum IAP_PRODUCT
         {
@@ -24,7 +23,7 @@ namespace GameTubePortable.Droid.Classes
         public event Notify_IAP Delegate_Notify_IAPServicePurchased;
         public event Notify_IAP Delegate_Notify_IAPServiceCanceled;
 
-        private static readonly string[] _ProductSku = { "remove_ads", "friend_mode" };
+        private static readonly string[] _ProductID = { "remove_ads", "friend_mode" };
 
         private BillingClient _BillingClient = null;
         private Activity _Activity = null;
@@ -32,8 +31,8 @@ namespace GameTubePortable.Droid.Classes
         public void InitializeIAP(Activity _ParentActivity)
         {
             _Activity = _ParentActivity;
-            _BillingClient = BillingClient.NewBuilder(_Activity).SetListener(this).EnablePendingPurchases().Build();
-            _BillingClient.StartConnection(this);
+            _BillingClient = new BillingClient(_Activity);
+            _BillingClient.StartConnection(HandleSetupFinished);
         }
 
         public void FinalizeIAP()
@@ -47,21 +46,9 @@ namespace GameTubePortable.Droid.Classes
 
         public IAP_PRODUCT_PURCHASE_STATUS CheckProductStatus(IAP_PRODUCT _Product)
         {
-            if (_BillingClient == null || _BillingClient.IsReady == false)
+            if (_BillingClient != null && _BillingClient.IsReady && _BillingClient.IsPurchased(_ProductID[(int)_Product]))
             {
-                return IAP_PRODUCT_PURCHASE_STATUS.NOT_PURCHASED;
-            }
-
-            var _Result = _BillingClient.QueryPurchases(BillingClient.SkuType.Inapp);
-            if (_Result.PurchasesList != null)
-            {
-                foreach (Purchase _Purchase in _Result.PurchasesList)
-                {
-                    if (_Purchase.Sku == _ProductSku[(int)_Product] && _Purchase.PurchaseState == PurchaseState.Purchased)
-                    {
-                        return IAP_PRODUCT_PURCHASE_STATUS.PURCHASED;
-                    }
-                }
+                return IAP_PRODUCT_PURCHASE_STATUS.PURCHASED;
             }
             return IAP_PRODUCT_PURCHASE_STATUS.NOT_PURCHASED;
         }
@@ -74,27 +61,7 @@ namespace GameTubePortable.Droid.Classes
                 return;
             }
 
-            var _Params = SkuDetailsParams.NewBuilder().SetSkusList(new List<string> { _ProductSku[(int)_Product] }).SetType(BillingClient.SkuType.Inapp).Build();
-            _BillingClient.QuerySkuDetailsAsync(_Params, this);
-        }
-
-        public void ActivityResult(int requestCode, Result resultCode, Intent data)
-        {
-        }
-
-        public void OnSkuDetailsResponse(BillingResult _BillingResult, IList<SkuDetails> _SkuDetails)
-        {
-            if (_BillingResult.ResponseCode != BillingResponseCode.Ok || _SkuDetails == null || _SkuDetails.Count == 0)
-            {
-                Delegate_Notify_IAPServiceCanceled?.Invoke();
-                return;
-            }
-            _BillingClient.LaunchBillingFlow(_Activity, BillingFlowParams.NewBuilder().SetSkuDetails(_SkuDetails[0]).Build());
-        }
-
-        public void OnPurchasesUpdated(BillingResult _BillingResult, IList<Purchase> _Purchases)
-        {
-            if (_BillingResult.ResponseCode == BillingResponseCode.Ok && _Purchases != null && _Purchases.Count > 0)
+            if (_BillingClient.LaunchBillingFlow(_Activity, _ProductID[(int)_Product]) == BillingResponseCode.Ok)
             {
                 Delegate_Notify_IAPServicePurchased?.Invoke();
             }
@@ -104,16 +71,16 @@ namespace GameTubePortable.Droid.Classes
             }
         }
 
-        public void OnBillingSetupFinished(BillingResult _BillingResult)
+        public void ActivityResult(int requestCode, Result resultCode, Intent data)
         {
-            if (_BillingResult.ResponseCode == BillingResponseCode.Ok)
+        }
+
+        private void HandleSetupFinished(BillingResponseCode _ResponseCode)
+        {
+            if (_ResponseCode == BillingResponseCode.Ok)
             {
                 Delegate_Notify_IAPServiceConnected?.Invoke();
             }
-        }
-
-        public void OnBillingServiceDisconnected()
-        {
         }
     }
 }
