@@ -84,7 +84,7 @@ namespace GameTubePortable.Droid.Fragments
             _ApplyButton.Click += HandleApplyClicked;
             _SigninButton.Click += HandleSigninClicked;
             _LaterButton.Click += HandleLaterClicked;
-            _NotificationSwitch.CheckedChange += HandleNotificationChanged;
+            _NotificationSwitch.Click += HandleNotificationClicked;
             _LanguageList.ItemClick += HandleLanguageClicked;
             _LanguageList.Adapter = new LanguageAdapter(Activity);
             _XBOXLiveAuthorization.Delegate_Notify_Login_State += HandleLoginState;
@@ -107,7 +107,7 @@ namespace GameTubePortable.Droid.Fragments
             _ApplyButton.Click -= HandleApplyClicked;
             _SigninButton.Click -= HandleSigninClicked;
             _LaterButton.Click -= HandleLaterClicked;
-            _NotificationSwitch.CheckedChange -= HandleNotificationChanged;
+            _NotificationSwitch.Click -= HandleNotificationClicked;
             _LanguageList.ItemClick -= HandleLanguageClicked;
             _XBOXLiveAuthorization.Delegate_Notify_Login_State -= HandleLoginState;
             LoadingAnimation.Instance.Delegate_Notify_LoadingStatus_Updated -= HandleLoadingUpdated;
@@ -310,9 +310,10 @@ namespace GameTubePortable.Droid.Fragments
             NotifySetupAction(SETUP_ACTION.SKIP_LOGIN);
         }
 
-        private void HandleNotificationChanged(object sender, CompoundButton.CheckedChangeEventArgs e)
+        private void HandleNotificationClicked(object sender, EventArgs e)
         {
-            _SettingViewModel.IsNofitication = e.IsChecked;
+            _SettingViewModel.IsNofitication = !_SettingViewModel.IsNofitication;
+            UpdatePage();
         }
 
         private void HandleLanguageClicked(object sender, AdapterView.ItemClickEventArgs e)
