@@ -108,7 +108,7 @@ namespace GameTubePortable.Models
             }
         }
 
-        public void ShowLoading(LOADING_TYPE _Type, string _Label, MENU_ITEM _MenuItem = MENU_ITEM.NONE,
+        public void ShowLoading(LOADING_TYPE _Type, string _Label = "", MENU_ITEM _MenuItem = MENU_ITEM.NONE,
             bool _UpdateTextOnly = false, PAGE_TYPE _Page = PAGE_TYPE.NONE)
         {
             _LoadingType = _Type;

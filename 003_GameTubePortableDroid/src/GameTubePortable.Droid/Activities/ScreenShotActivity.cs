@@ -27,7 +27,7 @@ namespace GameTubePortable.Droid.Activities
                 _MainUri = _MainUriArray[_Index];
             }
 
-            SetContentView(Resource.Layout.screenshot_layout);
+            SetContentView(Resource.Layout.gameclip_layout);
             _Image_full = FindViewById<ImageView>(Resource.Id.image_thumbnail);
             _ImageButton = FindViewById<ImageButton>(Resource.Id.imagebutton_closeSingle);
             _ImageButton.Click += HandleBackClicked;

@@ -1655,6 +1655,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     protected override void OnCreate(Bundle savedInstanceState)
     {
         base.OnCreate(savedInstanceState);
+        MultipleLanguage.Initialize();
 
         DebugMessage.Instance.ToastMessage("Main_Activity_OnCreate", DebugLevel.Credit);
 
