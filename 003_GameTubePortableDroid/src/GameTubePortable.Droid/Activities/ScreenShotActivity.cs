@@ -31,6 +31,8 @@ namespace GameTubePortable.Droid.Activities
             _Image_full = FindViewById<ImageView>(Resource.Id.image_thumbnail);
             _ImageButton = FindViewById<ImageButton>(Resource.Id.imagebutton_closeSingle);
             _ImageButton.Click += HandleBackClicked;
+            FindViewById<View>(Resource.Id.videoView_view).Visibility = ViewStates.Gone;
+            FindViewById<View>(Resource.Id.progressbar_view).Visibility = ViewStates.Gone;
 
             if (_MainUri != "")
             {

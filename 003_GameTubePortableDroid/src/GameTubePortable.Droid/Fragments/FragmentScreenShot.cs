@@ -54,8 +54,7 @@ namespace GameTubePortable.Droid.Fragments
 
         protected override void HandleLoadingUpdated(LOADING_TYPE _Type, string _Label, MENU_ITEM _MenuItem, bool _UpdateTextOnly, PAGE_TYPE _Page)
         {
-            if ((_MenuItem == MENU_ITEM.IN_THE_CAPTURES || _MenuItem == MENU_ITEM.DVRHUB || _MenuItem == MENU_ITEM.MENU_MYPROFILE) &&
-                (_Page == PAGE_TYPE.IN_THE_CAPTURE_DVR || _Page == PAGE_TYPE.SCREENSHOT || _Page == PAGE_TYPE.MY_SCREENSHOT))
+            if (_MenuItem == MENU_ITEM.IN_THE_CAPTURES && _Page == PAGE_TYPE.IN_THE_CAPTURE_DVR)
             {
                 _LoadingVisualManager.HandleLoadingUpdated(_Type, _Label, _UpdateTextOnly: _UpdateTextOnly);
             }

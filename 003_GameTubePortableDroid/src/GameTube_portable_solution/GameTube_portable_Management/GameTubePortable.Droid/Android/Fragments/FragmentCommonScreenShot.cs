@@ -18,5 +18,14 @@ namespace GameTubePortable.Droid.Fragments
         {
             updateGameScreenshotByProfileData(_ImageList);
         }
+
+        protected override void HandleLoadingUpdated(LOADING_TYPE _Type, string _Label = "", MENU_ITEM _MenuItem = MENU_ITEM.NONE, bool _UpdateTextOnly = false, PAGE_TYPE _Page = PAGE_TYPE.NONE)
+        {
+            if ((_MenuItem == MENU_ITEM.COMMON_GAMECLIP || _MenuItem == MENU_ITEM.COMMON_GAMESCREENSHOT || _MenuItem == MENU_ITEM.COMMON_OTHERPERSON_GAMECLIP)
+                && _Page == PAGE_TYPE.SCREEN_SHOT)
+            {
+                _LoadingVisualManager.HandleLoadingUpdated(_Type, _Label, _UpdateTextOnly);
+            }
+        }
     }
 }
