@@ -12,7 +12,8 @@ namespace GameTube.Tests
             using (AppSession tApp = new AppSession())
             {
                 Assert.Contains("START: MainActivity", tApp.Output.ToString());
-                string tScreen = tApp.DumpUntil("toolbar_title \"Account\"");
+                tApp.DumpUntil("toolbar_title \"Account\"");
+                string tScreen = tApp.Run("wait 1", "dump");
                 Assert.Contains("Button setup_apply_button", tScreen);
                 Assert.Contains("TextView toolbar_title \"Account\"", tScreen);
                 Assert.DoesNotContain("mediaviewpager", tScreen);
