@@ -832,7 +832,9 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     }
     void HandleFilterSelected(object sender, EventArgs e)
     {
-        if (_PageManager.GetCurrentMenuItem() == MENU_ITEM.GAMERTAG_SETUP)
+        if (_PageManager.GetCurrentMenuItem() == MENU_ITEM.GAMERTAG_SETUP ||
+            _PageManager.GetCurrentMenuItem() == MENU_ITEM.MY_CHOICES_FROM_GAMEINFO ||
+            _PageManager.GetCurrentMenuItem() == MENU_ITEM.MY_CHOICES_FROM_GAMEDISCOUNT)
         {
             if (_FriendFilterType == FilterType.TYPE_FRIEND_ONLY)
             {
