@@ -705,7 +705,10 @@ namespace GameTubePortable.XboxLive
                 }
             }
 
-            _Gameclip_Network_Status = NETWORK_STATUS.NO_SERVER;
+            if (_Gameclip_Network_Status == NETWORK_STATUS.NO_ERROR)
+            {
+                _Gameclip_Network_Status = NETWORK_STATUS.NO_SERVER;
+            }
 
             return _MediaDataStubList;
 
@@ -859,7 +862,10 @@ namespace GameTubePortable.XboxLive
                 }
             }  
 
-            _Screenshot_Network_Status = NETWORK_STATUS.NO_SERVER;
+            if (_Screenshot_Network_Status == NETWORK_STATUS.NO_ERROR)
+            {
+                _Screenshot_Network_Status = NETWORK_STATUS.NO_SERVER;
+            }
 
             return _MediaDataStubList;
 

@@ -49,6 +49,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     NavigationView _NavigationView = null;
 
     const int _ProfilePagePosition = 3;
+    const int _MediaProfilePagePosition = 2;
     const string DEFAULT_INSTALL_KEY = "FirstTimeRunAPP";
     Intent _PostIntent = null;
 
@@ -969,7 +970,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     {
         if (_MediaViewPager != null)
         {
-            _MediaViewPager.SetCurrentItem(_ProfilePagePosition, true);
+            _MediaViewPager.SetCurrentItem(_MediaProfilePagePosition, true);
         }
         else
         {
@@ -2546,7 +2547,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
             TurnFriendExitButtonOn(false);
             TurnStoreButtonOn(false);
 
-            if (_MediaViewPager.CurrentItem == _ProfilePagePosition)
+            if (_MediaViewPager.CurrentItem == _MediaProfilePagePosition)
             {
                 TurnToolBarButtonOn(false);
             }
