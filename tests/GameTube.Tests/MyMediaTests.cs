@@ -1,0 +1,52 @@
+using System;
+using System.Threading;
+using Xunit;
+
+namespace GameTube.Tests
+{
+    // Job E: a gamertag on the login page opens My media with every page of the clips; an unknown one stays there.
+    [Collection("App")]
+    public class MyMediaTests : IClassFixture<ServerFixture>
+    {
+        [Fact]
+        public void GamertagOpensMyMediaWithAllClipPages()
+        {
+            using (AppSession tApp = new AppSession())
+            {
+                ApplyGamertag(tApp, "RocketTiger");
+                string tScreen = tApp.DumpUntil("list_entry_header \"2024/05/22\"");
+                Assert.Contains("TextView toolbar_title \"RocketTiger\"", tScreen);
+                Assert.Contains("ImageViewAsync toolbarGamericon http", tScreen);
+                Assert.Contains("TextView list_entry_title \"Skyline Racers\"", tScreen);
+                Assert.Contains("TextView list_entry_title \"Pirate Tides\"", tScreen);
+                Assert.Contains("TextView list_entry_header \"2024/05/22\"", tScreen);
+            }
+        }
+
+        [Fact]
+        public void UnknownGamertagStaysOnTheLoginPage()
+        {
+            using (AppSession tApp = new AppSession())
+            {
+                ApplyGamertag(tApp, "NoSuchGamer");
+                string tScreen = tApp.DumpUntil("Invalid gamer tag");
+                Assert.Contains("TextView setup_info_text \"Invalid gamer tag\"", tScreen);
+                Assert.Contains("TextView toolbar_title \"Account\"", tScreen);
+                Assert.DoesNotContain("mediaviewpager", tScreen);
+            }
+        }
+
+        // Types the gamertag once the start-up frame switch has left the login page alone on screen.
+        private static void ApplyGamertag(AppSession inApp, string inGamertag)
+        {
+            string tScreen = inApp.DumpUntil("setup_apply_button");
+            DateTime tEnd = DateTime.Now.AddSeconds(20);
+            while ((tScreen.Contains("ViewPager") || !tScreen.Contains("setup_apply_button")) && DateTime.Now < tEnd)
+            {
+                Thread.Sleep(200);
+                tScreen = inApp.Run("dump");
+            }
+            inApp.Run("type setup_gamertag_text " + inGamertag, "tap setup_apply_button");
+        }
+    }
+}
