@@ -49,6 +49,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     NavigationView _NavigationView = null;
 
     const int _ProfilePagePosition = 3;
+    const int _MediaProfilePagePosition = 2;
     const string DEFAULT_INSTALL_KEY = "FirstTimeRunAPP";
     Intent _PostIntent = null;
 
@@ -971,7 +972,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     {
         if (_MediaViewPager != null)
         {
-            _MediaViewPager.SetCurrentItem(_ProfilePagePosition, true);
+            _MediaViewPager.SetCurrentItem(_MediaProfilePagePosition, true);
         }
         else
         {
@@ -2548,7 +2549,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
             TurnFriendExitButtonOn(false);
             TurnStoreButtonOn(false);
 
-            if (_MediaViewPager.CurrentItem == _ProfilePagePosition)
+            if (_MediaViewPager.CurrentItem == _MediaProfilePagePosition)
             {
                 TurnToolBarButtonOn(false);
             }
