@@ -1,7 +1,8 @@
 // Stand-in: replacement for the DVR Hub web service, the Xbox Live screenshot metadata service and sign-in (see ../../README.md).
 //
 // Start: dotnet run --project stubs/DvrHubServer -- --urls http://127.0.0.1:5080 [--SignIn <gamertag>]
-// Answers come from data/*.json; "{host}" in the data becomes this server's address, and media/* serves data/media.
+// Answers come from data/*.json; "{host}" in the data becomes this server's address, "{today}" today's date, and
+// media/* serves data/media.
 //   MainLiveServer/status.php?gamertag=G                 the profile of G; an unknown G gets one whose Gamertag is ""
 //   MainLiveServer/getGameDVR.php, getScreenshots.php    ?xuid=X or ?gamertag=G, &token=T: one page of X's items; the
 //                                                        first item's state is the next page's token, "" on the last page
@@ -198,7 +199,7 @@ namespace DvrHubServer
 
         private static JsonNode Load(HttpContext inContext, String inFile)
         {
-            return JsonNode.Parse(File.ReadAllText(Path.Combine(_DataFolder, inFile)).Replace("{host}", Host(inContext)));
+            return JsonNode.Parse(File.ReadAllText(Path.Combine(_DataFolder, inFile)).Replace("{host}", Host(inContext)).Replace("{today}", DateTime.Today.ToString("yyyy-MM-dd")));
         }
 
         private static String Host(HttpContext inContext) => inContext.Request.Scheme + "://" + inContext.Request.Host;

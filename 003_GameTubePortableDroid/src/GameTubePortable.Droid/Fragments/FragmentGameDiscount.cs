@@ -169,8 +169,8 @@ namespace GameTubePortable.Droid.Fragments
 				default:
 					{
 						_GameDiscountViewModel.CleanList();
-						GetSortedGameDiscount();
 						_LoadingAnimation.ShowLoading(LOADING_TYPE.LOADING_LIST_GENRE_ALL_LIST, "Loading Done", MENU_ITEM.BUTTON_DISCOUNT, false, _GameDiscountViewModel.GetPageType());
+						GetSortedGameDiscount();
 					}
 					break;
 			}
@@ -559,7 +559,7 @@ namespace GameTubePortable.Droid.Fragments
 
         public void ClearListOnScreen()
         {
-			Application.SynchronizationContext.Post(_ =>
+			Application.SynchronizationContext.Send(_ =>
 			{
 				Clear();
 				RefreshList();
