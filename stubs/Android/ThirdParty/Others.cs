@@ -110,8 +110,8 @@ namespace Android.BillingClient.Api
             }
         }
 
-        // The user is shown the purchase and leaves it unpaid.
-        public BillingResponseCode LaunchBillingFlow(Activity activity, string productId) => BillingResponseCode.UserCanceled;
+        // The user is shown the purchase and leaves it unpaid; a product the account already owns comes back paid.
+        public BillingResponseCode LaunchBillingFlow(Activity activity, string productId) => IsPurchased(productId) ? BillingResponseCode.Ok : BillingResponseCode.UserCanceled;
 
         // For tests only: the phone's account owns the product.
         public static void SetPurchasedForTest(string productId)

@@ -2735,6 +2735,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     void ClearAndRefreshPage()
     {
         var _CurrentMenuItem = _PageManager.GetCurrentMenuItem();
+        ClearPage(_CurrentMenuItem);
 
         if(_CurrentMenuItem == MENU_ITEM.IN_THE_CAPTURES)
         {

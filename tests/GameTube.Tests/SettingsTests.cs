@@ -1,0 +1,47 @@
+using Android.BillingClient.Api;
+using Xunit;
+
+namespace GameTube.Tests
+{
+    // Drawer "Setup" and "Remove Ads": the chosen language relabels the drawer; the ads stay until the product is paid.
+    [Collection("App")]
+    public class SettingsTests : IClassFixture<ServerFixture>
+    {
+        [Fact]
+        public void LanguageChangeRelabelsTheMenu()
+        {
+            using (AppSession tApp = new AppSession())
+            {
+                tApp.DumpUntil("setup_apply_button");
+                tApp.Run("wait 1", "tap home", "menu nav_settings");
+                tApp.DumpUntil("setup_language_list");
+                tApp.Run("item setup_language_list 4", "wait 1", "tap home");
+                string tScreen = tApp.DumpUntil("\"Sistema\"");
+                Assert.Contains("MenuItem nav_settings \"Sistema\"", tScreen);
+                Assert.Contains("MenuItem nav_mymedia \"Tablero\"", tScreen);
+                Assert.Contains("MenuItem nav_removead \"Eliminar anuncio\"", tScreen);
+            }
+        }
+
+        [Fact]
+        public void RemoveAdsStaysUnpaidUntilPaid()
+        {
+            using (AppSession tApp = new AppSession())
+            {
+                tApp.DumpUntil("setup_apply_button");
+                tApp.Run("wait 1", "type setup_gamertag_text RocketTiger", "tap setup_apply_button");
+                tApp.DumpUntil("list_entry_Advert");
+                tApp.Run("tap home", "menu nav_removead", "wait 2", "tap home");
+                string tScreen = tApp.DumpUntil("Skyline Racers");
+                Assert.Contains("MenuItem nav_removead", tScreen);
+                Assert.Contains("list_entry_Advert", tScreen);
+
+                BillingClient.SetPurchasedForTest("remove_ads");
+                tApp.Run("menu nav_removead", "wait 2", "tap home");
+                tScreen = tApp.DumpUntil("Skyline Racers");
+                Assert.DoesNotContain("MenuItem nav_removead", tScreen);
+                Assert.DoesNotContain("list_entry_Advert", tScreen);
+            }
+        }
+    }
+}
