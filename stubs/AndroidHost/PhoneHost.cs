@@ -132,7 +132,7 @@ namespace AndroidHost
                 case "item":
                     ListView tList = Visible<ListView>(tTop, words[1]);
                     int tPosition = int.Parse(words[2]);
-                    tList.PerformItemClick(tList.GetChildAt(tPosition), tPosition, tPosition);
+                    tList.PerformItemClick(tList.GetChildAt(tPosition) ?? throw new CommandException("no row " + tPosition + " in " + words[1]), tPosition, tPosition);
                     break;
                 case "swipe":
                     Visible<SwipeRefreshLayout>(tTop, words[1]).Pull();
@@ -187,9 +187,10 @@ namespace AndroidHost
             {
                 output.Append(' ').Append(tName);
             }
-            if (view is TextView)
+            if (view is TextView tText)
             {
                 output.Append(" \"").Append(view.Content).Append('"').Append(view is CompoundButton tButton && tButton.Checked ? " checked" : "");
+                output.Append(tText.Text == "" && !string.IsNullOrEmpty(tText.Hint) ? " hint \"" + tText.Hint + "\"" : "");
             }
             else if (!string.IsNullOrEmpty(view.Content))
             {

@@ -71,6 +71,9 @@ namespace AndroidX.ViewPager.Widget
 
         public int CurrentItem { get; private set; }
 
+        // The title strip over the pages.
+        internal override string Content => _Adapter == null ? null : string.Join(" | ", Enumerable.Range(0, _Adapter.Count).Select(i => _Adapter.GetPageTitleFormatted(i)));
+
         public int OffscreenPageLimit { get; set; } = 1;
 
         public void AddOnPageChangeListener(IOnPageChangeListener listener)

@@ -59,6 +59,7 @@ namespace GameTubePortable.Droid.Fragments
         private Button _SigninButton = null;
         private Button _LaterButton = null;
         private WebView _WebView = null;
+        private TextView _LanguageTitle = null;
         private ListView _LanguageList = null;
         private Switch _NotificationSwitch = null;
 
@@ -78,6 +79,7 @@ namespace GameTubePortable.Droid.Fragments
             _SigninButton = _View.FindViewById<Button>(Resource.Id.setup_signin_button);
             _LaterButton = _View.FindViewById<Button>(Resource.Id.setup_skip_button);
             _WebView = _View.FindViewById<WebView>(Resource.Id.setup_webview);
+            _LanguageTitle = _View.FindViewById<TextView>(Resource.Id.setup_language_title);
             _LanguageList = _View.FindViewById<ListView>(Resource.Id.setup_language_list);
             _NotificationSwitch = _View.FindViewById<Switch>(Resource.Id.setup_notification_switch);
 
@@ -344,6 +346,7 @@ namespace GameTubePortable.Droid.Fragments
                 _ApplyButton.Text = Text(DESCRIPTION_CONTENT.LOGIN_TEXT_APPLY);
                 _SigninButton.Text = Text(_Authorized ? DESCRIPTION_CONTENT.LOGOUT : DESCRIPTION_CONTENT.SETUP_GAMERTAG_LOGIN);
                 _LaterButton.Text = Text(DESCRIPTION_CONTENT.LOGIN_DO_IT_LATER);
+                _LanguageTitle.Text = Text(DESCRIPTION_CONTENT.SETUP_LANGUAGE);
                 _NotificationSwitch.Text = Text(DESCRIPTION_CONTENT.SETUP_NOTIFICATION_TITLE);
                 _NotificationSwitch.Checked = _SettingViewModel.IsNofitication;
             }, null);

@@ -163,6 +163,7 @@ namespace GameTubePortable.Droid
             public const int setup_gamertag_text = 0x7f0a0078;
             public const int setup_info_text = 0x7f0a0079;
             public const int setup_language_list = 0x7f0a007a;
+            public const int setup_language_title = 0x7f0a00aa;
             public const int setup_layout = 0x7f0a007b;
             public const int setup_login_page = 0x7f0a007c;
             public const int setup_notification_switch = 0x7f0a007d;
