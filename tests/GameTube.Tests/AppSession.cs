@@ -45,6 +45,13 @@ namespace GameTube.Tests
             return tScreen;
         }
 
+        // Ends the app and starts it again on the same phone.
+        public void Restart()
+        {
+            Run("quit");
+            Output.Append(_Host.Start());
+        }
+
         public void Dispose()
         {
             _Host.Dispose();

@@ -170,6 +170,7 @@ namespace GameTubePortable.Droid.Fragments
         private void RefreshAuthorization()
         {
             bool _Success = Authorize("grant_type=refresh_token&refresh_token=" + Uri.EscapeDataString(AppSettings.RefreshToken)) != null;
+            _Message = _Success ? _Message : Text(DESCRIPTION_CONTENT.CONTENT_78);
             NotifySetupAction(_Success ? SETUP_ACTION.REFRESH_TOKEN_SUCCESS : SETUP_ACTION.REFRESH_TOKEN_FAIL);
         }
 

@@ -41,7 +41,7 @@ namespace GameTubePortable.Droid.Classes
             var _Client = new OverrideWebClient(this);            
             inWebView.Visibility = ViewStates.Gone;
             inWebView.SetWebViewClient(_Client);
-            inWebView.LoadUrl("https://login.microsoftonline.com/consumer/oauth2/v2.0/logout");
+            inWebView.LoadUrl(utilityWebServiceApi.XboxLiveApi.UseServerSetting("https://login.microsoftonline.com/consumer/oauth2/v2.0/logout"));
         }
 
         public void SigninXBOXLive(WebView inWebView)
@@ -54,7 +54,7 @@ namespace GameTubePortable.Droid.Classes
 
             var _Client = new OverrideWebClient(this);
             inWebView.SetWebViewClient(_Client);            
-            inWebView.LoadUrl("https://login.live.com/oauth20_authorize.srf?client_id=YOUR_CLIENT_ID&response_type=code&redirect_uri=https://login.live.com/oauth20_desktop.srf&scope=Xboxlive.signin+Xboxlive.offline_access");
+            inWebView.LoadUrl(utilityWebServiceApi.XboxLiveApi.UseServerSetting("https://login.live.com/oauth20_authorize.srf?client_id=YOUR_CLIENT_ID&response_type=code&redirect_uri=https://login.live.com/oauth20_desktop.srf&scope=Xboxlive.signin+Xboxlive.offline_access"));
         }
 
         public void CancelLogin(WebView inWebView)
@@ -109,7 +109,7 @@ namespace GameTubePortable.Droid.Classes
 
                 if (XBOXLIVE_ACTION_STATE.SIGN_IN == this._XBOXLiveAuthorization.gAction_State)
                 {
-                    string _SuccessToken = "https://login.live.com/oauth20_desktop.srf?code=";
+                    string _SuccessToken = utilityWebServiceApi.XboxLiveApi.UseServerSetting("https://login.live.com/oauth20_desktop.srf?code=");
 
                     if (url.Contains(_SuccessToken))
                     {
