@@ -804,7 +804,8 @@ namespace GameTubePortable.Droid.Fragments
             }
 
             if (_MediaType == MEDIA_TYPE.MY_GAMECLIP ||
-                _MediaType == MEDIA_TYPE.GAME_RECEMT_GAMECLIP)
+                _MediaType == MEDIA_TYPE.GAME_RECEMT_GAMECLIP ||
+                _MediaType == MEDIA_TYPE.COMMON_GAMECLIP)
             {
                 _FragmentProfile.NotifyGameclipUpdate(_MediaViewModel._MediaDataListFromXBOXLive.Count);
             }

@@ -346,7 +346,7 @@ namespace GameTubePortable.Droid.Fragments
 
 		public void ClearListOnScreen()
 		{
-			Android.App.Application.SynchronizationContext.Post(_ =>
+			Android.App.Application.SynchronizationContext.Send(_ =>
 			{
 				Clear();
 				RefreshList();
