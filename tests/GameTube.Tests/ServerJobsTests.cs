@@ -136,7 +136,7 @@ namespace GameTube.Tests
             {
                 (FilterType.GAMEINFO_POPULAR, new[] { "Deep Orbit", "Pirate Tides", "Skyline Racers" }),
                 (FilterType.GAMEINFO_RELEASE, new[] { "Block World", "Iron Legion", "Night Runner" }),
-                (FilterType.GAMEINFO_GAMEPASS, new[] { "Block World", "Iron Legion", "Skyline Racers" }),
+                (FilterType.GAMEINFO_GAMEPASS, new[] { "Block World", "Iron Legion", "Skyline Racers", "Star Garden" }),
             })
             {
                 GameInfoViewModel tGames = new GameInfoViewModel(tTab.Type);
