@@ -11,6 +11,7 @@ namespace GameTube.Tests
         private static void ShowMyMedia(AppSession inApp)
         {
             inApp.DumpUntil("setup_apply_button");
+            DumpUntilGone(inApp, "ViewPager"); // the start-up frame switch leaves the login page alone first
             inApp.Run("type setup_gamertag_text RocketTiger", "tap setup_apply_button");
             inApp.DumpUntil("list_entry_title \"Pirate Tides\"");
         }
@@ -47,7 +48,9 @@ namespace GameTube.Tests
                 tScreen = tApp.DumpUntil("\"Skyline Racers\"");
                 Assert.Contains("EditText toolbarSearchText \"\"", tScreen);
 
-                tApp.Run("type toolbarSearchText pirate", "tap toolbarSearchBack");
+                tApp.Run("type toolbarSearchText pirate");
+                DumpUntilGone(tApp, "\"Skyline Racers\"");
+                tApp.Run("tap toolbarSearchBack");
                 tScreen = tApp.DumpUntil("\"Skyline Racers\"");
                 Assert.DoesNotContain("toolbarSearchText", tScreen);
                 Assert.Contains("toolbar_title \"RocketTiger\"", tScreen);
