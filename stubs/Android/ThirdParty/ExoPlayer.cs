@@ -220,7 +220,7 @@ namespace Com.Google.Android.Exoplayer2.Util
 
 namespace Com.Google.Android.Exoplayer2.UI
 {
-    // Shows the media its player plays.
+    // Shows the playlist of its player, the media playing first.
     public class PlayerView : global::Android.Widget.FrameLayout
     {
         public PlayerView(Context context) : base(context)
@@ -229,6 +229,6 @@ namespace Com.Google.Android.Exoplayer2.UI
 
         public IPlayer Player { get; set; }
 
-        internal override string Content => (Player as SimpleExoPlayer)?.Playlist.FirstOrDefault()?.ToString();
+        internal override string Content => Player is SimpleExoPlayer tPlayer ? string.Join<global::Android.Net.Uri>(" ", tPlayer.Playlist) : null;
     }
 }
