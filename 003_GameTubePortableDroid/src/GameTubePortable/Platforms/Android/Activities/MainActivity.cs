@@ -980,7 +980,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     {
         if (_CommonMediaViewPager != null)
         {
-            _CommonMediaViewPager.SetCurrentItem(_ProfilePagePosition, true);
+            _CommonMediaViewPager.SetCurrentItem(0, true);
         }
         else
         {
@@ -1042,6 +1042,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
             ResetSearchBar();
             _SettingViewModel.IsFriendMode = false;
             _ShowFriendPage = false;
+            _FriendProfileViewModel.ClearCacheDate();
             ListItemClicked(MENU_ITEM.GAMERTAG_SETUP_FROM_GAMEINFO);
         }
         else if(_SettingViewModel.IsGameInfoMode == true)
