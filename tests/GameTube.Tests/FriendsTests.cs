@@ -9,8 +9,7 @@ namespace GameTube.Tests
     {
         private static void OpenFriendList(AppSession inApp)
         {
-            inApp.DumpUntil("setup_gamertag_text");
-            inApp.Run("wait 1", "type setup_gamertag_text RocketTiger", "tap setup_apply_button");
+            inApp.ApplyGamertag("RocketTiger");
             inApp.DumpUntil("list_entry_title \"Pirate Tides\"");
             inApp.Run("wait 1", "menu nav_friends");
         }

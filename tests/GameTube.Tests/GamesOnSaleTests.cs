@@ -11,8 +11,6 @@ namespace GameTube.Tests
         {
             using (AppSession tApp = new AppSession())
             {
-                tApp.DumpUntil("toolbar_title \"Account\"");
-                tApp.Run("wait 1"); // the start's own switch to the login page ends first
                 ChooseLanguage(tApp, "10", "menu nav_gamediscount");
                 Assert.Contains("txtLayout_LoadingText \"Das herunterladen der Daten von Xbox Live ist Gescheitert.\"", tApp.DumpUntil("Gescheitert"));
 
@@ -45,8 +43,6 @@ namespace GameTube.Tests
         {
             using (AppSession tApp = new AppSession())
             {
-                tApp.DumpUntil("toolbar_title \"Account\"");
-                tApp.Run("wait 1");
                 ChooseLanguage(tApp, "1", "menu nav_help");
                 tApp.DumpUntil("setup_skip_button");
                 tApp.Run("tap setup_skip_button");

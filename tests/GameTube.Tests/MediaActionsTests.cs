@@ -18,11 +18,10 @@ namespace GameTube.Tests
             _Server = inServer;
         }
 
-        // Sets the gamertag once the login page is alone on screen, and waits for the last of the clips.
+        // Sets the gamertag and waits for the last of the clips.
         private static void ShowMyMedia(AppSession inApp)
         {
-            SpinWait.SpinUntil(() => inApp.Run("dump") is string tScreen && tScreen.Contains("setup_apply_button") && !tScreen.Contains("ViewPager"), 20000);
-            inApp.Run("type setup_gamertag_text RocketTiger", "tap setup_apply_button");
+            inApp.ApplyGamertag("RocketTiger");
             inApp.DumpUntil("\"2024/05/22\"");
         }
 

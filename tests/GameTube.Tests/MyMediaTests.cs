@@ -1,5 +1,3 @@
-using System;
-using System.Threading;
 using Xunit;
 
 namespace GameTube.Tests
@@ -13,7 +11,7 @@ namespace GameTube.Tests
         {
             using (AppSession tApp = new AppSession())
             {
-                ApplyGamertag(tApp, "RocketTiger");
+                tApp.ApplyGamertag("RocketTiger");
                 string tScreen = tApp.DumpUntil("list_entry_header \"2024/05/22\"");
                 Assert.Contains("TextView toolbar_title \"RocketTiger\"", tScreen);
                 Assert.Contains("ImageViewAsync toolbarGamericon http", tScreen);
@@ -28,25 +26,12 @@ namespace GameTube.Tests
         {
             using (AppSession tApp = new AppSession())
             {
-                ApplyGamertag(tApp, "NoSuchGamer");
+                tApp.ApplyGamertag("NoSuchGamer");
                 string tScreen = tApp.DumpUntil("Invalid gamer tag");
                 Assert.Contains("TextView setup_info_text \"Invalid gamer tag\"", tScreen);
                 Assert.Contains("TextView toolbar_title \"Account\"", tScreen);
                 Assert.DoesNotContain("mediaviewpager", tScreen);
             }
-        }
-
-        // Types the gamertag once the start-up frame switch has left the login page alone on screen.
-        private static void ApplyGamertag(AppSession inApp, string inGamertag)
-        {
-            string tScreen = inApp.DumpUntil("setup_apply_button");
-            DateTime tEnd = DateTime.Now.AddSeconds(20);
-            while ((tScreen.Contains("ViewPager") || !tScreen.Contains("setup_apply_button")) && DateTime.Now < tEnd)
-            {
-                Thread.Sleep(200);
-                tScreen = inApp.Run("dump");
-            }
-            inApp.Run("type setup_gamertag_text " + inGamertag, "tap setup_apply_button");
         }
     }
 }

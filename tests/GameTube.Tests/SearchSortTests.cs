@@ -1,5 +1,3 @@
-using System;
-using System.Threading;
 using Xunit;
 
 namespace GameTube.Tests
@@ -10,23 +8,8 @@ namespace GameTube.Tests
     {
         private static void ShowMyMedia(AppSession inApp)
         {
-            inApp.DumpUntil("setup_apply_button");
-            DumpUntilGone(inApp, "ViewPager"); // the start-up frame switch leaves the login page alone first
-            inApp.Run("type setup_gamertag_text RocketTiger", "tap setup_apply_button");
+            inApp.ApplyGamertag("RocketTiger");
             inApp.DumpUntil("list_entry_title \"Pirate Tides\"");
-        }
-
-        // Dumps the screen until the text is gone, for up to 20 seconds; gives back the last screen.
-        private static string DumpUntilGone(AppSession inApp, string inText)
-        {
-            string tScreen = inApp.Run("dump");
-            DateTime tEnd = DateTime.Now.AddSeconds(20);
-            while (tScreen.Contains(inText) && DateTime.Now < tEnd)
-            {
-                Thread.Sleep(200);
-                tScreen = inApp.Run("dump");
-            }
-            return tScreen;
         }
 
         [Fact]
@@ -36,12 +19,12 @@ namespace GameTube.Tests
             {
                 ShowMyMedia(tApp);
                 tApp.Run("tap toolbarSearch", "type toolbarSearchText deep");
-                string tScreen = DumpUntilGone(tApp, "\"Skyline Racers\"");
+                string tScreen = tApp.DumpUntilGone("\"Skyline Racers\"");
                 Assert.Contains("list_entry_title \"Deep Orbit\"", tScreen);
                 Assert.DoesNotContain("\"Pirate Tides\"", tScreen);
 
                 tApp.Run("type toolbarSearchText zzz");
-                tScreen = DumpUntilGone(tApp, "\"Deep Orbit\"");
+                tScreen = tApp.DumpUntilGone("\"Deep Orbit\"");
                 Assert.DoesNotContain("list_entry_title", tScreen);
 
                 tApp.Run("tap toolbarSearchClear");
@@ -49,7 +32,7 @@ namespace GameTube.Tests
                 Assert.Contains("EditText toolbarSearchText \"\"", tScreen);
 
                 tApp.Run("type toolbarSearchText pirate");
-                DumpUntilGone(tApp, "\"Skyline Racers\"");
+                tApp.DumpUntilGone("\"Skyline Racers\"");
                 tApp.Run("tap toolbarSearchBack");
                 tScreen = tApp.DumpUntil("\"Skyline Racers\"");
                 Assert.DoesNotContain("toolbarSearchText", tScreen);

@@ -12,8 +12,7 @@ namespace GameTube.Tests
         {
             using (AppSession tApp = new AppSession())
             {
-                tApp.DumpUntil("setup_apply_button");
-                tApp.Run("wait 1", "tap home", "menu nav_settings");
+                tApp.Run("tap home", "menu nav_settings");
                 tApp.DumpUntil("setup_language_list");
                 tApp.Run("item setup_language_list 4", "wait 1", "tap home");
                 string tScreen = tApp.DumpUntil("\"Sistema\"");
@@ -28,8 +27,7 @@ namespace GameTube.Tests
         {
             using (AppSession tApp = new AppSession())
             {
-                tApp.DumpUntil("setup_apply_button");
-                tApp.Run("wait 1", "type setup_gamertag_text RocketTiger", "tap setup_apply_button");
+                tApp.ApplyGamertag("RocketTiger");
                 tApp.DumpUntil("list_entry_Advert");
                 tApp.Run("tap home", "menu nav_removead", "wait 2", "tap home");
                 string tScreen = tApp.DumpUntil("Skyline Racers");

@@ -12,8 +12,7 @@ namespace GameTube.Tests
             using (AppSession tApp = new AppSession())
             {
                 Assert.Contains("START: MainActivity", tApp.Output.ToString());
-                tApp.DumpUntil("toolbar_title \"Account\"");
-                string tScreen = tApp.Run("wait 1", "dump");
+                string tScreen = tApp.DumpUntil("toolbar_title \"Account\"");
                 Assert.Contains("Button setup_apply_button", tScreen);
                 Assert.Contains("TextView toolbar_title \"Account\"", tScreen);
                 Assert.DoesNotContain("mediaviewpager", tScreen);
