@@ -63,7 +63,7 @@ namespace GameTube.Tests
                 Assert.True(Shows(tApp, "TOAST: Adding file to download queue"));
                 string tFile = Path.Combine(Android.Stub.Phone.DataFolder, "Pictures", "DVRXBOX", "Screenshots", "shot-rt-01.png");
                 byte[] tServerBytes = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "data", "media", "shot.png"));
-                Assert.True(SpinWait.SpinUntil(() => File.Exists(tFile) && File.ReadAllBytes(tFile).SequenceEqual(tServerBytes), 10000));
+                Assert.True(SpinWait.SpinUntil(() => { try { return File.ReadAllBytes(tFile).SequenceEqual(tServerBytes); } catch (IOException) { return false; } }, 10000)); // still being written
                 string tScreen = tApp.Run("dump");
                 Assert.Equal(1, Regex.Matches(tScreen, "list_button_DownloadButton @drawable/button_Clip_Downloaded").Count);
                 Assert.Contains("list_button_DownloadButton @drawable/button_Clip_DownloadStored", tScreen);
