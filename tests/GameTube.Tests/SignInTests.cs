@@ -34,7 +34,7 @@ namespace GameTube.Tests
                 SignIn(tApp);
                 string tRefreshToken = AppSettings.RefreshToken;
                 AppSettings.TokenRefreshExpire = DateTime.Now.AddMinutes(-1);
-                Reopen(tApp);
+                tApp.Restart();
                 string tScreen = tApp.DumpUntil("list_entry_title");
                 Assert.Contains("TextView toolbar_title \"RocketTiger\"", tScreen);
                 Assert.NotEqual(tRefreshToken, AppSettings.RefreshToken);
@@ -50,7 +50,7 @@ namespace GameTube.Tests
                 SignIn(tApp);
                 AppSettings.RefreshToken = "refused";
                 AppSettings.TokenRefreshExpire = DateTime.Now.AddMinutes(-1);
-                Reopen(tApp);
+                tApp.Restart();
                 string tScreen = tApp.DumpUntil("Refresh Authorization Failed");
                 Assert.Contains("TextView setup_info_text \"Refresh Authorization Failed\"", tScreen);
                 Assert.Contains("LinearLayout setup_login_page", tScreen);
@@ -62,14 +62,6 @@ namespace GameTube.Tests
         {
             inApp.Run("tap setup_signin_button");
             inApp.DumpUntil("list_entry_title");
-        }
-
-        // Leaves from the Account page and opens the app again: in one process PageManager keeps the last page,
-        // and My media, left open, would not load again.
-        private static void Reopen(AppSession inApp)
-        {
-            inApp.Run("menu nav_help");
-            inApp.Restart();
         }
     }
 }

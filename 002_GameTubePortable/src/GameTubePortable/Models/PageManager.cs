@@ -29,6 +29,13 @@ namespace GameTubePortable.Models
         {
         }
 
+        // A new MainActivity starts with no current page, though the process (and this singleton) lives on.
+        public void Reset()
+        {
+            _CurrentMenuItem = MENU_ITEM.NONE;
+            _CurrentPage.Clear();
+        }
+
         public MENU_ITEM GetCurrentMenuItem()
         {
             return _CurrentMenuItem;

@@ -1653,6 +1653,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         FinalizeToolbar();
         FinalizeNavigation();
         _FragmentLifeCycleManager = null;
+        _PageManager.Reset();
         _PageManager = null;
     }
 
