@@ -29,7 +29,7 @@ namespace GameTube.Tests
     }
 
     [Collection("App")]
-    public class CoreRulesTests
+    public class CoreRulesTests : IClassFixture<ServerFixture>
     {
         static string FreshPhone()
         {

@@ -4,7 +4,8 @@ using Microsoft.AspNetCore.Builder;
 
 namespace GameTube.Tests
 {
-    // Runs the DVR Hub replacement on a free loopback port and points the app at it through GAMETUBE_SERVER.
+    // Runs the DVR Hub replacement on a free loopback port and points the app at it through GAMETUBE_SERVER. The
+    // setting stays on this machine after the server stops, so no late request reaches the addresses the code names.
     public class ServerFixture : IDisposable
     {
         public WebApplication Server { get; } = DvrHubServer.Server.Start("http://127.0.0.1:0");
@@ -18,7 +19,6 @@ namespace GameTube.Tests
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("GAMETUBE_SERVER", null);
             Server.StopAsync().Wait();
         }
     }
