@@ -18,7 +18,8 @@ namespace GameTube.Tests
                 Assert.Contains("list_original_price \"HK$468.00\"", tApp.DumpUntil("\"Pirate Tides\""));
 
                 ChooseLanguage(tApp, "1", "menu nav_gamediscount");
-                string tGames = tApp.DumpUntil("\"Skyline Racers\"");
+                tApp.DumpUntil("\"Skyline Racers\"");
+                string tGames = tApp.DumpUntil("list_entry_thumbimg http://127.0.0.1");
                 Assert.Contains("list_entry_header \"Advertisement\"", tGames);
                 Assert.Contains("list_entry_thumbimg http://127.0.0.1", tGames);
                 Assert.Contains("list_original_price \"$59.99\"", tGames);
