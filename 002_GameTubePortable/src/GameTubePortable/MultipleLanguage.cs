@@ -14,7 +14,7 @@ namespace GameTubePortable
         {
             if(_LanguageTable.Count > 0)
             {
-                _LanguageTable = new Dictionary<int, string[]>();
+                return;
             }
 
             string[] trad_ChineseSharing = { "Screenshot", "遊戲截圖", "游戏截图", "Captura de pantalla", "Screenshot", "Скриншот", "Скріншот", "Capturas de Tela", "Capture d'écran", "Screenshot" };

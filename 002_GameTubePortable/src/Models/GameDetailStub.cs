@@ -29,6 +29,7 @@ namespace GameTubePortable.Models
             RatingDescription = "";
             RatingImage = "";
             Error = "";
+            Image = new string[0];
             Result = true;
             ConnectStatus = 0;
         }

@@ -14,7 +14,6 @@ namespace GameTubePortable.ViewModels
             TOKEN_REFRESH_FAIL
         }
 
-        private const int _DataRefreshSeconds = 3600;
         private static readonly object Mutex = new object();
         private static BootManagerViewModel _Instance = null;
 
@@ -54,7 +53,7 @@ namespace GameTubePortable.ViewModels
 
         public bool NeedToRefreshData()
         {
-            return DateTime.Now.Subtract(_SettingViewModel.RefreshTime).TotalSeconds > _DataRefreshSeconds;
+            return DateTime.Now.Subtract(_SettingViewModel.RefreshTime).TotalSeconds > GameTubeConfiguration.REFRESH_MEDIADATA_DURATION;
         }
 
         public bool ShowAuthorizePrompt()

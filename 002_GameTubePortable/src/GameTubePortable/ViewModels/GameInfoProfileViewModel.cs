@@ -13,7 +13,7 @@ namespace GameTubePortable.ViewModels
         private XboxLiveManager _XboxToken = new XboxLiveManager();
         private SettingViewModel _SettingViewModel = SettingViewModel.Instance;
         private UserProfileDataModel _UserProfileDataModel = new UserProfileDataModel();
-        private GameDetailStub _GameDetailStub = new GameDetailStub() { Image = new string[0] };
+        private GameDetailStub _GameDetailStub = new GameDetailStub();
 
         public static GameInfoProfileViewModel Instance
         {
@@ -35,7 +35,7 @@ namespace GameTubePortable.ViewModels
         public void ClearCacheDate()
         {
             _UserProfileDataModel = new UserProfileDataModel();
-            _GameDetailStub = new GameDetailStub() { Image = new string[0] };
+            _GameDetailStub = new GameDetailStub();
         }
 
         public void Refresh()
@@ -43,10 +43,6 @@ namespace GameTubePortable.ViewModels
             _XboxToken.GetGameDetailAsync().ContinueWith(_Task =>
             {
                 GameDetailStub _Stub = _Task.Result;
-                if (_Stub.Image == null)
-                {
-                    _Stub.Image = new string[0];
-                }
                 _UserProfileDataModel = new UserProfileDataModel
                 {
                     GameTag = _SettingViewModel.GameInfoName,

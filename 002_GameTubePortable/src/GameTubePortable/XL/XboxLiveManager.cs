@@ -434,7 +434,7 @@ namespace GameTubePortable.XboxLive
             _GameDetailStub.Enhance = tempGameDetailSet.enhance;
             _GameDetailStub.Publisher = tempGameDetailSet.publisher;
             _GameDetailStub.Category = tempGameDetailSet.category;
-            _GameDetailStub.Image = tempGameDetailSet.images;
+            _GameDetailStub.Image = tempGameDetailSet.images ?? new string[0];
             _GameDetailStub.Description = tempGameDetailSet.description;
             _GameDetailStub.RatingDescription = tempGameDetailSet.ratingdescription;
             _GameDetailStub.RatingImage = tempGameDetailSet.ratingimage;
@@ -917,13 +917,13 @@ namespace GameTubePortable.XboxLive
         {
             return new HttpClient
             {
-                BaseAddress = new Uri(baseUrl.EndsWith("/") ? baseUrl : baseUrl + "/"),
+                BaseAddress = new Uri(XboxLiveApi.UseServerSetting(baseUrl.EndsWith("/") ? baseUrl : baseUrl + "/")),
             };
         }
 
         private async Task<ScreenshotPackage> GetUserScreenshots(string inContinueToken="")
         {
-            var client = this.ClientFactory(XboxLiveApi.UseServerSetting("https://screenshotsmetadata.xboxlive.com/"));
+            var client = this.ClientFactory("https://screenshotsmetadata.xboxlive.com/");
             var request = new HttpRequestMessage(HttpMethod.Get, "users/xuid(" + Helpers.Settings.GamerXUID + ")/screenshots?maxItems=100&continuationToken=" + inContinueToken);
             request.Headers.Add("Accept-Language", "en-us");
             request.Headers.Add("Authorization", GameTubePortable.Helpers.Settings.XSTSToken.Substring(GameTubePortable.Helpers.Settings.XSTSToken.IndexOf("XBL3.0")));
@@ -993,7 +993,7 @@ namespace GameTubePortable.XboxLive
         private async Task<GameClipPackage> GetUserGameclips(string inContinueToken = "")
         {
 
-            var client = this.ClientFactory(XboxLiveApi.UseServerSetting("https://gameclipsmetadata.xboxlive.com/"));
+            var client = this.ClientFactory("https://gameclipsmetadata.xboxlive.com/");
             var request = new HttpRequestMessage(HttpMethod.Get, "users/xuid(" + Helpers.Settings.GamerXUID + ")/clips?maxItems=100&continuationToken=" + inContinueToken);
             request.Headers.Add("Accept-Language", "en-us");
             request.Headers.Add("Authorization", GameTubePortable.Helpers.Settings.XSTSToken.Substring(GameTubePortable.Helpers.Settings.XSTSToken.IndexOf("XBL3.0")));
