@@ -10,11 +10,9 @@ namespace GameTubePortable.Droid.Classes
         private const int _ReadyTimeout = 5000;
         private readonly object Mutex = new object();
         private HashSet<FRAGMENT_TYPE> _ReadyFragments = new HashSet<FRAGMENT_TYPE>();
-        private FragmentManager _FragmentManager = null;
 
         public FragmentLifeCycleManager(FragmentManager _Manager)
         {
-            _FragmentManager = _Manager;
         }
 
         public void HandleFragementReady(FRAGMENT_TYPE _Type)

@@ -172,7 +172,10 @@ namespace GameTubePortable.Droid.Fragments
         private void RefreshAuthorization()
         {
             bool _Success = Authorize("grant_type=refresh_token&refresh_token=" + Uri.EscapeDataString(AppSettings.RefreshToken)) != null;
-            _Message = _Success ? _Message : Text(DESCRIPTION_CONTENT.CONTENT_78);
+            if (_Success == false)
+            {
+                _Message = Text(DESCRIPTION_CONTENT.CONTENT_78);
+            }
             NotifySetupAction(_Success ? SETUP_ACTION.REFRESH_TOKEN_SUCCESS : SETUP_ACTION.REFRESH_TOKEN_FAIL);
         }
 
@@ -188,18 +191,19 @@ namespace GameTubePortable.Droid.Fragments
                 return;
             }
 
+            string _XstsGamertag = (string)_Xsts["gamertag"];
             NotifySetupAction(SETUP_ACTION.REFRESH_TOKEN_SUCCESS);
             _Authorized = true;
-            _Message = Text(DESCRIPTION_CONTENT.SETUP_LOGINED_ACCOUNT) + " : " + (string)_Xsts["gamertag"];
+            _Message = Text(DESCRIPTION_CONTENT.SETUP_LOGINED_ACCOUNT) + " : " + _XstsGamertag;
             UpdatePage();
 
-            if (_SettingViewModel.IsGamertagLogined() && _SettingViewModel.GetGamertag() == (string)_Xsts["gamertag"])
+            if (_SettingViewModel.IsGamertagLogined() && _SettingViewModel.GetGamertag() == _XstsGamertag)
             {
                 NotifySetupAction(SETUP_ACTION.CONTINUE_WITH_GAMERTAG);
             }
             else
             {
-                _SettingViewModel.Initialize((string)_Xsts["gamertag"]);
+                _SettingViewModel.Initialize(_XstsGamertag);
             }
         }
 

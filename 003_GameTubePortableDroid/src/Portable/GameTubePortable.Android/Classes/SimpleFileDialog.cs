@@ -11,13 +11,8 @@ namespace GameTubePortable.Droid.Classes
             FolderChooseRoot
         }
 
-        private Context _Context = null;
-        private FileSelectionMode _SelectionMode;
-
         public SimpleFileDialog(Context _ParentContext, FileSelectionMode _Mode)
         {
-            _Context = _ParentContext;
-            _SelectionMode = _Mode;
         }
 
         public Task<string> GetFileOrDirectoryAsync(string _Dir)
