@@ -25,6 +25,7 @@ namespace AndroidHost
     public sealed class PhoneHost : IDisposable
     {
         private static readonly XNamespace _Android = "http://schemas.android.com/apk/res/android";
+        private static readonly Lazy<Type> _Launcher = new Lazy<Type>(LauncherActivity);
 
         // A fresh data folder gives a clean phone; without one the phone keeps its own (Android.Stub.Phone.DataFolder).
         public PhoneHost(string dataFolder = null)
@@ -43,7 +44,7 @@ namespace AndroidHost
         // Starts the app's launcher activity.
         public string Start()
         {
-            Application.Context.StartActivity(new Intent(Application.Context, LauncherActivity()));
+            Application.Context.StartActivity(new Intent(Application.Context, _Launcher.Value));
             return Settle(new StringBuilder());
         }
 
@@ -234,8 +235,7 @@ namespace AndroidHost
         {
             XElement tActivity = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Properties", "AndroidManifest.xml")).Descendants("activity").First(a => a.Descendants("category").Any(c => (string)c.Attribute(_Android + "name") == "android.intent.category.LAUNCHER"));
             string tName = (string)tActivity.Attribute(_Android + "name");
-            LoadApp();
-            List<Type> tActivities = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && a.GetReferencedAssemblies().Any(n => n.Name == typeof(Activity).Assembly.GetName().Name)).SelectMany(a => a.GetExportedTypes()).Where(t => typeof(Activity).IsAssignableFrom(t)).ToList();
+            List<Type> tActivities = LoadApp().SelectMany(a => a.GetExportedTypes()).Where(t => typeof(Activity).IsAssignableFrom(t)).ToList();
             return tActivities.FirstOrDefault(t => t.FullName == tName) ?? tActivities.First(t => t.Name == tName.Substring(tName.LastIndexOf('.') + 1));
         }
 
@@ -248,8 +248,9 @@ namespace AndroidHost
         }
 
         // Loads the assemblies beside the host that are built on the stand-in (the app among them).
-        private static void LoadApp()
+        private static List<Assembly> LoadApp()
         {
+            List<Assembly> tApp = new List<Assembly>();
             string tStandIn = typeof(Activity).Assembly.GetName().Name;
             foreach (string tFile in Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
             {
@@ -262,10 +263,11 @@ namespace AndroidHost
                     MetadataReader tMetadata = tReader.GetMetadataReader();
                     if (tMetadata.AssemblyReferences.Any(r => tMetadata.GetString(tMetadata.GetAssemblyReference(r).Name) == tStandIn))
                     {
-                        Assembly.Load(AssemblyName.GetAssemblyName(tFile));
+                        tApp.Add(Assembly.Load(AssemblyName.GetAssemblyName(tFile)));
                     }
                 }
             }
+            return tApp;
         }
     }
 }

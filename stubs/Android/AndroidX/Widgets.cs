@@ -34,7 +34,6 @@ namespace AndroidX.ViewPager.Widget
         private readonly Dictionary<int, Java.Lang.Object> _Items = new Dictionary<int, Java.Lang.Object>();
         private readonly List<IOnPageChangeListener> _Listeners = new List<IOnPageChangeListener>();
         private PagerAdapter _Adapter;
-        private bool _LayoutPending;
 
         public ViewPager(Context context) : base(context)
         {
@@ -108,22 +107,12 @@ namespace AndroidX.ViewPager.Widget
             get
             {
                 View tPage = _Items.TryGetValue(CurrentItem, out Java.Lang.Object tItem) ? _Adapter.PageView(tItem) : null;
-                return tPage == null || tPage.Visibility != ViewStates.Visible ? Array.Empty<View>() : new[] { tPage };
+                return tPage == null ? Array.Empty<View>() : new[] { tPage };
             }
         }
 
-        private void RequestLayout()
+        internal override void Layout()
         {
-            if (!_LayoutPending)
-            {
-                _LayoutPending = true;
-                Android.Stub.UiThread.Instance.Post(_ => Layout(), null);
-            }
-        }
-
-        private void Layout()
-        {
-            _LayoutPending = false;
             if (_Adapter == null)
             {
                 return;

@@ -59,18 +59,6 @@ namespace Android.App
 
         public View FindViewById(int id) => _Content?.FindViewById(id);
 
-        public void RunOnUiThread(Action action)
-        {
-            if (Android.Stub.UiThread.Instance.IsCurrent)
-            {
-                action();
-            }
-            else
-            {
-                Android.Stub.UiThread.Instance.Post(_ => action(), null);
-            }
-        }
-
         public void Finish()
         {
             Android.Stub.UiThread.Instance.Post(_ => Finish(this), null);

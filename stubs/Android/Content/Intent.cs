@@ -29,7 +29,6 @@ namespace Android.Content
         private string _Action;
         private string _Type;
         private Android.Net.Uri _Data;
-        private ActivityFlags _Flags;
 
         public Intent(string action)
         {
@@ -69,17 +68,9 @@ namespace Android.Content
             return this;
         }
 
-        public Intent SetFlags(ActivityFlags flags)
-        {
-            _Flags = flags;
-            return this;
-        }
+        public Intent SetFlags(ActivityFlags flags) => this;
 
-        public Intent AddFlags(ActivityFlags flags)
-        {
-            _Flags |= flags;
-            return this;
-        }
+        public Intent AddFlags(ActivityFlags flags) => this;
 
         public Intent PutExtra(string name, string value)
         {

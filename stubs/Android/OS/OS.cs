@@ -1,5 +1,4 @@
 // Stands in for Android.OS of Mono.Android: the build level, the phone's public storage, bundles.
-using System.Collections.Generic;
 
 namespace Android.OS
 {
@@ -39,11 +38,8 @@ namespace Android.OS
 
     public sealed class Bundle : BaseBundle
     {
-        internal readonly Dictionary<string, string> Values = new Dictionary<string, string>();
-
         public void PutString(string key, string value)
         {
-            Values[key] = value;
         }
     }
 

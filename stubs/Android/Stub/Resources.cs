@@ -79,6 +79,12 @@ namespace Android.Stub
             }
         }
 
+        // Every file of the folder.
+        private static IEnumerable<XElement> ReadAll(string folder)
+        {
+            return Directory.GetFiles(Path.Combine(Folder, folder), "*.xml").Select(f => Read(folder, Path.GetFileNameWithoutExtension(f)));
+        }
+
         internal static View Inflate(Context context, int layout)
         {
             return Create(context, Read("layout", Name("Layout", layout) ?? throw new KeyNotFoundException("No Resource.Layout has the value " + layout)));
@@ -118,7 +124,7 @@ namespace Android.Stub
                 {
                     tNavigation.AddHeaderView(Create(context, Read("layout", Reference(tHeader.Value))));
                 }
-                tNavigation.NavigationMenu.Load(element.Attribute(_App + "menu") is XAttribute tMenu ? new[] { Read("menu", Reference(tMenu.Value)) } : Directory.GetFiles(Path.Combine(Folder, "menu"), "*.xml").Select(f => Read("menu", Path.GetFileNameWithoutExtension(f))));
+                tNavigation.NavigationMenu.Load(element.Attribute(_App + "menu") is XAttribute tMenu ? new[] { Read("menu", Reference(tMenu.Value)) } : ReadAll("menu"));
             }
             return tView;
         }
@@ -127,7 +133,7 @@ namespace Android.Stub
         internal static int Color(int id)
         {
             string tName = Name("Color", id);
-            string tValue = Directory.GetFiles(Path.Combine(Folder, "values"), "*.xml").SelectMany(f => Read("values", Path.GetFileNameWithoutExtension(f)).Elements("color")).First(c => (string)c.Attribute("name") == tName).Value.Trim().TrimStart('#');
+            string tValue = ReadAll("values").SelectMany(v => v.Elements("color")).First(c => (string)c.Attribute("name") == tName).Value.Trim().TrimStart('#');
             return (int)(Convert.ToUInt32(tValue, 16) | (tValue.Length == 6 ? 0xFF000000 : 0));
         }
 

@@ -51,8 +51,6 @@ namespace Google.Android.Material.Navigation
 
         internal override IEnumerable<View> Children => _Headers.Concat(base.Children);
 
-        internal override IEnumerable<View> VisibleChildren => _Headers.Where(v => v.Visibility == ViewStates.Visible).Concat(base.VisibleChildren);
-
         // The user taps an item of the drawer.
         internal void Select(int id)
         {

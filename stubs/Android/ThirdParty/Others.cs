@@ -1,4 +1,4 @@
-// Stands in for AuditApp (the rate prompt: no app store is found here), Firebase Analytics (events are recorded),
+// Stands in for AuditApp (the rate prompt: no app store is found here), Firebase Analytics (nothing is sent),
 // Play Billing (nothing is bought; only a test may mark a product purchased), and the namespaces the app only
 // imports from Xamarin.Essentials, XboxWebApi and the xboxapi wrapper.
 using System;
@@ -54,17 +54,10 @@ namespace Firebase.Analytics
         {
         }
 
-        // The events logged so far: name and parameters.
-        internal static List<string> Events { get; } = new List<string>();
-
         public static FirebaseAnalytics GetInstance(Context context) => _Instance;
 
         public void LogEvent(string name, global::Android.OS.Bundle parameters)
         {
-            lock (Events)
-            {
-                Events.Add(name + " " + string.Join(", ", parameters?.Values ?? new Dictionary<string, string>()));
-            }
         }
     }
 }

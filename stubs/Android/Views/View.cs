@@ -75,7 +75,8 @@ namespace Android.Views
             return null;
         }
 
-        // The views below this one, and those of them that the user sees.
+        // The views below this one, and those of them that the layout puts on screen (each still shown only when it is
+        // visible itself: the host checks).
         internal virtual IEnumerable<View> Children => Array.Empty<View>();
 
         internal virtual IEnumerable<View> VisibleChildren => Children;
@@ -115,9 +116,27 @@ namespace Android.Views
         {
         }
 
+        private bool _LayoutPending;
+
         internal override IEnumerable<View> Children => _Children;
 
-        internal override IEnumerable<View> VisibleChildren => _Children.FindAll(v => v.Visibility == ViewStates.Visible);
+        // Lays the children out again on the UI thread, once for all the changes made before it runs.
+        internal void RequestLayout()
+        {
+            if (!_LayoutPending)
+            {
+                _LayoutPending = true;
+                Android.Stub.UiThread.Instance.Post(_ =>
+                {
+                    _LayoutPending = false;
+                    Layout();
+                }, null);
+            }
+        }
+
+        internal virtual void Layout()
+        {
+        }
 
         public void AddView(View child)
         {

@@ -96,7 +96,7 @@ namespace Android.Widget
         public void SetImageResource(int resId)
         {
             Image = "@drawable/" + Android.Stub.Resources.Name("Drawable", resId);
-            Drawable = new Android.Graphics.Drawables.BitmapDrawable(new Bitmap(0, 0));
+            SetImageBitmap(new Bitmap(0, 0));
         }
 
         public void SetImageBitmap(Bitmap bm)
@@ -251,7 +251,6 @@ namespace Android.Widget
     public class ListView : AbsListView
     {
         private IListAdapter _Adapter;
-        private bool _LayoutPending;
 
         public ListView(Context context) : base(context)
         {
@@ -282,18 +281,8 @@ namespace Android.Widget
             RequestLayout();
         }
 
-        private void RequestLayout()
+        internal override void Layout()
         {
-            if (!_LayoutPending)
-            {
-                _LayoutPending = true;
-                Android.Stub.UiThread.Instance.Post(_ => Layout(), null);
-            }
-        }
-
-        private void Layout()
-        {
-            _LayoutPending = false;
             List<View> tOld = Children.ToList();
             RemoveAllViews();
             int tCount = Count;
