@@ -17,9 +17,15 @@ namespace GameTube.Tests
 
         public AppSession()
         {
-            _Host = new PhoneHost(Path.Combine(Path.GetTempPath(), "gametube-" + Guid.NewGuid().ToString("N")));
+            _Host = new PhoneHost(NewDataFolder());
             Output.Append(_Host.Start());
             DumpUntil(tScreen => tScreen.Contains("setup_apply_button") && !tScreen.Contains("ViewPager"));
+        }
+
+        // A data folder no phone has used.
+        internal static string NewDataFolder()
+        {
+            return Path.Combine(Path.GetTempPath(), "gametube-" + Guid.NewGuid().ToString("N"));
         }
 
         // Runs the command lines and gives back what they printed.
@@ -46,6 +52,14 @@ namespace GameTube.Tests
             return DumpUntil(tScreen => !tScreen.Contains(inText));
         }
 
+        // Dumps the screen until the phone has printed the text since the start (a toast or an intent may come after
+        // the command), for up to 20 seconds.
+        public bool Shows(string inText)
+        {
+            DumpUntil(tScreen => Output.ToString().Contains(inText));
+            return Output.ToString().Contains(inText);
+        }
+
         private string DumpUntil(Func<string, bool> inDone)
         {
             string tScreen = Run("dump");
@@ -62,6 +76,15 @@ namespace GameTube.Tests
         public void ApplyGamertag(string inGamertag)
         {
             Run("type setup_gamertag_text " + inGamertag, "tap setup_apply_button");
+        }
+
+        // Picks the n-th language in Setup, then runs the commands.
+        public void ChooseLanguage(string inLanguage, params string[] inThen)
+        {
+            Run("menu nav_settings");
+            DumpUntil("setup_language_list");
+            Run("item setup_language_list " + inLanguage);
+            Run(inThen);
         }
 
         // Ends the app and starts it again on the same phone.

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using GameTubePortable;
@@ -31,9 +30,9 @@ namespace GameTube.Tests
     [Collection("App")]
     public class CoreRulesTests : IClassFixture<ServerFixture>
     {
-        static string FreshPhone()
+        internal static string FreshPhone()
         {
-            string tFolder = Path.Combine(Path.GetTempPath(), "gametube-" + Guid.NewGuid().ToString("N"));
+            string tFolder = AppSession.NewDataFolder();
             Android.Stub.Phone.Reset(tFolder);
             MultipleLanguage.Initialize();
             return tFolder;

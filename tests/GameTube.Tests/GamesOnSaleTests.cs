@@ -11,13 +11,13 @@ namespace GameTube.Tests
         {
             using (AppSession tApp = new AppSession())
             {
-                ChooseLanguage(tApp, "10", "menu nav_gamediscount");
+                tApp.ChooseLanguage("10", "menu nav_gamediscount");
                 Assert.Contains("txtLayout_LoadingText \"Das herunterladen der Daten von Xbox Live ist Gescheitert.\"", tApp.DumpUntil("Gescheitert"));
 
-                ChooseLanguage(tApp, "3", "menu nav_gamediscount");
+                tApp.ChooseLanguage("3", "menu nav_gamediscount");
                 Assert.Contains("list_original_price \"HK$468.00\"", tApp.DumpUntil("\"Pirate Tides\""));
 
-                ChooseLanguage(tApp, "1", "menu nav_gamediscount");
+                tApp.ChooseLanguage("1", "menu nav_gamediscount");
                 tApp.DumpUntil("\"Skyline Racers\"");
                 string tGames = tApp.DumpUntil("list_entry_thumbimg http://127.0.0.1");
                 Assert.Contains("list_entry_header \"Advertisement\"", tGames);
@@ -44,7 +44,7 @@ namespace GameTube.Tests
         {
             using (AppSession tApp = new AppSession())
             {
-                ChooseLanguage(tApp, "1", "menu nav_help");
+                tApp.ChooseLanguage("1", "menu nav_help");
                 tApp.DumpUntil("setup_skip_button");
                 tApp.Run("tap setup_skip_button");
                 tApp.DumpUntil("\"Deep Orbit\"");
@@ -61,14 +61,6 @@ namespace GameTube.Tests
                 Assert.Contains("list_entry_header \"2024/05/24\"", tClips);
                 Assert.DoesNotContain("Skyline Racers", tClips);
             }
-        }
-
-        // Picks the n-th language in Setup, then runs the command.
-        private static void ChooseLanguage(AppSession inApp, string inLanguage, string inThen)
-        {
-            inApp.Run("menu nav_settings");
-            inApp.DumpUntil("setup_language_list");
-            inApp.Run("item setup_language_list " + inLanguage, inThen);
         }
     }
 }

@@ -25,12 +25,6 @@ namespace GameTube.Tests
             inApp.DumpUntil("\"2024/05/22\"");
         }
 
-        // Waits up to 20 seconds for the phone to show the text (a toast or an intent may come after the command).
-        private static bool Shows(AppSession inApp, string inText)
-        {
-            return SpinWait.SpinUntil(() => inApp.Run("dump") != null && inApp.Output.ToString().Contains(inText), 20000);
-        }
-
         [Fact]
         public void TappingAClipPlaysItAndTheClipsAfterItAndTappingAScreenshotShowsIt()
         {
@@ -60,7 +54,7 @@ namespace GameTube.Tests
                 tApp.Run("page mediaviewpager 1");
                 tApp.DumpUntil("list_button_DownloadButton");
                 tApp.Run("tap list_button_DownloadButton");
-                Assert.True(Shows(tApp, "TOAST: Adding file to download queue"));
+                Assert.True(tApp.Shows("TOAST: Adding file to download queue"));
                 string tFile = Path.Combine(Android.Stub.Phone.DataFolder, "Pictures", "DVRXBOX", "Screenshots", "shot-rt-01.png");
                 byte[] tServerBytes = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "data", "media", "shot.png"));
                 Assert.True(SpinWait.SpinUntil(() => { try { return File.ReadAllBytes(tFile).SequenceEqual(tServerBytes); } catch (IOException) { return false; } }, 10000)); // still being written
@@ -68,7 +62,7 @@ namespace GameTube.Tests
                 Assert.Equal(1, Regex.Matches(tScreen, "list_button_DownloadButton @drawable/button_Clip_Downloaded").Count);
                 Assert.Contains("list_button_DownloadButton @drawable/button_Clip_DownloadStored", tScreen);
                 tApp.Run("tap list_button_DownloadButton");
-                Assert.True(Shows(tApp, "TOAST: File existed"));
+                Assert.True(tApp.Shows("TOAST: File existed"));
             }
         }
 
@@ -79,15 +73,15 @@ namespace GameTube.Tests
             {
                 ShowMyMedia(tApp);
                 tApp.Run("tap list_button_ShareButton", "tap refresh_page");
-                Assert.True(Shows(tApp, "type=text/plain data= extras={android.intent.extra.TEXT=" + _Server.Url + "media/clip.mp4,"));
+                Assert.True(tApp.Shows("type=text/plain data= extras={android.intent.extra.TEXT=" + _Server.Url + "media/clip.mp4,"));
                 tApp.Run("tap list_button_ShareButton", "tap troubleshoot_page");
-                Assert.True(Shows(tApp, "type=video/* data= extras={android.intent.extra.STREAM=content://com.soltetrodesign.fileprovider/"));
+                Assert.True(tApp.Shows("type=video/* data= extras={android.intent.extra.STREAM=content://com.soltetrodesign.fileprovider/"));
                 Assert.Contains("/Pictures/DVRXBOX/Gameclips/clip-rt-01.mp4}", tApp.Output.ToString());
 
                 tApp.Run("page mediaviewpager 1");
                 tApp.DumpUntil("list_button_DownloadButton");
                 tApp.Run("tap list_button_ShareButton", "tap troubleshoot_page");
-                Assert.True(Shows(tApp, "type=image/* data= extras={android.intent.extra.STREAM=content://com.soltetrodesign.fileprovider/"));
+                Assert.True(tApp.Shows("type=image/* data= extras={android.intent.extra.STREAM=content://com.soltetrodesign.fileprovider/"));
                 Assert.Contains("/Pictures/DVRXBOX/Screenshots/shot-rt-01.png}", tApp.Output.ToString());
             }
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Concurrent;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -24,8 +23,7 @@ namespace GameTube.Tests
         public ServerJobsTests(ServerFixture _Server)
         {
             this._Server = _Server;
-            Android.Stub.Phone.Reset(Path.Combine(Path.GetTempPath(), "gametube-" + Guid.NewGuid().ToString("N")));
-            MultipleLanguage.Initialize();
+            CoreRulesTests.FreshPhone();
             Settings.Language = "en-US";
         }
 

@@ -12,9 +12,8 @@ namespace GameTube.Tests
         {
             using (AppSession tApp = new AppSession())
             {
-                tApp.Run("tap home", "menu nav_settings");
-                tApp.DumpUntil("setup_language_list");
-                tApp.Run("item setup_language_list 4", "wait 1", "tap home");
+                tApp.Run("tap home");
+                tApp.ChooseLanguage("4", "wait 1", "tap home");
                 string tScreen = tApp.DumpUntil("\"Sistema\"");
                 Assert.Contains("MenuItem nav_settings \"Sistema\"", tScreen);
                 Assert.Contains("MenuItem nav_mymedia \"Tablero\"", tScreen);
