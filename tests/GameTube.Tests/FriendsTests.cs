@@ -59,6 +59,7 @@ namespace GameTube.Tests
                 string tList = tApp.DumpUntil("list_entry_thumbimg http");
                 Assert.Contains("TextView toolbar_title \"Friend List\"", tList);
                 Assert.DoesNotContain("toolbarFriendGamericon", tList);
+                Assert.DoesNotContain("toolbarFilter", tList);
             }
         }
     }

@@ -44,10 +44,8 @@ namespace GameTube.Tests
         {
             using (AppSession tApp = new AppSession())
             {
-                tApp.ChooseLanguage("1", "menu nav_help");
-                tApp.DumpUntil("setup_skip_button");
                 tApp.Run("tap setup_skip_button");
-                tApp.DumpUntil("\"Deep Orbit\"");
+                Assert.Contains("list_entry_title \"Deep Orbit\"", tApp.DumpUntil("\"Deep Orbit\""));
 
                 string tStore = "INTENT: action=android.intent.action.VIEW type= data=https://click.linksynergy.com/deeplink?id=YOUR_AFFILIATE_ID&mid=24542&murl=https://www.microsoft.com/en-us/p/9NDEEPORBIT2";
                 Assert.Contains(tStore, tApp.Run("tap list_button_purchase"));

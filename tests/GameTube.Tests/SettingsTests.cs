@@ -32,6 +32,8 @@ namespace GameTube.Tests
                 string tScreen = tApp.DumpUntil("Skyline Racers");
                 Assert.Contains("MenuItem nav_removead", tScreen);
                 Assert.Contains("list_entry_Advert", tScreen);
+                tApp.Run("menu nav_friend_center", "menu nav_mymedia");
+                Assert.Contains("toolbar_title \"RocketTiger\"", tApp.DumpUntil("toolbar_title \"RocketTiger\""));
 
                 BillingClient.SetPurchasedForTest("remove_ads");
                 tApp.Run("menu nav_removead", "wait 2", "tap home");

@@ -13,7 +13,12 @@ namespace GameTube.Tests
         {
             using (AppSession tApp = new AppSession())
             {
+                tApp.ApplyGamertag("RocketTiger");
+                tApp.DumpUntil("list_button_DismissButton");
+                tApp.Run("tap list_button_DismissButton");
+                tApp.DumpUntil("setup_signin_button");
                 SignIn(tApp);
+                Assert.DoesNotContain("Gamertag search is deprecated", tApp.Run("dump"));
                 Assert.StartsWith("XBL3.0 x=", AppSettings.XSTSToken);
                 Assert.NotEqual("", AppSettings.AccessToken);
                 Assert.NotEqual("", AppSettings.RefreshToken);

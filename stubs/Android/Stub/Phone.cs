@@ -15,6 +15,15 @@ namespace Android.Stub
         private static Dictionary<string, string> _Settings;
         private static readonly List<string> _Reports = new List<string>();
 
+        // A phone always has a locale: where the process has none (LANG=C), the phone's is en-US.
+        static Phone()
+        {
+            if (CultureInfo.CurrentCulture.Equals(CultureInfo.InvariantCulture))
+            {
+                CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("en-US");
+            }
+        }
+
         public static string DataFolder
         {
             get

@@ -9,6 +9,7 @@ namespace GameTubePortable.Models
 
         private MENU_ITEM _CurrentMenuItem = MENU_ITEM.NONE;
         private Dictionary<MENU_ITEM, int> _CurrentPage = new Dictionary<MENU_ITEM, int>();
+        private bool _LinkItemChosen = false;
 
         public static PageManager Instance
         {
@@ -33,6 +34,7 @@ namespace GameTubePortable.Models
         public void Reset()
         {
             _CurrentMenuItem = MENU_ITEM.NONE;
+            _LinkItemChosen = false;
             _CurrentPage.Clear();
         }
 
@@ -43,6 +45,7 @@ namespace GameTubePortable.Models
 
         public void SetCurrentMenuItem(MENU_ITEM _Item)
         {
+            _LinkItemChosen = IsPageItem(_Item) == false;
             if (IsPageItem(_Item))
             {
                 _CurrentMenuItem = _Item;
@@ -51,7 +54,8 @@ namespace GameTubePortable.Models
 
         public bool IsSameTargetPage(ref MENU_ITEM _Item)
         {
-            return _Item == _CurrentMenuItem;
+            // After a link item (Q & A, Facebook, ...) the page it left is shown again when chosen.
+            return _Item == _CurrentMenuItem && _LinkItemChosen == false;
         }
 
         public void SetCurrentPage(int _Position)

@@ -197,14 +197,8 @@ namespace GameTubePortable.Droid.Fragments
             _Message = Text(DESCRIPTION_CONTENT.SETUP_LOGINED_ACCOUNT) + " : " + _XstsGamertag;
             UpdatePage();
 
-            if (_SettingViewModel.IsGamertagLogined() && _SettingViewModel.GetGamertag() == _XstsGamertag)
-            {
-                NotifySetupAction(SETUP_ACTION.CONTINUE_WITH_GAMERTAG);
-            }
-            else
-            {
-                _SettingViewModel.Initialize(_XstsGamertag);
-            }
+            // Even with the gamertag already set, its lists are loaded again, now signed in.
+            _SettingViewModel.Initialize(_XstsGamertag);
         }
 
         private JObject RequestToken(string _Grant)

@@ -2409,7 +2409,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
                 {
                     _ToolBarFilterLayout.Visibility = ViewStates.Gone;
                     _GameDiscountViewPager.Visibility = _Visible;
-                    _FilterChoose.Visibility = ViewStates.Visible;
+                    _FilterChoose.Visibility = _Visible;
                     _ToolBarGamerIcon.Visibility = _Visible;
                 }, null);
             }
