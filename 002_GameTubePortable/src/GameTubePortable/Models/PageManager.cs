@@ -46,7 +46,7 @@ namespace GameTubePortable.Models
         public void SetCurrentMenuItem(MENU_ITEM _Item)
         {
             _LinkItemChosen = IsPageItem(_Item) == false;
-            if (IsPageItem(_Item))
+            if (_LinkItemChosen == false)
             {
                 _CurrentMenuItem = _Item;
             }
