@@ -63,6 +63,12 @@ namespace GameTube.Tests
                 Assert.Contains("list_button_DownloadButton @drawable/button_Clip_DownloadStored", tScreen);
                 tApp.Run("tap list_button_DownloadButton");
                 Assert.True(tApp.Shows("TOAST: File existed"));
+
+                // With the network off the download stays paused until the tries run out, then it has failed.
+                Android.Stub.Phone.NetworkConnected = false;
+                tApp.Run("tap list_button_DownloadButton");
+                Assert.True(tApp.Shows("TOAST: Download is canceled"));
+                Android.Stub.Phone.NetworkConnected = true;
             }
         }
 

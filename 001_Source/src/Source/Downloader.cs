@@ -203,7 +203,7 @@ namespace downloadlibrary
                             lReportingDownloadProgresss = false;
 
 
-                            ListenDownloadStateChanged?.Invoke(DOWNLOAD_LIBRARY_STATE.PAUSE, lDownloadReasonCode.ToString());
+                            ListenDownloadStateChanged?.Invoke(DOWNLOAD_LIBRARY_STATE.FAIL, lDownloadReasonCode.ToString());
 
 
                             CatchDownloadPauseRason(lDownloadReasonCode);

@@ -1,5 +1,6 @@
 // Stands in for Android.App.DownloadManager of Mono.Android: a real HTTP GET of each request into its
-// destination file, answered through a cursor with the status, reason and size columns.
+// destination file, answered through a cursor with the status, reason and size columns; while the phone's network
+// is off, a request waits for it, paused.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -111,6 +112,11 @@ namespace Android.App
         {
             try
             {
+                while (!Android.Stub.Phone.NetworkConnected)
+                {
+                    download.Finish(StatusPaused, PausedWaitingForNetwork);
+                    await Task.Delay(100, download.Cancel.Token);
+                }
                 using (HttpResponseMessage tResponse = await _Http.GetAsync(request.Uri.ToString(), HttpCompletionOption.ResponseHeadersRead, download.Cancel.Token))
                 {
                     if (!tResponse.IsSuccessStatusCode)

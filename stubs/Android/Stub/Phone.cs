@@ -1,5 +1,6 @@
 // Stands in for the phone itself: its storage (one data folder holding the settings file and the Pictures
-// folder) and the record of what the apps showed outside their own screens (toasts, intents, activities).
+// folder), its network, and the record of what the apps showed outside their own screens (toasts, intents,
+// activities).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -24,6 +25,9 @@ namespace Android.Stub
             }
         }
 
+        // The phone's network; while it is off, DownloadManager keeps a download paused, waiting for it.
+        public static volatile bool NetworkConnected = true;
+
         public static string DataFolder
         {
             get
@@ -41,6 +45,7 @@ namespace Android.Stub
             lock (_Lock)
             {
                 _DataFolder = folder;
+                NetworkConnected = true;
                 _Settings = null;
                 _Reports.Clear();
                 Android.BillingClient.Api.BillingClient.Purchased.Clear();
