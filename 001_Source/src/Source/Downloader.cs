@@ -92,16 +92,16 @@ namespace downloadlibrary
             {
                 long lCurrentDownloadID = gDownloadManager.Enqueue(lDownloadRequest);
 
-                gDownloadQueue.Add(inDownloadContent.TargetFileName, lCurrentDownloadID);
+                gDownloadQueue[inDownloadContent.TargetFileName] = lCurrentDownloadID;
 
-                Task.Factory.StartNew(() => MonitorDownloadStatus(lCurrentDownloadID, inDownloadContent.TargetFileName, lTargetFilePathURI));
+                Task.Factory.StartNew(() => MonitorDownloadStatus(lCurrentDownloadID, inDownloadContent.TargetFileName, lTargetFilePathURI, inDownloadContent.MimeType));
             }
             catch (Exception lOuterException)
             {
                 string localmesssage = lOuterException.Message;
             }
         }
-        private void MonitorDownloadStatus(long inDownloadID, string inKeyID, Android.Net.Uri inTargetFilePath)
+        private void MonitorDownloadStatus(long inDownloadID, string inKeyID, Android.Net.Uri inTargetFilePath, string inMimeType)
         {
             // 다운로드 스레드 핸들링 상태를 수신하는 PUSH 함수
 
@@ -140,7 +140,7 @@ namespace downloadlibrary
                     {
                         lReportingDownloadProgresss = false;
 
-                        MediaScannerConnection.ScanFile(Android.App.Application.Context, new string[] { inTargetFilePath.Path }, new string[] { "image/png" }, null);
+                        MediaScannerConnection.ScanFile(Android.App.Application.Context, new string[] { inTargetFilePath.Path }, new string[] { inMimeType }, null);
 
                         Intent scanIntent = new Intent(Intent.ActionMediaScannerScanFile);
                         scanIntent.SetData(Android.Net.Uri.FromFile(new File(inTargetFilePath.Path)));
@@ -166,11 +166,14 @@ namespace downloadlibrary
                     }
                     else if (lDownloadStatusCode == (int)DownloadManager.StatusRunning)
                     {
-                        float lDownloadCardinarity = lCursor.GetInt(lCursor.GetColumnIndex(DownloadManager.ColumnBytesSoFar));
+                        float lDownloadCardinarity = lCursor.GetLong(lCursor.GetColumnIndex(DownloadManager.ColumnBytesSoFar));
 
-                        float lDownloadAllFileBytes = lCursor.GetInt(lCursor.GetColumnIndex(DownloadManager.ColumnTotalSize));
+                        float lDownloadAllFileBytes = lCursor.GetLong(lCursor.GetColumnIndex(DownloadManager.ColumnTotalSize));
 
-                        ListenDownloadStateChanged?.Invoke(DOWNLOAD_LIBRARY_STATE.PROGRESS, ((int)((lDownloadCardinarity / lDownloadAllFileBytes) * 100)).ToString());
+                        if (lDownloadAllFileBytes > 0)
+                        {
+                            ListenDownloadStateChanged?.Invoke(DOWNLOAD_LIBRARY_STATE.PROGRESS, ((int)((lDownloadCardinarity / lDownloadAllFileBytes) * 100)).ToString());
+                        }
                     }
                     else if (lDownloadStatusCode == (int)DownloadManager.StatusPending)
                     {

@@ -232,6 +232,8 @@ namespace Android.App
 
             public int GetInt(int columnIndex) => (int)_Rows[_Position][columnIndex];
 
+            public long GetLong(int columnIndex) => _Rows[_Position][columnIndex];
+
             public void Close()
             {
             }

@@ -9,6 +9,8 @@ namespace Android.Database
 
         int GetInt(int columnIndex);
 
+        long GetLong(int columnIndex);
+
         void Close();
     }
 }
