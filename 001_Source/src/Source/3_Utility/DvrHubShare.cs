@@ -1,4 +1,3 @@
-using System.Threading.Tasks;
 using sharelibrary;
 using downloadlibrary;
 
@@ -164,7 +163,7 @@ namespace utilityDvrHub
                         return;
                     }
                 }
-                _ = Task.Factory.StartNew(() => this.SetSharePackage(inSharePackage));
+                this.SetSharePackage(inSharePackage);
 
                 if (inSharePackage.ShareMediaType == SHARE_TYPE.VIDEO || inSharePackage.ShareMediaType == SHARE_TYPE.IMAGE)
                 {
