@@ -167,7 +167,7 @@ namespace utilityWebServiceApi
             String inRegion,
             HOSTNAME_TYPE inHostNameType = HOSTNAME_TYPE.DOMAIN_NAME)
         {
-            return this.GetWebServiceAPI(inHostNameType) + DVRHUB_FOLDER + "GetGameDetailData.php?gid=" + inGameName + "&reg=" + inRegion;
+            return this.GetWebServiceAPI(inHostNameType) + DVRHUB_FOLDER + "GetGameDetailData.php?gid=" + WebUtility.UrlEncode(inGameName) + "&reg=" + inRegion;
         }
 
         public String GetGameOnSale(
