@@ -2,7 +2,8 @@ using Xunit;
 
 namespace GameTube.Tests
 {
-    // Job E: a gamertag on the login page opens My media with every page of the clips; an unknown one stays there.
+    // Job E: a gamertag on the login page opens My media with every page of the clips and the profile with its picture;
+    // an unknown one stays there.
     [Collection("App")]
     public class MyMediaTests : IClassFixture<ServerFixture>
     {
@@ -18,6 +19,9 @@ namespace GameTube.Tests
                 Assert.Contains("TextView list_entry_title \"Skyline Racers\"", tScreen);
                 Assert.Contains("TextView list_entry_title \"Pirate Tides\"", tScreen);
                 Assert.Contains("TextView list_entry_header \"2024/05/22\"", tScreen);
+
+                tApp.Run("page mediaviewpager 2");
+                Assert.Contains("ImageViewAsync UFragmentProfile_PictureProfile http", tApp.DumpUntil("UFragmentProfile_PictureProfile http"));
             }
         }
 

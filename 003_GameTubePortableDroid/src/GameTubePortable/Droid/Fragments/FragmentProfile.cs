@@ -269,6 +269,7 @@ namespace GameTubePortable.Droid.Fragments
             ImageMaker _ImageMakerProfile = new ImageMaker(this._ProfileViewModel.GetProfile().GameIcon, this._ProfilePicture, null);
             ImageMaker _ImageMakerProfileBackground = new ImageMaker(this._ProfileViewModel.GetProfile().GameIcon, this._ProfilePictureBackground, null);
 
+            _ImageMakerProfile.Initialize(new CancellationTokenSource(), true, true, 120, 120);
             if (_ImageMakerProfileBackground != null)
             {
                 _ImageMakerProfileBackground.Initialize(
