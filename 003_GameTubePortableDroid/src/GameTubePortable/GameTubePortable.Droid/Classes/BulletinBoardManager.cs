@@ -258,7 +258,7 @@ namespace GameTubePortable.Droid.Classes
 
             _ButtonLeft.Visibility = ViewStates.Visible;
 
-            ExtendBulletinBoard(true);
+            ExtendBulletinBoard(false);
 
             _BulletinBoardText.Visibility = ViewStates.Gone;
             _BulletinBoardText.Text = "";
@@ -300,6 +300,13 @@ namespace GameTubePortable.Droid.Classes
             {
                 lock (Mutex)
                 {
+                    if (_Type == LOADING_TYPE.LOADING_DONE)
+                    {
+                        this._IsShowingMessage = false;
+                        ShowLoadingAnimation(false);
+                        return;
+                    }
+
                     this._IsShowingMessage = true;
                     ResetBulletinBoard();
 
