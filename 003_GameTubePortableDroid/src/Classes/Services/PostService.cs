@@ -28,9 +28,11 @@ namespace GameTubePortable.Droid.Classes.Services
                 _BackgroundService.StopService();
         }
         public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId) {
+            if (_cts != null)
+                return StartCommandResult.Sticky;
+            _cts = new CancellationTokenSource();
             Thread _ExecuteBackgroundTask = new Thread(new System.Action(() =>
             {
-                _cts = new CancellationTokenSource();
                 Task.Run(() =>
                 {
                     try
