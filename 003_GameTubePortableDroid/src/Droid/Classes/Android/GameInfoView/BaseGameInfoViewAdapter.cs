@@ -172,6 +172,7 @@ namespace GameTubePortable.Droid.Classes
                     break;
                 case FilterType.INFO_YOUTUBE_REVIEW:
                     {
+                        _NewView = LayoutInflater.From(Application.Context).Inflate(Resource.Layout.list_item_gameinfo_2, null);
                     }
                     break;
                 default:
@@ -221,12 +222,12 @@ namespace GameTubePortable.Droid.Classes
                 Delegate_Notify_GameinfoImageClicked((string[])_ClickedImage.Tag);
             }
         }
-        private Holder ClearHolder(View _View)
+        private Holder ClearHolder(ref View _View)
         {
             Holder _ViewHolder = (Holder)_View.Tag;
             if (_ViewHolder == null)
             {
-                CreateView(ref _ViewHolder);
+                _View = CreateView(ref _ViewHolder);
                 return _ViewHolder;
             }
             else
@@ -243,9 +244,11 @@ namespace GameTubePortable.Droid.Classes
             if (_IndexPosition < _GameInfoViewlist[_ListIndex].Count)
             {
                 ImageMaker _ImageMaker = new ImageMaker(_GameInfoViewlist[_ListIndex][_IndexPosition].Image, _TargetImageVidew);
-                CancellationTokenSource _CancelSource = new CancellationTokenSource();
-                ViewHolder._ImageTask = _CancelSource;
-                _ImageMaker.Initialize(_CancelSource, false, true, 100, 100);
+                if (ViewHolder._ImageTask == null || ViewHolder._ImageTask.IsCancellationRequested)
+                {
+                    ViewHolder._ImageTask = new CancellationTokenSource();
+                }
+                _ImageMaker.Initialize(ViewHolder._ImageTask, false, true, 100, 100);
                 _TargetImageVidew.Visibility = ViewStates.Visible;
                 _TargetImageVidew.Tag = new string[]{ _GameInfoViewlist[_ListIndex][_IndexPosition].GAMEID,
                     _GameInfoViewlist[_ListIndex][_IndexPosition].Image,
@@ -270,7 +273,7 @@ namespace GameTubePortable.Droid.Classes
                 }
                 else
                 {
-                    ViewHolder = ClearHolder(_View);
+                    ViewHolder = ClearHolder(ref _View);
                 }
                 if (_GameInfoData != null)
                 {
