@@ -373,6 +373,7 @@ namespace GameTubePortable.Droid.Classes
                                         _ImageMaker = new ImageMaker(_ScreenViewlist[position].ThumbnailImg, ((Holder)v.Tag).list_entry_thumbimg, null);
                                     }
                                     var _Source = new CancellationTokenSource();
+                                    ((Holder)v.Tag)._ImageTask?.Cancel();
                                     ((Holder)v.Tag)._ImageTask = _Source;
                                     _ImageMaker.Initialize(_Source, false, true, 120, 120);
                                 }
@@ -401,6 +402,7 @@ namespace GameTubePortable.Droid.Classes
                         else
                         {
                             ViewHolder = (Holder)v.Tag;
+                            ViewHolder._ImageTask?.Cancel();
                         }
                     }
                     else
