@@ -243,6 +243,9 @@ namespace Android.Widget
             }
 
             public int VisibleItemCount { get; }
+
+            // Every row is on screen, so the first visible one is the first row.
+            public int FirstVisibleItem => 0;
         }
     }
 

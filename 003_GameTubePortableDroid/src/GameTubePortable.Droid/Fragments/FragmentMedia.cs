@@ -484,7 +484,7 @@ namespace GameTubePortable.Droid.Fragments
             }
             else if (_MediaType == MEDIA_TYPE.GAME_SHOWCASE_SCREENSHOT)
             {
-                _CurrentMenu = MENU_ITEM.MENU_GAMEINFO_TITLE_GAMECLIP;
+                _CurrentMenu = MENU_ITEM.MENU_GAMEINFO_TITLE_SCREENSHOT;
                 _CurrentPage = PAGE_TYPE.POPULAR_SCREENSHOT;
             }
             else if (_MediaType == MEDIA_TYPE.GAME_MOST_POPULAR_GAMECLIP)
@@ -793,7 +793,7 @@ namespace GameTubePortable.Droid.Fragments
 
         protected void HandleScrollEvent(object sender, AbsListView.ScrollEventArgs args)
         {
-            UpdateHeaderInformation(args.VisibleItemCount);
+            UpdateHeaderInformation(args.FirstVisibleItem);
         }
         protected virtual void UpdateListDataToProfile()
         {
@@ -877,7 +877,7 @@ namespace GameTubePortable.Droid.Fragments
                 {
                     DebugMessage.Instance.CriticalError(System.Reflection.MethodBase.GetCurrentMethod().Name + ": null");
                     _LoadingAnimation.ShowLoading(LOADING_TYPE.LOADING_TYPE_QUERY_SHOWCASE, "Loading Done", GetCurrentMenuItemType(), false, GetCurrentPageType());
-                    _MediaViewModel.NotifyUnexpectedEnd();
+                    _MediaViewModel?.NotifyUnexpectedEnd();
                     return;
                 }
 
