@@ -13,7 +13,7 @@ namespace GameTubePortable.JSON
         public HeaderSet[] messageSummary { get; set; }
 
         [DataMember(Name = "messageUrl")]
-        public HeaderSet[] messageUrl { get; set; }
+        public string messageUrl { get; set; }
 
 
     }

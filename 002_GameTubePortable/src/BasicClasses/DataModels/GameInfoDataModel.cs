@@ -19,9 +19,9 @@ namespace GameTubePortable.Models
             {
                 this._Date = DateTime.Now;
             }
-            else
+            else if (!DateTime.TryParse(_GameInfoStub.date, out this._Date))
             {
-                this._Date = Convert.ToDateTime(_GameInfoStub.date);
+                this._Date = DateTime.Now;
             }
             this._Weblink = _GameInfoStub.weblink;
         }

@@ -58,7 +58,7 @@ namespace GameTubePortable.XboxLive
                 if (m_XBOXAPI_COUNT[_CurrentAccount] <= MIN_ACCOUNT)
                 {
                     _CurrentAccount++;
-                    return ACCOUNT_STATUS.RETRY;
+                    return (_CurrentAccount < m_XBOXAPI_COUNT.Count()) ? ACCOUNT_STATUS.RETRY : ACCOUNT_STATUS.OUT_OF_COUNT;
                 }
                 else return ACCOUNT_STATUS.NORMAL;
             }

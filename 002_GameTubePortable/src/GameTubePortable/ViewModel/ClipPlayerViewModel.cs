@@ -29,7 +29,7 @@ namespace GameTubePortable.ViewModels
 
         //Reset
         public void Reset() {
-            _VideoTargetUri = new Uri("");
+            _VideoTargetUri = null;
         }
 
         //start

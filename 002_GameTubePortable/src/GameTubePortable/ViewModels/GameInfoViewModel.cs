@@ -514,7 +514,7 @@ namespace GameTubePortable.ViewModels
             {
                 GameInfoDataModel _itemModel = (GameInfoDataModel)_Data;
 
-                return GetStubData();
+                return _GameInfoListFromXBOXLive.Find(_Item => _Item.id == _itemModel.GAMEID);
             }
 
             return null;

@@ -580,7 +580,7 @@ namespace GameTubePortable.ViewModels
             {
                 GameDiscountDataModel model = (GameDiscountDataModel)_Data;
 
-                return GetStubData();
+                return _GameDiscountListFromXBOXLive.Find(_Stub => _Stub.id == model.id);
             }
             return null;
         }

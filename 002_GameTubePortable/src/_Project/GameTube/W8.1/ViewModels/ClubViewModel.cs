@@ -434,7 +434,8 @@ namespace GameTubePortable.ViewModels
         {
             if (_Data.GetType() == typeof(ClubDataModel))
             {
-                return GetStubData();
+                ClubDataModel _Model = (ClubDataModel)_Data;
+                return _ClubListFromXBOXLive.Find(_Club => _Club.name == _Model.UserName && _Club.image == _Model.Image);
             }
 
             return null;
@@ -475,7 +476,7 @@ namespace GameTubePortable.ViewModels
 
         public void TriggerFilter(FilterType _FilterType)
         {
-            CleanList();
+            CachedSortedList.Clear();
             IEnumerable<GroupDataModel<string, ClubDataModel>> SortedGroup = GetFilterToken();
             ListBySortedOrder(SortedGroup);
             return;
