@@ -546,9 +546,10 @@ namespace GameTubePortable.ViewModels
         private void HandleDownloadedData(Task<List<MediaDataStub>> _MediaDataTask)
         {
             _TaskCancelToken = new CancellationTokenSource();
+            CancellationToken _CancelToken = _TaskCancelToken.Token;
             try
             {
-                _MediaDataTask.ContinueWith((TaskList) => { HandleDownloadData(TaskList, _TaskCancelToken.Token); }, _TaskCancelToken.Token);
+                _MediaDataTask.ContinueWith((TaskList) => { HandleDownloadData(TaskList, _CancelToken); });
             }
             catch
             {
@@ -1191,9 +1192,8 @@ namespace GameTubePortable.ViewModels
                 Task<string> _DownURL = null;
                 _DownURL = _XboxToken.GetSingleGameClipAsync();
 
-                if (_DownURL != null)
+                if (_DownURL != null && _DownURL.Wait(30000))
                 {
-                    _DownURL.Wait(30000);
                     _URL = _DownURL.Result;
                 }
 

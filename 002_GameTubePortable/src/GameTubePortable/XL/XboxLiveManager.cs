@@ -233,6 +233,18 @@ namespace GameTubePortable.XboxLive
             {
                 return _Friend_Network_Status;
             }
+            else if (_Type == FUNCTION_TYPE.CLUB)
+            {
+                return _Club_Network_Status;
+            }
+            else if (_Type == FUNCTION_TYPE.GAMEINFO)
+            {
+                return _GameInfo_Network_Status;
+            }
+            else if (_Type == FUNCTION_TYPE.GAMEDISCOUNT)
+            {
+                return _GameDiscount_Network_Status;
+            }
             return _Profile_Network_Status;
         }
         public void UpdateDefaultGameTag(ProfileStub _ProfileStub)
@@ -554,7 +566,7 @@ namespace GameTubePortable.XboxLive
 
         private List<GameDiscountStub> GetGameDiscountList(FilterType _Type)
         {
-            _GameInfo_Network_Status = NETWORK_STATUS.NO_ERROR;
+            _GameDiscount_Network_Status = NETWORK_STATUS.NO_ERROR;
             List<GameDiscountSet> tempGameDiscountSetSetList = this.GetGameDiscount(ref _GameDiscount_Network_Status, _Type);
             if (tempGameDiscountSetSetList == null)
             {
@@ -800,7 +812,7 @@ namespace GameTubePortable.XboxLive
                 {
                     Task<ScreenshotPackage> myResultTask = GetUserScreenshots(_ContinueToken);
                     myResultTask.Wait(_CT);
-                    if (myResultTask.Result.Network_Status == NETWORK_STATUS.NO_ERROR)
+                    if (myResultTask.Result != null && myResultTask.Result.Network_Status == NETWORK_STATUS.NO_ERROR)
                     {
                         screenshotSetList = myResultTask.Result.ScreenshotList;
                         if ((screenshotSetList.Count > 0) && (screenshotSetList[0].state == ""))
@@ -815,7 +827,7 @@ namespace GameTubePortable.XboxLive
                     if (_Screenshot_Network_Status == NETWORK_STATUS.NO_ERROR)
                     {
                         screenshotSetList = ExtractResponseListContent<ScreenshotSet>(resultContent);
-                        if ((screenshotSetList.Count > 0) && (screenshotSetList[0].state == ""))
+                        if ((screenshotSetList != null) && (screenshotSetList.Count > 0) && (screenshotSetList[0].state == ""))
                         {
                             Settings.IsTokenWorkaround = "authorizedMode";
                         }
@@ -1152,7 +1164,7 @@ namespace GameTubePortable.XboxLive
                     {
                         return task.Result;
                     }
-                    return null;
+                    return ("");
 
                 }
             }
