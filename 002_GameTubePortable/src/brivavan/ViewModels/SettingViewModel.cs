@@ -287,7 +287,10 @@ namespace GameTubePortable.ViewModels
 
         ~SettingViewModel()
         {
-            _Instance = null;
+            if (_Instance == this)
+            {
+                _Instance = null;
+            }
         }
 
 
@@ -446,8 +449,8 @@ namespace GameTubePortable.ViewModels
             string _ConnectResultMsg = MultipleLanguage.Description(DESCRIPTION_CONTENT.SETUP_GAMERTAG_STATUS_UNEXCEPTION);
             if (_ProfileTask != null)
             {
-                _ProfileTask.Wait(_ProfileTimeout);
-                ProfileStub _Data = _ProfileTask.Result;
+                Task.WhenAny(_ProfileTask, Task.Delay(_ProfileTimeout)).Wait();
+                ProfileStub _Data = (_ProfileTask.Status == TaskStatus.RanToCompletion) ? _ProfileTask.Result : null;
 
                 if (_Data != null)
                 {
@@ -460,10 +463,6 @@ namespace GameTubePortable.ViewModels
                         _ProfileViewModel.ClearCacheDate();
                         _XboxToken.UpdateDefaultGameTag(_Data);
                     }
-                    else
-                    {
-                        SetGamerTag(_OldGamertag);
-                    }
                 }
             }
 
@@ -472,6 +471,10 @@ namespace GameTubePortable.ViewModels
                 UpdateLoginStatus(_IsValidForAPICall, _ConnectResultMsg);
                 ClearListCacheForNewUser();
                 CancelLoading();
+            }
+            else
+            {
+                SetGamerTag(_OldGamertag);
             }
             Delegate_Notify_Login_Updated?.Invoke(_IsValidForAPICall, _ConnectResultMsg);
         }
