@@ -179,7 +179,7 @@ namespace GameTubePortable
             string[] account_shared_accessDeniedAgain = { "DISAGREE", "權限要求被拒絕", "权限要求被拒绝", "DESACUERDO", "DESCORDAR", "Не согласен", "Не згоден", "RECUSAR", "REFUSER", "Abgelehnt" };
             _LanguageTable.Add(88, account_shared_accessDeniedAgain);
 
-            string[] description_cancel_by_user = { "Share is canceled", "分享已經被取消", "分享已经被取消", "compartir esta cancelado", "Compartilhamento cancelado", "Поделиться", "Частка скасована", "Compartilhamento cancelado", "Partage annulé", "Teilen abgebrochen" };
+            string[] description_cancel_by_user = { "Share is canceled", "分享已經被取消", "分享已经被取消", "compartir esta cancelado", "Compartilhamento cancelado", "Публикация отменена", "Частка скасована", "Compartilhamento cancelado", "Partage annulé", "Teilen abgebrochen" };
             _LanguageTable.Add(84, description_cancel_by_user);
 
             string[] sorting_publishDate = { "Publish date", "發佈日期", "发布日期", "Fecha de publicacion", "Data de publicaçao", "Дата публикации", "Дата опублікування", "Ver por Data", "Date de publication", "Nach Veröffentlichung sortiert" };
@@ -278,14 +278,14 @@ namespace GameTubePortable
             string[] keyword_friend_handle = { "Friend", "好友", "好友", "Amigo", "Amigo", "друзей", "друзів", "Amigo", "d'amis", "Freund" };
             _LanguageTable.Add(51, keyword_friend_handle);
 
-            string[] feature_inAppPurchase_hint = { "Purchase [Friend List] feature", "購買[好友]功能", "购买[好友]功能", "Función de compra [Lista de Amigos]", "Desbloqueie a [Lista de Amigos]", "Покупка функції [список друзів]", "Купить функцию [Список друзей]", "Desbloquear a função [Lista de Amigos]", "Acheter fonction [Liste d'amis]", "Kaufen der Freundeslisten-erweiterung" };
+            string[] feature_inAppPurchase_hint = { "Purchase [Friend List] feature", "購買[好友]功能", "购买[好友]功能", "Función de compra [Lista de Amigos]", "Desbloqueie a [Lista de Amigos]", "Купить функцию [Список друзей]", "Покупка функції [список друзів]", "Desbloquear a função [Lista de Amigos]", "Acheter fonction [Liste d'amis]", "Kaufen der Freundeslisten-erweiterung" };
             _LanguageTable.Add(50, feature_inAppPurchase_hint);
 
-            string[] dialog_handle_help = { "Help", "問題排除", "問題排除", "Ayuda", "Ajuda", "Допомога", "Помощь", "Ajuda", "Aide", "Hilfe" };
+            string[] dialog_handle_help = { "Help", "問題排除", "問題排除", "Ayuda", "Ajuda", "Помощь", "Допомога", "Ajuda", "Aide", "Hilfe" };
 
             _LanguageTable.Add(86, dialog_handle_help);
 
-            string[] main_refreshList_Handle = { "Refresh List", "更新列表", "更新列表", "Actualizar Lista", "Atualizar lista", "Оновити список", "Обновить список", "Atualizar lista", "Rafraîchir la liste", "Aktualisieren" };
+            string[] main_refreshList_Handle = { "Refresh List", "更新列表", "更新列表", "Actualizar Lista", "Atualizar lista", "Обновить список", "Оновити список", "Atualizar lista", "Rafraîchir la liste", "Aktualisieren" };
             _LanguageTable.Add(87, main_refreshList_Handle);
 
             string[] xboxLiveData_empty_screenshot_message = { "No screenshot in this Gamer Tag", "此帳號沒有截圖", "此帐号没有截图", "No hay captutra de pantalla opara este gamer tag", "Nao ha prints or Screenshots ou clipes de jogos nessa Gamer Tag", "Нет скриншота или игрового клипа в этом Gamer теге", "Немає скріншотів чи ігрових кліпів в цьому ігровому тегі", "Essa GamerTag não possui Capturas de Tela ou Clipes de Jogos", "Aucune capture d'écran ni d'extrait de jeu avec ce GamerTag", "Keine Screenshots ubter diesem Spieler-Tag vorhanden" };
@@ -821,7 +821,7 @@ namespace GameTubePortable
                         "La descarga se canceló porque el almacenamiento está lleno",
                         "O download foi cancelado porque o armazenamento está cheio",
                         "Загрузка была отменена, так как хранилище заполнено",
-                        "O download foi cancelado porque o armazenamento está cheio",
+                        "Завантаження скасовано, оскільки сховище заповнене",
                         "O download foi cancelado porque o armazenamento está cheio",
                         "Le téléchargement a été annulé car l'espace de stockage est plein", 
                         "Der Download wurde abgebrochen, da der Speicher voll ist"

@@ -143,6 +143,10 @@ namespace GameTubePortable.ViewModels
 
             foreach (FriendDataModel _Item in DataModelList)
             {
+                if (_Item.ID == "Advert")
+                {
+                    continue;
+                }
                 if (_PreviousInstance != null)
                 {
                     int index = DataModelList.IndexOf(_Item);
@@ -170,7 +174,7 @@ namespace GameTubePortable.ViewModels
                 return;
             }
 
-            if (_AdvertItemCount > _AdvertMaxNumber)
+            if (_AdvertItemCount >= _AdvertMaxNumber)
             {
                 return;
             }
