@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Threading.Tasks;
 using GameTubePortable;
 using GameTubePortable.Helpers;
+using GameTubePortable.JSON;
 using GameTubePortable.Models;
 using GameTubePortable.ViewModels;
 using GameTubePortable.XboxLive;
@@ -12,9 +16,12 @@ using Xunit;
 namespace GameTube.Tests
 {
     // Answers every request with one body, as the DVR Hub service would, so the view models run their own result handlers.
+    // While the gate is closed, a request waits, as one to a slow server does.
     class BodyXboxLiveManager : XboxLiveManager
     {
         private readonly string _Body;
+
+        public ManualResetEventSlim Gate { get; } = new ManualResetEventSlim(true);
 
         public BodyXboxLiveManager(string _Body)
         {
@@ -23,6 +30,7 @@ namespace GameTube.Tests
 
         protected override string SendXBOXLiveRequest(ref NETWORK_STATUS inNetworkStatus, SERVER_URL_TYPE _URLType, string _ContinueToken = "")
         {
+            Gate.Wait();
             return _Body;
         }
     }
@@ -106,6 +114,18 @@ namespace GameTube.Tests
             tMedia.NotifyFilterTypeChanged(FilterType.SEARCH_KEYWORD, "halo");
             Assert.Equal(new[] { "Halo 5", "Halo Infinite" }, tMedia.GetSortedList(false).Where(m => m.ID != "Advert").Select(m => m.Title));
             tMedia.ResetSearch();
+
+            // A download cancelled while the server is still answering ends the refresh, so the next one can start.
+            BodyXboxLiveManager tSlow = new BodyXboxLiveManager(tBody);
+            tSlow.Gate.Reset();
+            MediaViewModel tCancelled = new MediaViewModel(MEDIA_TYPE.SCREENSHOT) { _XboxToken = tSlow };
+            tCancelled.Delegate_Notify_MediaData_Updated += (_Clear, _Type) => { };
+            tCancelled.Start();
+            Assert.True(SpinWait.SpinUntil(tCancelled.IsRefreshing, 10000));
+            Thread.Sleep(200);
+            tCancelled.CancelHandleDownloadDataTask();
+            tSlow.Gate.Set();
+            Assert.True(SpinWait.SpinUntil(() => !tCancelled.IsRefreshing(), 10000), "the cancelled refresh never ended");
         }
 
         [Fact]
@@ -149,6 +169,8 @@ namespace GameTube.Tests
             Assert.Equal("Advert", tGameRows[0].tag);
             Assert.Equal(new[] { "G2", "G1", "G3" }, tGameRows.Skip(1).Select(d => d.title));
             Assert.Equal(DateTime.Now.AddDays(-30).Date, tGameRows[3].global_start_date.Date);
+            Assert.True(tGames.SetGameDiscountData(tGameRows[1]));
+            Assert.Equal("G2", GameDiscountPlayerDataModel.Instance.GameDiscountData.id);
 
             tGames.NotifyFilterTypeChanged(FilterType.GAME_TITLE, "");
             Assert.Equal(new[] { "G1", "G2", "G3" }, tGames.GetSortedList().Where(d => d.tag != "Advert").Select(d => d.title));
@@ -190,6 +212,45 @@ namespace GameTube.Tests
             FreshPhone();
             Assert.Equal("", tSettings.GetGamertag());
             Assert.Equal("System", tSettings.Language);
+
+            // A store made anew stays the one in use when the one it replaced is collected.
+            SettingViewModel tLive = ReplaceStore();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.Same(tLive, SettingViewModel.Instance);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static SettingViewModel ReplaceStore()
+        {
+            SettingViewModel.FroceInitialize();
+            return SettingViewModel.FroceInitialize();
+        }
+
+        [Fact]
+        public void AChosenClubIsKeptAndFilteringKeepsTheClubs()
+        {
+            FreshPhone();
+            ClubViewModel tClubs = new ClubViewModel();
+            ClubViewModel._ClubListFromXBOXLive = new List<ClubStub>
+            {
+                new ClubStub(new ClubSet { title = "Halo", name = "Spartans", image = "http://x/spartans.png" }),
+                new ClubStub(new ClubSet { title = "Forza", name = "Drivers", image = "http://x/drivers.png" }),
+            };
+
+            ClubDataModel tDrivers = tClubs.GetSortedList().First(c => c.UserName == "Drivers");
+            Assert.True(tClubs.SetClubData(tDrivers));
+            Assert.Equal("Drivers", ClubPlayerDataModel.Instance.ClubData.name);
+
+            tClubs.TriggerFilter(FilterType.GAME_TITLE);
+            Assert.Equal(new[] { "Drivers", "Spartans" }, tClubs.CachedSortedList.Select(c => c.UserName).OrderBy(n => n));
+        }
+
+        [Fact]
+        public void AMessageReadsItsUrlAsText()
+        {
+            XBOXAPI_MESSAGE_JSON tMessages = Newtonsoft.Json.JsonConvert.DeserializeObject<XBOXAPI_MESSAGE_JSON>("[{\"messageUrl\":\"https://x/messages/1\"}]");
+            Assert.Equal("https://x/messages/1", tMessages[0].messageUrl);
         }
     }
 }

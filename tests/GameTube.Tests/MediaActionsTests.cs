@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
+using GameTubePortable.ViewModels;
 using Xunit;
 
 namespace GameTube.Tests
@@ -42,6 +43,9 @@ namespace GameTube.Tests
                 Assert.Contains("ImageViewAsync image_thumbnail " + _Server.Url + "media/shot.png", tApp.Run("dump"));
                 Assert.Contains("FINISH: ScreenShotActivity", tApp.Run("tap imagebutton_closeSingle"));
                 Assert.StartsWith("MainActivity", tApp.Run("dump"));
+
+                ClipPlayerViewModel.Instance.Reset();
+                Assert.Null(ClipPlayerViewModel.Instance.VideoTargetUri);
             }
         }
 

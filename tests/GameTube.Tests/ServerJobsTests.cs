@@ -5,6 +5,9 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Hosting;
 using GameTubePortable;
 using GameTubePortable.Helpers;
 using GameTubePortable.Models;
@@ -89,6 +92,24 @@ namespace GameTube.Tests
             Assert.False(tResult.Success);
             Assert.Equal(MultipleLanguage.Description(DESCRIPTION_CONTENT.SETUP_GAMERTAG_STATUS_FAILED), tResult.Message);
             Assert.Equal("RocketTiger", Settings.GamerTag);
+
+            // A network that answers every address with its own web page gives a failed login, not none.
+            WebApplication tPortal = WebApplication.Create();
+            tPortal.Urls.Add("http://127.0.0.1:0");
+            tPortal.MapGet("/{**path}", () => Results.Content("<html><body>Sign in to the network</body></html>", "text/html"));
+            tPortal.Start();
+            Environment.SetEnvironmentVariable("GAMETUBE_SERVER", tPortal.Urls.First() + "/");
+            try
+            {
+                tResult = ApplyGamertag("QuietFalcon");
+                Assert.False(tResult.Success);
+                Assert.Equal(MultipleLanguage.Description(DESCRIPTION_CONTENT.SETUP_GAMERTAG_STATUS_UNEXCEPTION), tResult.Message);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAMETUBE_SERVER", _Server.Url);
+                tPortal.StopAsync().Wait();
+            }
         }
 
         [Fact]
@@ -143,7 +164,21 @@ namespace GameTube.Tests
                 tGames.Start();
                 Assert.True(tLoaded.Task.Wait(15000));
                 Assert.Equal(tTab.Names, tGames.GetSortedList().Select(g => g.Name).OrderBy(n => n));
+
+                GameInfoDataModel tChosen = tGames.GetSortedList().First(g => g.GAMEID != tGames._GameInfoListFromXBOXLive[0].id);
+                Assert.True(tGames.SetGameInfoData(tChosen));
+                Assert.Equal(tChosen.GAMEID, GameInfoPlayerDataModel.Instance.GameInfoData.id);
             }
+
+            GameInfoViewModel tUndated = new GameInfoViewModel(FilterType.GAMEINFO_RELEASE)
+            {
+                _XboxToken = new BodyXboxLiveManager("[{\"id\":\"1\",\"name\":\"Zero Date\",\"Date\":\"0000-00-00\"},{\"id\":\"2\",\"name\":\"Odd Date\",\"Date\":\"soon\"}]")
+            };
+            TaskCompletionSource<bool> tUndatedLoaded = new TaskCompletionSource<bool>();
+            tUndated.Delegate_Notify_GameInfo_Updated += (_Clear, _Kind) => { if (!_Clear) tUndatedLoaded.TrySetResult(true); };
+            tUndated.Start();
+            Assert.True(tUndatedLoaded.Task.Wait(15000));
+            Assert.Equal(new[] { "Odd Date", "Zero Date" }, tUndated.GetSortedList().Select(g => g.Name).OrderBy(n => n));
 
             Settings.GameInfoStoreLink = "https://www.microsoft.com/en-us/p/deep-orbit/9NDEEPORBIT2";
             GameDetailStub tDetail = new XboxLiveManager().GetGameDetailAsync().Result;
@@ -180,6 +215,21 @@ namespace GameTube.Tests
             MediaViewModel tClips = new MediaViewModel(MEDIA_TYPE.GAMECLIP);
             Assert.Equal(_Server.Url + "media/clip.mp4", tClips.GetSingleGameclip("clip-rt-02", "00000000-0000-0000-0000-000065530002"));
             Assert.Equal("", tClips.GetSingleGameclip("clip-rt-02", "00000000-0000-0000-0000-000065530001"));
+
+            // A server that does not answer gives no link after the thirty seconds the lookup waits.
+            BodyXboxLiveManager tSilent = new BodyXboxLiveManager(_Server.Url + "media/clip.mp4");
+            tSilent.Gate.Reset();
+            MediaViewModel tWaiting = new MediaViewModel(MEDIA_TYPE.GAMECLIP) { _XboxToken = tSilent };
+            Task<string> tLink = Task.Run(() => tWaiting.GetSingleGameclip("clip-rt-02", "00000000-0000-0000-0000-000065530002"));
+            try
+            {
+                Assert.True(tLink.Wait(40000), "the lookup still waits");
+                Assert.Equal("", tLink.Result);
+            }
+            finally
+            {
+                tSilent.Gate.Set();
+            }
         }
 
         [Fact]
@@ -196,12 +246,27 @@ namespace GameTube.Tests
                 Assert.False(tResult.Success);
                 Assert.Equal(NETWORK_STATUS.NO_NETWORK, SettingViewModel.Instance.GetConnectStatus());
                 Assert.EndsWith(MultipleLanguage.Description(DESCRIPTION_CONTENT.SETUP_GAMERTAG_STATUS_NONETWORK), tResult.Message);
+
+                // Signed in, my screenshots come from the metadata service; with it down the page says so.
+                Settings.GamerTag = "RocketTiger";
+                Settings.GamerXUID = "2533274800000001";
+                Settings.XSTSToken = "XBL3.0 x=1;token";
+                MediaViewModel tShots = new MediaViewModel(MEDIA_TYPE.SCREENSHOT);
+                tShots.Delegate_Notify_MediaData_Updated += (_Clear, _Kind) => { };
+                Assert.Equal(MultipleLanguage.Description(DESCRIPTION_CONTENT.SETUP_GAMERTAG_STATUS_UNEXCEPTION), FirstMessage(() => tShots.Start(), LOADING_TYPE.SHOW_MESSAGE_ONLY).Label);
             }
             finally
             {
                 Environment.SetEnvironmentVariable("GAMETUBE_SERVER", _Server.Url);
             }
 
+            // Signed in, an empty answer of the DVR Hub for my screenshots is a failure the page shows.
+            Settings.IsTokenWorkaround = "tokenMode";
+            MediaViewModel tEmpty = new MediaViewModel(MEDIA_TYPE.SCREENSHOT) { _XboxToken = new BodyXboxLiveManager("") };
+            tEmpty.Delegate_Notify_MediaData_Updated += (_Clear, _Kind) => { };
+            Assert.Equal(MultipleLanguage.Description(DESCRIPTION_CONTENT.SETUP_GAMERTAG_STATUS_UNEXCEPTION), FirstMessage(() => tEmpty.Start(), LOADING_TYPE.SHOW_MESSAGE_ONLY).Label);
+
+            Settings.XSTSToken = "";
             Settings.GamerTag = "HiddenOwl";
             FriendViewModel tFriends = new FriendViewModel();
             (LOADING_TYPE Type, string Label) tMessage = FirstMessage(() => tFriends.Start(true), LOADING_TYPE.SHOW_NO_PERMISSION_MESSAGE_ONLY, LOADING_TYPE.SHOW_MESSAGE_ONLY);
