@@ -250,7 +250,7 @@ namespace GameTube.Tests
         public void AMessageReadsItsUrlAsText()
         {
             XBOXAPI_MESSAGE_JSON tMessages = Newtonsoft.Json.JsonConvert.DeserializeObject<XBOXAPI_MESSAGE_JSON>("[{\"messageUrl\":\"https://x/messages/1\"}]");
-            Assert.Equal("https://x/messages/1", tMessages[0].messageUrl);
+            Assert.Equal<object>("https://x/messages/1", tMessages[0].messageUrl);
         }
     }
 }
