@@ -1,3 +1,9 @@
+using System.Collections.Generic;
+using Android.Widget;
+using GameTubePortable;
+using GameTubePortable.Droid;
+using GameTubePortable.Droid.Classes;
+using GameTubePortable.Models;
 using Xunit;
 
 namespace GameTube.Tests
@@ -37,6 +43,23 @@ namespace GameTube.Tests
                 Assert.DoesNotContain("list_button_recording", tDlc);
                 Assert.DoesNotContain("\"Skyline Racers\"", tDlc);
             }
+        }
+
+        [Fact]
+        public void ARecycledDealRowSharesAndDownloadsItsOwnTag()
+        {
+            CoreRulesTests.FreshPhone();
+            BaseGameDiscountViewAdapter tAdapter = new BaseGameDiscountViewAdapter(FilterType.TYPE_GAMEDICOUNT_GAME);
+            tAdapter.Initialize(new List<GameDiscountDataModel> { new GameDiscountDataModel(new GameDiscountStub { id = "2", title = "Deep Orbit", rating = "0", discount_price = "0" }) { tag = "9NDEEPORBIT2" } });
+            string tShared = null, tDownloaded = null;
+            tAdapter.Delegate_Click_Share += tTag => tShared = tTag;
+            tAdapter.Delegate_Click_Download += tTag => tDownloaded = tTag;
+
+            Android.Views.View tRow = tAdapter.GetView(0, tAdapter.GetView(0, null, null), null);
+            tRow.FindViewById<ImageButton>(Resource.Id.list_button_Share).PerformClick();
+            tRow.FindViewById<ImageButton>(Resource.Id.list_button_Download).PerformClick();
+            Assert.Equal("9NDEEPORBIT2", tShared);
+            Assert.Equal("9NDEEPORBIT2", tDownloaded);
         }
 
         [Fact]

@@ -584,9 +584,9 @@ namespace GameTubePortable.Droid.Classes
                                         (v.Tag as Holder).list_tag_ENH.Visibility = ViewStates.Visible;
                                     }
 
-                                    (v.Tag as Holder).list_button_ShareButton.Tag = "";
+                                    (v.Tag as Holder).list_button_ShareButton.Tag = _GameDiscountDataList[position].tag;
                                     (v.Tag as Holder).list_entry_thumbimg.Tag = _GameDiscountDataList[position].store_url;
-                                    (v.Tag as Holder).list_button_DownloadButton.Tag = "";
+                                    (v.Tag as Holder).list_button_DownloadButton.Tag = _GameDiscountDataList[position].tag;
                                     (v.Tag as Holder).list_button_purchase.Tag = _GameDiscountDataList[position].store_url;
                                     (v.Tag as Holder).list_button_recording.Tag = new string[] { _GameDiscountDataList[position].titleid,
                                                                                                     _GameDiscountDataList[position].image_url,
@@ -717,6 +717,7 @@ namespace GameTubePortable.Droid.Classes
                     _SelectedHolder.list_entry_thumbimg.Visibility = ViewStates.Gone;
                     _SelectedHolder.list_entry_title.Visibility = ViewStates.Visible;
                     _SelectedHolder.list_original_price.Visibility = ViewStates.Gone;
+                    _SelectedHolder.list_rating_layout.Visibility = ViewStates.Gone;
                     _SelectedHolder.list_member_a_price.Visibility = ViewStates.Gone;
                     _SelectedHolder.list_member_a_discount.Visibility = ViewStates.Gone;
                     _SelectedHolder.list_member_a_type.Visibility = ViewStates.Gone;
