@@ -220,12 +220,12 @@ namespace GameTubePortable.Droid.Fragments
 				Android.App.Application.SynchronizationContext.Send(_ =>
 				{
 					listViewClub.InvalidateViews();
-				}, null);
 
-				if (null != swipeViewClub)
-				{
-					swipeViewClub.Refreshing = false;
-				}
+					if (null != swipeViewClub)
+					{
+						swipeViewClub.Refreshing = false;
+					}
+				}, null);
 			}
 		}
 
