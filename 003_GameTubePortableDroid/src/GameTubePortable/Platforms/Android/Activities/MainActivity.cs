@@ -2431,7 +2431,8 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
                     _GameInfoViewPagerAdapter.ResetSearch();
                 }
             }
-            else if (Enable_GAMEDISCOUNT_MODE())
+
+            if (Enable_GAMEDISCOUNT_MODE())
             {
                 if (_GameDiscountViewPagerAdapter != null)
                 {
@@ -3040,13 +3041,14 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         Task _BulletinBoardTask = Task.Factory.StartNew(() => WaitTokenRefresh(_TargetPage));
         _BulletinBoardTask.ContinueWith(_BulletinContent =>
         {
+            MENU_ITEM _ShownPage = _TargetPage;
             if (_BootManagerViewModel.GetTokenStatue() == BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.TOKEN_REFRESH_FAIL)
             {
-                _TargetPage = MENU_ITEM.GAMERTAG_LOGIN;
-                SwitchFrameLayout(_TargetPage);
+                _ShownPage = MENU_ITEM.GAMERTAG_LOGIN;
+                SwitchFrameLayout(_ShownPage);
             }
 
-            RefreshViewPage(_TargetPage);
+            RefreshViewPage(_ShownPage);
         });
 
         Android.App.Application.SynchronizationContext.Post(_=> { _NavigationView.SetCheckedItem(GetMenuItemResourceByMenuItemType(_TargetPage)); }, null);
