@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using System.Threading;
 using Android.Content;
 using Android.Util;
-using System.Net;
 using FFImageLoading.Work;
 using FFImageLoading;
 using Android.Views;
@@ -86,9 +85,9 @@ namespace GameTubePortable.Droid.Classes
             else
             {
                 // Local file path
-                if (_TargetImageUrl.Contains("file://"))
+                if (_TargetImageUrl.StartsWith("file://"))
                 {
-                    _TargetImageUrl = WebUtility.UrlDecode(_TargetImageUrl).Remove(0, 7);
+                    _TargetImageUrl = Uri.UnescapeDataString(_TargetImageUrl).Remove(0, 7);
                 }
                 _imageHandlingLogic = ImageService.Instance.LoadFile(_TargetImageUrl);
             }
@@ -147,7 +146,7 @@ namespace GameTubePortable.Droid.Classes
 
         private bool IsHTTPProtocol(string _Path)
         {
-            return (_Path.Contains("http") ? true : false);
+            return (_Path.StartsWith("http") ? true : false);
         }
 
 
