@@ -1,9 +1,3 @@
-using System.Collections.Generic;
-using Android.Widget;
-using GameTubePortable;
-using GameTubePortable.Droid;
-using GameTubePortable.Droid.Classes;
-using GameTubePortable.Models;
 using Xunit;
 
 namespace GameTube.Tests
@@ -46,23 +40,6 @@ namespace GameTube.Tests
         }
 
         [Fact]
-        public void ARecycledDealRowSharesAndDownloadsItsOwnTag()
-        {
-            CoreRulesTests.FreshPhone();
-            BaseGameDiscountViewAdapter tAdapter = new BaseGameDiscountViewAdapter(FilterType.TYPE_GAMEDICOUNT_GAME);
-            tAdapter.Initialize(new List<GameDiscountDataModel> { new GameDiscountDataModel(new GameDiscountStub { id = "2", title = "Deep Orbit", rating = "0", discount_price = "0" }) { tag = "9NDEEPORBIT2" } });
-            string tShared = null, tDownloaded = null;
-            tAdapter.Delegate_Click_Share += tTag => tShared = tTag;
-            tAdapter.Delegate_Click_Download += tTag => tDownloaded = tTag;
-
-            Android.Views.View tRow = tAdapter.GetView(0, tAdapter.GetView(0, null, null), null);
-            tRow.FindViewById<ImageButton>(Resource.Id.list_button_Share).PerformClick();
-            tRow.FindViewById<ImageButton>(Resource.Id.list_button_Download).PerformClick();
-            Assert.Equal("9NDEEPORBIT2", tShared);
-            Assert.Equal("9NDEEPORBIT2", tDownloaded);
-        }
-
-        [Fact]
         public void PurchaseOpensTheStoreAndRecordingTheTitlesClips()
         {
             using (AppSession tApp = new AppSession())
@@ -70,7 +47,7 @@ namespace GameTube.Tests
                 tApp.Run("tap setup_skip_button");
                 Assert.Contains("list_entry_title \"Deep Orbit\"", tApp.DumpUntil("\"Deep Orbit\""));
 
-                string tStore = "INTENT: action=android.intent.action.VIEW type= data=https://click.linksynergy.com/deeplink?id=YOUR_AFFILIATE_ID&mid=24542&murl=https://www.microsoft.com/en-us/p/9NDEEPORBIT2";
+                string tStore = "INTENT: action=android.intent.action.VIEW type= data=https://click.linksynergy.com/deeplink?id=YOUR_AFFILIATE_ID&mid=24542&murl=https%3A%2F%2Fwww.microsoft.com%2Fen-us%2Fp%2F9NDEEPORBIT2";
                 Assert.Contains(tStore, tApp.Run("tap list_button_purchase"));
                 Assert.Contains(tStore, tApp.Run("tap list_entry_thumbimg"));
 

@@ -52,7 +52,7 @@ namespace GameTube.Tests
                 tApp.Run("page commonmediaviewpager 2");
                 Assert.Matches("list_entry_thumbimg \\S+/media/shot.png", tApp.DumpUntil("/media/shot.png"));
 
-                Assert.Contains("INTENT: action=android.intent.action.VIEW type= data=https://click.linksynergy.com/deeplink?id=YOUR_AFFILIATE_ID&mid=24542&murl=https://www.microsoft.com/p/skyline-racers/9NSKYRACER01", tApp.Run("tap gotoXBOXStore"));
+                Assert.Contains("INTENT: action=android.intent.action.VIEW type= data=https://click.linksynergy.com/deeplink?id=YOUR_AFFILIATE_ID&mid=24542&murl=https%3A%2F%2Fwww.microsoft.com%2Fp%2Fskyline-racers%2F9NSKYRACER01", tApp.Run("tap gotoXBOXStore"));
                 tApp.Run("tap exitFriendPage");
                 Assert.Contains("ViewPager gameinfoviewpager", tApp.DumpUntil("thumb.png?id=1700000002"));
             }

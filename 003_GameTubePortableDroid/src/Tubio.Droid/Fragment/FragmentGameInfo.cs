@@ -228,12 +228,11 @@ namespace GameTubePortable.Droid.Fragments
 				{
 					listViewGameInfo.InvalidateViews();
 
+					if (null != swipeViewGameInfo)
+					{
+						swipeViewGameInfo.Refreshing = false;
+					}
 				}, null);
-
-				if (null != swipeViewGameInfo)
-				{
-					swipeViewGameInfo.Refreshing = false;
-				}
 			}
 		}
 
