@@ -87,7 +87,7 @@ namespace sharelibrary
 
             Intent lChooser = Intent.CreateChooser(gShareIntent, "Share using?");
 
-            if ((int)Build.VERSION.SdkInt < 21)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.Lollipop)
             {
                 lChooser.SetFlags(ActivityFlags.NewTask);
             }
@@ -106,10 +106,8 @@ namespace sharelibrary
             {
                 File lTargetFile = new File(inSourceFilePath);
 
-                Android.Net.Uri lProivderURI = Android.Support.V4.Content.FileProvider.GetUriForFile(
+                return Android.Support.V4.Content.FileProvider.GetUriForFile(
                     Application.Context, "com.soltetrodesign.fileprovider", lTargetFile);
-
-                return lProivderURI;
             }
             catch (Exception eError)
             {
