@@ -24,7 +24,7 @@ namespace sharelibrary
             public string ThumbnailURL = string.Empty;
             public string MainURL = string.Empty;
             public string FileName = string.Empty;
-            public string FolderNmae = string.Empty;
+            public string FolderName = string.Empty;
             public SHARE_TYPE ShareMediaType = SHARE_TYPE.IMAGE;
             public ShareContent()
             {

@@ -915,7 +915,7 @@ namespace GameTubePortable.ViewModels
                 _ShareItem.Title = _Data.titleName;
                 _ShareItem.ThumbnailURL = _Data.thumbnailUri;
                 _ShareItem.MainURL = _Data.mainUri;
-                _ShareItem.FolderNmae = GetFolderName(_ShareItem.ShareMediaType);
+                _ShareItem.FolderName = GetFolderName(_ShareItem.ShareMediaType);
                 _ShareItem.FileName = GetFileName(_ShareItem.Text, _ShareItem.Title, _ShareItem.ShareMediaType);
             }
             

@@ -49,7 +49,7 @@ namespace utilityDvrHub
             public string ThumbnailURL = string.Empty;
             public string MainURL = string.Empty;
             public string FileName = string.Empty;
-            public string FolderNmae = string.Empty;
+            public string FolderName = string.Empty;
             public SHARE_TYPE ShareMediaType = SHARE_TYPE.IMAGE;
 
             public SharePackage()
@@ -136,7 +136,7 @@ namespace utilityDvrHub
 
             DvrHubShare.gSharePackage.MainURL = inSharePackage.MainURL;
             DvrHubShare.gSharePackage.Text = inSharePackage.Text;
-            DvrHubShare.gSharePackage.FolderNmae = inSharePackage.FolderNmae;
+            DvrHubShare.gSharePackage.FolderName = inSharePackage.FolderName;
             DvrHubShare.gSharePackage.FileName = inSharePackage.FileName;
         }
 
@@ -169,7 +169,7 @@ namespace utilityDvrHub
                 {
                     this.ListenShareStateChanged?.Invoke(SHARE_STATUS.SHARE_START);
 
-                    bool tNeedStartDownload = !(this.gDownloadLibrary.IsFileExist(inSharePackage.FolderNmae, inSharePackage.FileName));
+                    bool tNeedStartDownload = !(this.gDownloadLibrary.IsFileExist(inSharePackage.FolderName, inSharePackage.FileName));
 
                     if (tNeedStartDownload)
                     {
@@ -178,7 +178,7 @@ namespace utilityDvrHub
                         DownloadLibrary.DownloadContent tDownloadTask = new DownloadLibrary.DownloadContent();
 
                         tDownloadTask.SourcePath = inSharePackage.MainURL;
-                        tDownloadTask.TargetFolderName = inSharePackage.FolderNmae;
+                        tDownloadTask.TargetFolderName = inSharePackage.FolderName;
                         tDownloadTask.TargetFileName = inSharePackage.FileName;
                         tDownloadTask.MimeType = this.GetMimeTypeFromFileName(inSharePackage.ShareMediaType);
 
@@ -187,7 +187,7 @@ namespace utilityDvrHub
 
                     else
                     {
-                        string tStorageFilePath = this.gDownloadLibrary.GetStorageFilePath(inSharePackage.FolderNmae, inSharePackage.FileName);
+                        string tStorageFilePath = this.gDownloadLibrary.GetStorageFilePath(inSharePackage.FolderName, inSharePackage.FileName);
 
                         if (inSharePackage.ShareMediaType == SHARE_TYPE.IMAGE || inSharePackage.ShareMediaType == SHARE_TYPE.VIDEO)
                         {
@@ -210,7 +210,7 @@ namespace utilityDvrHub
             ShareLibrary.ShareContent tShareContent = new ShareLibrary.ShareContent();
 
             tShareContent.FileName = inSharePackage.FileName;
-            tShareContent.FolderNmae = inSharePackage.FolderNmae;
+            tShareContent.FolderName = inSharePackage.FolderName;
             tShareContent.MainURL = inSharePackage.MainURL;
             tShareContent.Text = inSharePackage.Text;
             tShareContent.ThumbnailURL = inSharePackage.ThumbnailURL;
