@@ -180,7 +180,7 @@ namespace utilityDvrHub
                         tDownloadTask.SourcePath = inSharePackage.MainURL;
                         tDownloadTask.TargetFolderName = inSharePackage.FolderName;
                         tDownloadTask.TargetFileName = inSharePackage.FileName;
-                        tDownloadTask.MimeType = this.GetMimeTypeFromFileName(inSharePackage.ShareMediaType);
+                        tDownloadTask.MimeType = this.GetMimeTypeFromShareType(inSharePackage.ShareMediaType);
 
                         this.gDownloadLibrary.StartDownload(tDownloadTask);
                     }
@@ -234,7 +234,7 @@ namespace utilityDvrHub
             return tShareContent;
         }
 
-        private string GetMimeTypeFromFileName(SHARE_TYPE _Type)
+        private string GetMimeTypeFromShareType(SHARE_TYPE _Type)
         {
             if (_Type == SHARE_TYPE.IMAGE)
             {
