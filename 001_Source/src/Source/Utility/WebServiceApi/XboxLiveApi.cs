@@ -178,11 +178,11 @@ namespace utilityWebServiceApi
         }
 
         public String GetGameGameclipLink(
-            String inXCID,
+            String inSCID,
             String inGameclipID,
             HOSTNAME_TYPE inHostNameType = HOSTNAME_TYPE.DOMAIN_NAME)
         {
-            return this.GetWebServiceAPI(inHostNameType) + DVRHUB_FOLDER + "getSingleGameDVR.php?scid=" + inXCID + "&clipid=" + inGameclipID;
+            return this.GetWebServiceAPI(inHostNameType) + DVRHUB_FOLDER + "getSingleGameDVR.php?scid=" + inSCID + "&clipid=" + inGameclipID;
         }
 
         private String GetTrendingFolder(GAME_TRENDING_TYPE inTrendingType)
