@@ -166,13 +166,13 @@ namespace downloadlibrary
                     }
                     else if (lDownloadStatusCode == (int)DownloadManager.StatusRunning)
                     {
-                        float lDownloadCardinarity = lCursor.GetLong(lCursor.GetColumnIndex(DownloadManager.ColumnBytesSoFar));
+                        float lDownloadBytesSoFar = lCursor.GetLong(lCursor.GetColumnIndex(DownloadManager.ColumnBytesSoFar));
 
                         float lDownloadAllFileBytes = lCursor.GetLong(lCursor.GetColumnIndex(DownloadManager.ColumnTotalSize));
 
                         if (lDownloadAllFileBytes > 0)
                         {
-                            ListenDownloadStateChanged?.Invoke(DOWNLOAD_LIBRARY_STATE.PROGRESS, ((int)((lDownloadCardinarity / lDownloadAllFileBytes) * 100)).ToString());
+                            ListenDownloadStateChanged?.Invoke(DOWNLOAD_LIBRARY_STATE.PROGRESS, ((int)((lDownloadBytesSoFar / lDownloadAllFileBytes) * 100)).ToString());
                         }
                     }
                     else if (lDownloadStatusCode == (int)DownloadManager.StatusPending)
@@ -276,8 +276,8 @@ namespace downloadlibrary
 
         private void DeleteFile(string inFilePath)
         {
-            var fn = System.IO.Path.Combine(inFilePath);
-            File lDeleteFile = new File(fn);
+            var lFileFullName = System.IO.Path.Combine(inFilePath);
+            File lDeleteFile = new File(lFileFullName);
 
             if (lDeleteFile.Exists())
             {
