@@ -45,14 +45,6 @@ namespace Java.Lang
         }
     }
 
-    public class Number : Object
-    {
-    }
-
-    public sealed class Integer : Number
-    {
-    }
-
     public sealed class Class : Object
     {
         public static Class FromType(Type type)
@@ -79,13 +71,10 @@ namespace Java.Lang
     }
 }
 
-namespace Java.Util.Regex
+namespace Java.Util
 {
-    public sealed class Pattern : Java.Lang.Object
-    {
-    }
-
-    public sealed class Matcher : Java.Lang.Object
+    // Only imported by the app.
+    public class Date : Java.Lang.Object
     {
     }
 }
