@@ -77,7 +77,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     {
         switch (requestCode)
         {
-        case 0:
+        case PermissionRequest._RequestCode:
             {
                 if (grantResults != null)
                 {
@@ -656,7 +656,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     void InitializeSearchTimer()
     {
         _DVRHUBSearchKeyword = "";
-        _SearchTimer.Interval = 500;
+        _SearchTimer.Interval = GameTubeConfiguration.SEARCH_DELAY;
         _SearchTimer.Elapsed += HandleSearchTimeElapsed;
     }
     void FinalizeSearchTimer()
@@ -1261,7 +1261,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         }
         else if (_MemoryLevel >= 2)
         {
-            return 26214400;
+            return GameTubeConfiguration.FFLOADING_IMAGE_CACHE;
         }
 
         return 0;

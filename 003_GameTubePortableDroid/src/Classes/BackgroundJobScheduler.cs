@@ -99,8 +99,8 @@ namespace GameTubePortable.Droid.Classes
         private void CreateJobInfo()
         {
             var builder = CreateJobBuilderUsingJobId<BackgroundJobScheduler>(_ParentContext, _SelfDefJobID);
-            _JobInfo = builder.SetMinimumLatency(30 * 60 * 1000)
-                         .SetOverrideDeadline(60 * 60 * 1000)
+            _JobInfo = builder.SetMinimumLatency(GameTubeConfiguration.REFRESH_BACKGROUND_SERVICE_MIN)
+                         .SetOverrideDeadline(GameTubeConfiguration.REFRESH_BACKGROUND_SERVICE_MAX)
                          .SetRequiredNetworkType(NetworkType.Any)
                          .Build();
         }

@@ -613,11 +613,11 @@ namespace GameTubePortable.Droid.Classes
                 case SHARE_TYPE.PICTURE_S:
                 case SHARE_TYPE.BEAT_ATN:
                     _Id = _GameID + ".png";
-                    _Path = "DVRXBOX/Screenshots";
+                    _Path = GameTubeConfiguration.FOLDER_NAME_SCREENSHOT;
                     break;
                 default:
                     _Id = _GameID + ".mp4";
-                    _Path = "DVRXBOX/Gameclips";
+                    _Path = GameTubeConfiguration.FOLDER_NAME_GAMECLIP;
                     break;
             }
 

@@ -15,7 +15,7 @@ namespace GameTubePortable.Droid.Classes
             REQUESTING
         }
 
-        private const int _RequestCode = 0;
+        public const int _RequestCode = 0;
         private readonly string[] _Permissions = { "android.permission.WRITE_EXTERNAL_STORAGE" };
         private Activity _Activity = null;
 

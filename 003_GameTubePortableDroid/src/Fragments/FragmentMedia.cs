@@ -355,7 +355,7 @@ namespace GameTubePortable.Droid.Fragments
                         FirebaseAnalyticsManager.Instance.LogEvent(BEHAVIOR_TYPE.BEHAVIOR_OPEN_ITEM, _MediaType.ToString());
                         _VideoIntent = new Intent(_ParentActivity, typeof(ScreenShotActivity)).SetFlags(ActivityFlags.SingleTop);
                         _TargetId = _SelectedItem.ID + ".png";
-                        _TargetLocation = "DVRXBOX/Screenshots";
+                        _TargetLocation = GameTubeConfiguration.FOLDER_NAME_SCREENSHOT;
                     }
                     else
                     {
@@ -368,7 +368,7 @@ namespace GameTubePortable.Droid.Fragments
                         FirebaseAnalyticsManager.Instance.LogEvent(BEHAVIOR_TYPE.BEHAVIOR_OPEN_ITEM, _MediaType.ToString());
                         _VideoIntent = new Intent(_ParentActivity, typeof(GameClipActivity)).SetFlags(ActivityFlags.SingleTop);
                         _TargetId = _SelectedItem.ID + ".mp4";
-                        _TargetLocation = "DVRXBOX/Gameclips";
+                        _TargetLocation = GameTubeConfiguration.FOLDER_NAME_GAMECLIP;
                     }
                     if (CheckPermissionGranted() == true)
                     {
