@@ -523,7 +523,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     {
         _GamertagImage = (ImageViewAsync)_NavigationView.GetHeaderView(0).FindViewById<ImageView>(Resource.Id.imageViewGamertag);
         _HeaderBackgroundImage = (ImageViewAsync)_NavigationView.GetHeaderView(0).FindViewById<ImageView>(Resource.Id.imageViewCoverImage);
-        _GamertagName = (TextView)_NavigationView.GetHeaderView(0).FindViewById<TextView>(Resource.Id.textViewGamerTag);
+        _GamertagName = _NavigationView.GetHeaderView(0).FindViewById<TextView>(Resource.Id.textViewGamerTag);
 
         _ProfileViewModel = ViewModels.ProfileViewModel.Instance;
         _ProfileViewModel.Delegate_Notify_Profile_Updated += this.HandleProfileUpdated;
@@ -537,7 +537,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     }
     void InitializeMenu()
     {
-        _MenuBarHeader = (RelativeLayout)_NavigationView.GetHeaderView(0).FindViewById<RelativeLayout>(Resource.Id.headerLayout);
+        _MenuBarHeader = _NavigationView.GetHeaderView(0).FindViewById<RelativeLayout>(Resource.Id.headerLayout);
         _NavItem1 = _NavigationView.Menu.FindItem(Resource.Id.nav_mymedia);
         _NavItem2 = _NavigationView.Menu.FindItem(Resource.Id.nav_show_room);
         _NavItem3 = _NavigationView.Menu.FindItem(Resource.Id.nav_friends);

@@ -110,7 +110,7 @@ namespace GameTubePortable.Droid.Classes
                 Android.App.Application.SynchronizationContext.Post(new SendOrPostCallback(delegate(object _state)
                 {
                     ((Android.Widget.ImageView)_view).SetImageBitmap(_bitmap);
-                    ((Android.Views.View)((Android.Widget.ImageView)_view)).Visibility = (Android.Views.ViewStates)(Android.Views.ViewStates.Visible);
+                    _view.Visibility = Android.Views.ViewStates.Visible;
                 }), null);
             }
         }
@@ -208,7 +208,7 @@ namespace GameTubePortable.Droid.Classes
                         
                         Advertisement.BannerBuild(_AdviewItem);
 
-                        ((ViewGroup)ViewHolder.list_entry_Advert).AddView(this._AdviewItem);
+                        ViewHolder.list_entry_Advert.AddView(this._AdviewItem);
                     }
                     
                     ViewHolder.list_entry_Advert.Visibility = Android.Views.ViewStates.Visible;

@@ -146,7 +146,7 @@ namespace GameTubePortable.Droid.Classes
 
         private bool IsHTTPProtocol(string _Path)
         {
-            return (_Path.StartsWith("http") ? true : false);
+            return _Path.StartsWith("http");
         }
 
 

@@ -120,7 +120,7 @@ namespace GameTubePortable.Droid.Classes
 
         public override Java.Lang.Object GetItem(int position)
         {
-            return (Java.Lang.Object)position;
+            return position;
         }
 
         public override long GetItemId(int position)
@@ -207,7 +207,7 @@ namespace GameTubePortable.Droid.Classes
                 {
                     Application.SynchronizationContext.Send(_ =>
                     {
-                        ((ImageView)(ImageButton)sender).SetImageResource(Resource.Drawable.button_Clip_Downloaded);
+                        ((ImageButton)sender).SetImageResource(Resource.Drawable.button_Clip_Downloaded);
                     }, null);
                     Delegate_Click_Download?.Invoke(((ImageButton)sender).Tag.ToString());
                 }
@@ -623,11 +623,11 @@ namespace GameTubePortable.Droid.Classes
 
             if (gDownload.IsFileExist(_Path, _Id))
             {
-                ((ImageView)_ImageButton).SetImageResource(Resource.Drawable.button_Clip_Downloaded);
+                _ImageButton.SetImageResource(Resource.Drawable.button_Clip_Downloaded);
             }
             else
             {
-                ((ImageView)_ImageButton).SetImageResource(Resource.Drawable.button_Clip_DownloadStored);
+                _ImageButton.SetImageResource(Resource.Drawable.button_Clip_DownloadStored);
             }
         }
 
