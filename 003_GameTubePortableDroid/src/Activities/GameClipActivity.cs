@@ -64,7 +64,7 @@ namespace GameTubePortable.Droid.Activities
 
             //Receving Intent Message
             string _ThumbnailUri = Intent.GetStringExtra("ThumbnailUri") ?? "";
-            int _Index = _CurrentPlayIndex = Intent.GetIntExtra("SelectedIndex", 0);
+            _CurrentPlayIndex = Intent.GetIntExtra("SelectedIndex", 0);
             _MainUriArray = Intent.GetStringArrayExtra("UriArray");
 
 
@@ -84,7 +84,7 @@ namespace GameTubePortable.Droid.Activities
             }
 
             //Initialize ExoPlayer
-            InitializeExoPlayer(GetTargetUriByIndex(_Index));
+            InitializeExoPlayer(GetTargetUriByIndex(_CurrentPlayIndex));
 
             //Initialize Continous Monitor
             Task.Factory.StartNew(() => MonitorPlaying());

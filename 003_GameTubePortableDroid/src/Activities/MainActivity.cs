@@ -1105,9 +1105,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         FirebaseAnalyticsManager.Instance.LogEvent(BEHAVIOR_TYPE.BEHAVIOR_TYPE_SHOW_ROOM, "SHOW ROOM");
         FirebaseAnalyticsManager.Instance.LogEvent(BEHAVIOR_TYPE.BEHAVIOR_TYPE_XBOX_STORE, "Click XBOX Store");
 
-        var _Link = "https://click.linksynergy.com/deeplink?id=YOUR_AFFILIATE_ID&mid=24542&murl=" + System.Uri.EscapeDataString(_TargetStoreLink);
-
-        return _Link;
+        return "https://click.linksynergy.com/deeplink?id=YOUR_AFFILIATE_ID&mid=24542&murl=" + System.Uri.EscapeDataString(_TargetStoreLink);
     }
     void HandleFriendProfileUpdated(GameTubePortable.Models.ProfileStub _ProfileStub)
     {

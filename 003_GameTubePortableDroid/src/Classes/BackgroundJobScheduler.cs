@@ -44,8 +44,7 @@ namespace GameTubePortable.Droid.Classes
 
         public JobInfo.Builder CreateJobBuilderUsingJobId<T>(Context _Context, int jobId) where T : JobService
         {
-            var builder = new JobInfo.Builder(jobId, new ComponentName(_Context, Java.Lang.Class.FromType(typeof(T))));
-            return builder;
+            return new JobInfo.Builder(jobId, new ComponentName(_Context, Java.Lang.Class.FromType(typeof(T))));
         }
 
         public void Initialize(Context _Context)

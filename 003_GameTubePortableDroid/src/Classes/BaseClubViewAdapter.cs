@@ -130,9 +130,7 @@ namespace GameTubePortable.Droid.Classes
         }
         private View CreateView(ref Holder ViewHolder)
         {
-            View _NewView = null;
-
-            _NewView = LayoutInflater.From(Application.Context).Inflate(Resource.Layout.list_item_gameclub_1, null);
+            View _NewView = LayoutInflater.From(Application.Context).Inflate(Resource.Layout.list_item_gameclub_1, null);
 
             ViewHolder = new Holder();
             ViewHolder.list_entry_title = _NewView.FindViewById<TextView>(Resource.Id.list_entry_title);
@@ -249,9 +247,8 @@ namespace GameTubePortable.Droid.Classes
 
                 return _View;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string ex_Msg = ex.Message;
                 return new View(Application.Context);
             }
         }

@@ -209,8 +209,7 @@ namespace GameTubePortable.Droid.Classes
 
         private View CreateView(ref Holder ViewHolder)
         {
-            View _NewView = null;
-            _NewView = LayoutInflater.From(Android.App.Application.Context).Inflate(Resource.Layout.listitem_frame, null);
+            View _NewView = LayoutInflater.From(Android.App.Application.Context).Inflate(Resource.Layout.listitem_frame, null);
 
             ViewHolder = new Holder();
 

@@ -181,9 +181,8 @@ namespace GameTubePortable.Droid.Classes
                 _BulletinBoardBackground.StartAnimation(_Anim);
 
             }
-            catch (Exception _Exception)
+            catch (Exception)
             {
-                String _ErrorMessage = _Exception.Message;
             }
         }
 

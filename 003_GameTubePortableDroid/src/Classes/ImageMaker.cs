@@ -107,9 +107,8 @@ namespace GameTubePortable.Droid.Classes
                     {
                         WriteImageToLayout(_CircleImage);
                     }
-                    catch (Exception err)
+                    catch (Exception)
                     {
-                        string mess = err.Message;
                     }
                 }
             }, _Token.Token);

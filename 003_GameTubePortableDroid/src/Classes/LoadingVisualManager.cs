@@ -213,9 +213,8 @@ namespace GameTubePortable.Droid.Classes
 
                 _LoadingLayoutBackground.StartAnimation(_Anim);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                var _Message = e.Message;
             }
         }
 

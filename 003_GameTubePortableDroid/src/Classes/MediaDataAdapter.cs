@@ -135,9 +135,7 @@ namespace GameTubePortable.Droid.Classes
 
         private View CreateView(ref Holder ViewHolder)
         {
-            View newView = null;
-
-            newView = LayoutInflater.From(Application.Context).Inflate(Resource.Layout.list_game_item, null);
+            View newView = LayoutInflater.From(Application.Context).Inflate(Resource.Layout.list_game_item, null);
             ViewHolder = new Holder();
 
             if (newView == null || ViewHolder == null)

@@ -60,8 +60,7 @@ namespace GameTubePortable.Droid.Fragments
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            View _View = null;
-            _View = inflater.Inflate(Resource.Layout.GameClipListView, container, attachToRoot: false);
+            View _View = inflater.Inflate(Resource.Layout.GameClipListView, container, attachToRoot: false);
             InitializeView(_View);
             if (_LoadingVisualManager != null)
             {

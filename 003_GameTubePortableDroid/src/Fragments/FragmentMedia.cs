@@ -636,7 +636,7 @@ namespace GameTubePortable.Droid.Fragments
             }
 
             _DownloadaskCancelToken = new CancellationTokenSource();
-            var _Thread = System.Threading.Tasks.Task.Factory.StartNew(() 
+            System.Threading.Tasks.Task.Factory.StartNew(() 
                 => _MediaViewModel.Start(_ContinueToken, IsDisplayCacheReady(), IsDataDisplayed())
             ,_DownloadaskCancelToken.Token);
         }
@@ -673,13 +673,11 @@ namespace GameTubePortable.Droid.Fragments
 
         private bool IsDataDisplayed()
         {
-            bool _Result = _MediaDataAdapter.IsViewListEmpty() == false;
-            return _Result;
+            return _MediaDataAdapter.IsViewListEmpty() == false;
         }
         private bool IsDisplayCacheReady()
         {
-            bool _Result = (_MediaDataList != null) && (_MediaDataList.Count != 0);
-            return _Result;
+            return (_MediaDataList != null) && (_MediaDataList.Count != 0);
         }
         public void ClearDataList()
         {
