@@ -538,25 +538,25 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     void InitializeMenu()
     {
         _MenuBarHeader = _NavigationView.GetHeaderView(0).FindViewById<RelativeLayout>(Resource.Id.headerLayout);
-        _NavItem1 = _NavigationView.Menu.FindItem(Resource.Id.nav_mymedia);
-        _NavItem2 = _NavigationView.Menu.FindItem(Resource.Id.nav_show_room);
-        _NavItem3 = _NavigationView.Menu.FindItem(Resource.Id.nav_friends);
-        _NavItem4 = _NavigationView.Menu.FindItem(Resource.Id.nav_settings);
-        _NavItem5 = _NavigationView.Menu.FindItem(Resource.Id.nav_restorepurchase);
-        _NavItem6 = _NavigationView.Menu.FindItem(Resource.Id.nav_removead);
-        _NavItem7 = _NavigationView.Menu.FindItem(Resource.Id.nav_help);
-        _NavItem8 = _NavigationView.Menu.FindItem(Resource.Id.nav_facebook);
-        _NavItem9 = _NavigationView.Menu.FindItem(Resource.Id.nav_change_user);
-        _NavItem10 = _NavigationView.Menu.FindItem(Resource.Id.nav_friend_center);
-        _NavItem11 = _NavigationView.Menu.FindItem(Resource.Id.nav_gamediscount);
+        _NavDashboard = _NavigationView.Menu.FindItem(Resource.Id.nav_mymedia);
+        _NavShowRoom = _NavigationView.Menu.FindItem(Resource.Id.nav_show_room);
+        _NavFriends = _NavigationView.Menu.FindItem(Resource.Id.nav_friends);
+        _NavSetup = _NavigationView.Menu.FindItem(Resource.Id.nav_settings);
+        _NavFacebook = _NavigationView.Menu.FindItem(Resource.Id.nav_restorepurchase);
+        _NavRemoveAds = _NavigationView.Menu.FindItem(Resource.Id.nav_removead);
+        _NavAccount = _NavigationView.Menu.FindItem(Resource.Id.nav_help);
+        _NavPrivacyPolicy = _NavigationView.Menu.FindItem(Resource.Id.nav_facebook);
+        _NavChangeUser = _NavigationView.Menu.FindItem(Resource.Id.nav_change_user);
+        _NavQA = _NavigationView.Menu.FindItem(Resource.Id.nav_friend_center);
+        _NavGamesOnSale = _NavigationView.Menu.FindItem(Resource.Id.nav_gamediscount);
         if (!Enable_GAMEINFO_MODE())
         {
-            _NavItem2.SetVisible(false);
+            _NavShowRoom.SetVisible(false);
         }
 
         if (!Enable_GAMEDISCOUNT_MODE())
         {
-            _NavItem11.SetVisible(false);
+            _NavGamesOnSale.SetVisible(false);
         }
         UpdataMenuDescription();
 
@@ -593,63 +593,63 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     {
         Application.SynchronizationContext.Post(_Data =>
         {
-            if (_NavItem1 != null)
+            if (_NavDashboard != null)
             {
-                _NavItem1.SetTitle(MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_40));
+                _NavDashboard.SetTitle(MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_40));
             }
             if (Enable_GAMEINFO_MODE())
             {
-                if (_NavItem2 != null)
+                if (_NavShowRoom != null)
                 {
-                    _NavItem2.SetTitle(MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_46));
+                    _NavShowRoom.SetTitle(MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_46));
                 }
             }
 
             if (Enable_GAMEDISCOUNT_MODE())
             {
-                if (_NavItem11 != null)
+                if (_NavGamesOnSale != null)
                 {
-                    _NavItem11.SetTitle(MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_47));
+                    _NavGamesOnSale.SetTitle(MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_47));
                 }
             }
 
-            if (_NavItem3 != null)
+            if (_NavFriends != null)
             {
-                _NavItem3.SetTitle(MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_44));
+                _NavFriends.SetTitle(MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_44));
             }
 
-            if (_NavItem4 != null)
+            if (_NavSetup != null)
             {
-                _NavItem4.SetTitle(MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_42));
+                _NavSetup.SetTitle(MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_42));
             }
 
-            if (_NavItem5 != null)
+            if (_NavFacebook != null)
             {
-                _NavItem5.SetTitle(MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_48));
+                _NavFacebook.SetTitle(MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_48));
             }
 
-            if (_NavItem6 != null)
+            if (_NavRemoveAds != null)
             {
-                _NavItem6.SetTitle(MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_49));
+                _NavRemoveAds.SetTitle(MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_49));
             }
 
-            if (_NavItem7 != null)
+            if (_NavAccount != null)
             {
-                _NavItem7.SetTitle(MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_13));
+                _NavAccount.SetTitle(MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_13));
             }
 
-            if (_NavItem8 != null)
+            if (_NavPrivacyPolicy != null)
             {
-                _NavItem8.SetTitle(MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_126));
+                _NavPrivacyPolicy.SetTitle(MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_126));
             }
 
-            if (_NavItem10 != null)
+            if (_NavQA != null)
             {
-                _NavItem10.SetTitle("Q & A");
+                _NavQA.SetTitle("Q & A");
             }
-            if (_NavItem9 != null)
+            if (_NavChangeUser != null)
             {
-                _NavItem9.SetTitle("");
+                _NavChangeUser.SetTitle("");
             }
         }, null);
     }
@@ -2085,22 +2085,22 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
 
             Application.SynchronizationContext.Send(_Icon =>
             {
-                if (_NavItem6 != null)
+                if (_NavRemoveAds != null)
                 {
-                    _NavItem6.SetVisible(!_SettingViewModel.RemoveAdvertisement);
+                    _NavRemoveAds.SetVisible(!_SettingViewModel.RemoveAdvertisement);
                 }
 
-                if (_NavItem8 != null)
+                if (_NavPrivacyPolicy != null)
                 {
-                    _NavItem8.SetVisible(true);
+                    _NavPrivacyPolicy.SetVisible(true);
                 }
-                if (_NavItem10 != null)
+                if (_NavQA != null)
                 {
-                    _NavItem10.SetVisible(true);
+                    _NavQA.SetVisible(true);
                 }
-                if (_NavItem3 != null)
+                if (_NavFriends != null)
                 {
-                    _NavItem3.SetVisible(true);
+                    _NavFriends.SetVisible(true);
                 }
             }, null);
         }
@@ -3250,17 +3250,17 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     FragmentSetup _FragmentSetup = null;
     PageManager _PageManager = null;
 
-    IMenuItem _NavItem1 = null;
-    IMenuItem _NavItem2 = null;
-    IMenuItem _NavItem3 = null;
-    IMenuItem _NavItem4 = null;
-    IMenuItem _NavItem5 = null;
-    IMenuItem _NavItem6 = null;
-    IMenuItem _NavItem7 = null;
-    IMenuItem _NavItem8 = null;
-    IMenuItem _NavItem9 = null;
-    IMenuItem _NavItem10 = null;
-    IMenuItem _NavItem11 = null;
+    IMenuItem _NavDashboard = null;
+    IMenuItem _NavShowRoom = null;
+    IMenuItem _NavFriends = null;
+    IMenuItem _NavSetup = null;
+    IMenuItem _NavFacebook = null;
+    IMenuItem _NavRemoveAds = null;
+    IMenuItem _NavAccount = null;
+    IMenuItem _NavPrivacyPolicy = null;
+    IMenuItem _NavChangeUser = null;
+    IMenuItem _NavQA = null;
+    IMenuItem _NavGamesOnSale = null;
 
     FilterType _FilterType = FilterType.TYPE_NO_FILTER;
     FilterType _FriendFilterType = FilterType.TYPE_NO_FILTER;
