@@ -270,8 +270,7 @@ namespace GameTubePortable.Droid.Fragments
 			GameTubePortable.Droid.Classes.FirebaseAnalyticsManager.Instance.LogEvent(BEHAVIOR_TYPE.BEHAVIOR_GAME_DISCOUNT, "GAMES ON SALE");
 			GameTubePortable.Droid.Classes.FirebaseAnalyticsManager.Instance.LogEvent(BEHAVIOR_TYPE.BEHAVIOR_FIND_XBOX_GAME, "Click XBOX Store");
 
-			string _TransformedLink = "https://click.linksynergy.com/deeplink?id=YOUR_AFFILIATE_ID&mid=24542&murl=" + System.Uri.EscapeDataString(_TargetStoreLink);
-			return _TransformedLink;
+			return "https://click.linksynergy.com/deeplink?id=YOUR_AFFILIATE_ID&mid=24542&murl=" + System.Uri.EscapeDataString(_TargetStoreLink);
 		}
 
 		public void ResetSearch()
