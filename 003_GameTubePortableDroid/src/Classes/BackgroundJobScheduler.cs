@@ -44,8 +44,7 @@ namespace GameTubePortable.Droid.Classes
 
         public JobInfo.Builder CreateJobBuilderUsingJobId<T>(Context _Context, int jobId) where T : JobService
         {
-            var builder = new JobInfo.Builder(jobId, new ComponentName(_Context, Java.Lang.Class.FromType(typeof(T))));
-            return builder;
+            return new JobInfo.Builder(jobId, new ComponentName(_Context, Java.Lang.Class.FromType(typeof(T))));
         }
 
         public void Initialize(Context _Context)
@@ -99,8 +98,8 @@ namespace GameTubePortable.Droid.Classes
         private void CreateJobInfo()
         {
             var builder = CreateJobBuilderUsingJobId<BackgroundJobScheduler>(_ParentContext, _SelfDefJobID);
-            _JobInfo = builder.SetMinimumLatency(30 * 60 * 1000)
-                         .SetOverrideDeadline(60 * 60 * 1000)
+            _JobInfo = builder.SetMinimumLatency(GameTubeConfiguration.REFRESH_BACKGROUND_SERVICE_MIN)
+                         .SetOverrideDeadline(GameTubeConfiguration.REFRESH_BACKGROUND_SERVICE_MAX)
                          .SetRequiredNetworkType(NetworkType.Any)
                          .Build();
         }

@@ -107,9 +107,8 @@ namespace GameTubePortable.Droid.Classes
                     {
                         WriteImageToLayout(_CircleImage);
                     }
-                    catch (Exception err)
+                    catch (Exception)
                     {
-                        string mess = err.Message;
                     }
                 }
             }, _Token.Token);
@@ -146,7 +145,7 @@ namespace GameTubePortable.Droid.Classes
 
         private bool IsHTTPProtocol(string _Path)
         {
-            return (_Path.StartsWith("http") ? true : false);
+            return _Path.StartsWith("http");
         }
 
 

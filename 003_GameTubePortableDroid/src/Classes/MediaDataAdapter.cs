@@ -120,7 +120,7 @@ namespace GameTubePortable.Droid.Classes
 
         public override Java.Lang.Object GetItem(int position)
         {
-            return (Java.Lang.Object)position;
+            return position;
         }
 
         public override long GetItemId(int position)
@@ -135,9 +135,7 @@ namespace GameTubePortable.Droid.Classes
 
         private View CreateView(ref Holder ViewHolder)
         {
-            View newView = null;
-
-            newView = LayoutInflater.From(Application.Context).Inflate(Resource.Layout.list_game_item, null);
+            View newView = LayoutInflater.From(Application.Context).Inflate(Resource.Layout.list_game_item, null);
             ViewHolder = new Holder();
 
             if (newView == null || ViewHolder == null)
@@ -207,7 +205,7 @@ namespace GameTubePortable.Droid.Classes
                 {
                     Application.SynchronizationContext.Send(_ =>
                     {
-                        ((ImageView)(ImageButton)sender).SetImageResource(Resource.Drawable.button_Clip_Downloaded);
+                        ((ImageButton)sender).SetImageResource(Resource.Drawable.button_Clip_Downloaded);
                     }, null);
                     Delegate_Click_Download?.Invoke(((ImageButton)sender).Tag.ToString());
                 }
@@ -613,21 +611,21 @@ namespace GameTubePortable.Droid.Classes
                 case SHARE_TYPE.PICTURE_S:
                 case SHARE_TYPE.BEAT_ATN:
                     _Id = _GameID + ".png";
-                    _Path = "DVRXBOX/Screenshots";
+                    _Path = GameTubeConfiguration.FOLDER_NAME_SCREENSHOT;
                     break;
                 default:
                     _Id = _GameID + ".mp4";
-                    _Path = "DVRXBOX/Gameclips";
+                    _Path = GameTubeConfiguration.FOLDER_NAME_GAMECLIP;
                     break;
             }
 
             if (gDownload.IsFileExist(_Path, _Id))
             {
-                ((ImageView)_ImageButton).SetImageResource(Resource.Drawable.button_Clip_Downloaded);
+                _ImageButton.SetImageResource(Resource.Drawable.button_Clip_Downloaded);
             }
             else
             {
-                ((ImageView)_ImageButton).SetImageResource(Resource.Drawable.button_Clip_DownloadStored);
+                _ImageButton.SetImageResource(Resource.Drawable.button_Clip_DownloadStored);
             }
         }
 

@@ -355,7 +355,7 @@ namespace GameTubePortable.Droid.Fragments
                         FirebaseAnalyticsManager.Instance.LogEvent(BEHAVIOR_TYPE.BEHAVIOR_OPEN_ITEM, _MediaType.ToString());
                         _VideoIntent = new Intent(_ParentActivity, typeof(ScreenShotActivity)).SetFlags(ActivityFlags.SingleTop);
                         _TargetId = _SelectedItem.ID + ".png";
-                        _TargetLocation = "DVRXBOX/Screenshots";
+                        _TargetLocation = GameTubeConfiguration.FOLDER_NAME_SCREENSHOT;
                     }
                     else
                     {
@@ -368,7 +368,7 @@ namespace GameTubePortable.Droid.Fragments
                         FirebaseAnalyticsManager.Instance.LogEvent(BEHAVIOR_TYPE.BEHAVIOR_OPEN_ITEM, _MediaType.ToString());
                         _VideoIntent = new Intent(_ParentActivity, typeof(GameClipActivity)).SetFlags(ActivityFlags.SingleTop);
                         _TargetId = _SelectedItem.ID + ".mp4";
-                        _TargetLocation = "DVRXBOX/Gameclips";
+                        _TargetLocation = GameTubeConfiguration.FOLDER_NAME_GAMECLIP;
                     }
                     if (CheckPermissionGranted() == true)
                     {
@@ -636,7 +636,7 @@ namespace GameTubePortable.Droid.Fragments
             }
 
             _DownloadaskCancelToken = new CancellationTokenSource();
-            var _Thread = System.Threading.Tasks.Task.Factory.StartNew(() 
+            System.Threading.Tasks.Task.Factory.StartNew(() 
                 => _MediaViewModel.Start(_ContinueToken, IsDisplayCacheReady(), IsDataDisplayed())
             ,_DownloadaskCancelToken.Token);
         }
@@ -673,13 +673,11 @@ namespace GameTubePortable.Droid.Fragments
 
         private bool IsDataDisplayed()
         {
-            bool _Result = _MediaDataAdapter.IsViewListEmpty() == false;
-            return _Result;
+            return _MediaDataAdapter.IsViewListEmpty() == false;
         }
         private bool IsDisplayCacheReady()
         {
-            bool _Result = (_MediaDataList != null) && (_MediaDataList.Count != 0);
-            return _Result;
+            return (_MediaDataList != null) && (_MediaDataList.Count != 0);
         }
         public void ClearDataList()
         {
