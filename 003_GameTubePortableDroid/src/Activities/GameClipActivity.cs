@@ -187,7 +187,7 @@ namespace GameTubePortable.Droid.Activities
         private void HandleRenderedFirstFrame(object sender, EventArgs e)
         {
             //Hide Thumbnail Image
-            Application.SynchronizationContext.Post(_Icon =>
+            Application.SynchronizationContext.Post(_ =>
             {
                 _Image_full.Visibility = ViewStates.Gone;
             }, null);

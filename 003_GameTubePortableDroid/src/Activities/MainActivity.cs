@@ -400,7 +400,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
                 _BackgroundAnimation.Show(false);
             }
 
-            Application.SynchronizationContext.Post(_Icon =>
+            Application.SynchronizationContext.Post(_ =>
             {
                 _MenuBarHeader.SetBackgroundColor(new Color(ContextCompat.GetColor(this, Resource.Color.super_dark_blue)));
                 _NavigationView.SetBackgroundColor(new Color(ContextCompat.GetColor(this, Resource.Color.super_dark_blue)));
@@ -413,7 +413,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
                 _BackgroundAnimation.Hide(false);
             }
 
-            Application.SynchronizationContext.Post(_Icon =>
+            Application.SynchronizationContext.Post(_ =>
             {
                 _MenuBarHeader.SetBackgroundColor(new Color(ContextCompat.GetColor(this, Resource.Color.primary)));
                 _NavigationView.SetBackgroundColor(new Color(ContextCompat.GetColor(this, Resource.Color.primary)));
@@ -777,7 +777,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     {
         if (_SearchEditText != null)
         {
-            Application.SynchronizationContext.Send(_Icon =>
+            Application.SynchronizationContext.Send(_ =>
             {
                 _SearchEditText.SetText("", TextView.BufferType.Normal);
             }, null);
@@ -845,7 +845,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
                 _CommonMediaViewPagerAdapter.Refresh(FilterType.TYPE_NO_FILTER, PAGE_TYPE.IN_THE_CAPTURE_GAMEDVR);
                 _CommonMediaViewPagerAdapter.Refresh(FilterType.TYPE_NO_FILTER, PAGE_TYPE.IN_THE_CAPTURE_DVR);
 
-                Application.SynchronizationContext.Send(_Icon =>
+                Application.SynchronizationContext.Send(_ =>
                 {
                     _FilterChoose.SetImageResource(Resource.Drawable.ic_filter);
                 }, null);
@@ -858,7 +858,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
                 _CommonMediaViewPagerAdapter.Refresh(FilterType.TYPE_FRIEND_ONLY, PAGE_TYPE.IN_THE_CAPTURE_GAMEDVR);
                 _CommonMediaViewPagerAdapter.Refresh(FilterType.TYPE_FRIEND_ONLY, PAGE_TYPE.IN_THE_CAPTURE_DVR);
 
-                Application.SynchronizationContext.Send(_Icon =>
+                Application.SynchronizationContext.Send(_ =>
                 {
                     _FilterChoose.SetImageResource(Resource.Drawable.ic_filter_remove);
                 }, null);
@@ -878,7 +878,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
                         _GameInfoViewPagerAdapter.ReSort(FilterType.TYPE_NO_FILTER, "");
                     }
 
-                    Application.SynchronizationContext.Send(_Icon =>
+                    Application.SynchronizationContext.Send(_ =>
                     {
                         _FilterChoose.SetImageResource(Resource.Drawable.ic_filter);
                     }, null);
@@ -893,7 +893,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
                         _GameInfoViewPagerAdapter.ReSort(FilterType.TYPE_FRIEND_ONLY, "");
                     }
 
-                    Application.SynchronizationContext.Send(_Icon =>
+                    Application.SynchronizationContext.Send(_ =>
                     {
                         _FilterChoose.SetImageResource(Resource.Drawable.ic_filter_remove);
                     }, null);
@@ -914,7 +914,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
                         _GameDiscountViewPagerAdapter.ReSort(FilterType.TYPE_NO_FILTER, "");
                     }
 
-                    Application.SynchronizationContext.Send(_Icon =>
+                    Application.SynchronizationContext.Send(_ =>
                     {
                         _FilterChoose.SetImageResource(Resource.Drawable.ic_filter);
                     }, null);
@@ -929,7 +929,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
                         _GameDiscountViewPagerAdapter.ReSort(FilterType.TYPE_FRIEND_ONLY, "");
                     }
 
-                    Application.SynchronizationContext.Send(_Icon =>
+                    Application.SynchronizationContext.Send(_ =>
                     {
                         _FilterChoose.SetImageResource(Resource.Drawable.ic_filter_remove);
                     }, null);
@@ -946,7 +946,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
                 _MediaViewPagerAdapter.ReSort(FilterType.TYPE_NO_FILTER, PAGE_TYPE.IN_THE_CAPTURE_GAMEDVR, "");
                 _MediaViewPagerAdapter.ReSort(FilterType.TYPE_NO_FILTER, PAGE_TYPE.IN_THE_CAPTURE_DVR, "");
 
-                Application.SynchronizationContext.Send(_Icon =>
+                Application.SynchronizationContext.Send(_ =>
                 {
                     _FilterChoose.SetImageResource(Resource.Drawable.ic_filter);
                 }, null);
@@ -960,7 +960,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
                 _MediaViewPagerAdapter.ReSort(FilterType.TYPE_FRIEND_ONLY, PAGE_TYPE.IN_THE_CAPTURE_GAMEDVR, "");
                 _MediaViewPagerAdapter.ReSort(FilterType.TYPE_FRIEND_ONLY, PAGE_TYPE.IN_THE_CAPTURE_DVR, "");
 
-                Application.SynchronizationContext.Send(_Icon =>
+                Application.SynchronizationContext.Send(_ =>
                 {
                     _FilterChoose.SetImageResource(Resource.Drawable.ic_filter_remove);
                 }, null);
@@ -1032,7 +1032,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
 
     void HandleExitFriendPage()
     {
-        Application.SynchronizationContext.Send(_Icon =>
+        Application.SynchronizationContext.Send(_ =>
         {
             _ToolBarFriendGamerIcon.Visibility = ViewStates.Invisible;
         }, null);
@@ -1809,7 +1809,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         {
             if (_SearchBar == true)
             {
-                Application.SynchronizationContext.Send(_Icon =>
+                Application.SynchronizationContext.Send(_ =>
                 {
                     _ToolbarSearchLayout.Visibility = ViewStates.Visible;
                     _ToolBarTitle.Visibility = ViewStates.Invisible;
@@ -1817,7 +1817,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
             }
             else
             {
-                Application.SynchronizationContext.Send(_Icon =>
+                Application.SynchronizationContext.Send(_ =>
                 {
                     _ToolbarSearchLayout.Visibility = ViewStates.Invisible;
                     _ToolBarTitle.Visibility = ViewStates.Visible;
@@ -1838,7 +1838,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     {
         _SearchBarShown = _SearchVisible;
 
-        Application.SynchronizationContext.Post(_Icon =>
+        Application.SynchronizationContext.Post(_ =>
         {
             if (_Visible)
             {
@@ -1861,7 +1861,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
 
     void HandleToolBarButtonVisible(object sender, Animation.AnimationStartEventArgs e)
     {
-        Application.SynchronizationContext.Send(_Icon =>
+        Application.SynchronizationContext.Send(_ =>
         {
             if (_SearchBarShown)
             {
@@ -1920,7 +1920,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     }
     void HandleToolBarButtonInvisible(object sender, Animation.AnimationEndEventArgs e)
     {
-        Application.SynchronizationContext.Send(_Icon =>
+        Application.SynchronizationContext.Send(_ =>
         {
             _ToolBarFilterLayout.Visibility = ViewStates.Visible;
             if (_SearchBarShown)
@@ -1946,7 +1946,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
 
     void TriggerFriendFloatButtonAnimation(bool _MakeItSmall)
     {
-        Application.SynchronizationContext.Post(_Icon =>
+        Application.SynchronizationContext.Post(_ =>
         {
             if (_MakeItSmall)
             {
@@ -1977,7 +1977,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
 
     void TriggerStoreFloatButtonAnimation(bool _MakeItSmall)
     {
-        Application.SynchronizationContext.Post(_Icon =>
+        Application.SynchronizationContext.Post(_ =>
         {
             if (_MakeItSmall)
             {
@@ -2018,7 +2018,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     void HandleFriendButtonVisible(object sender, Animation.AnimationStartEventArgs e)
     {
         _ExitFriendPage.Click += HandleExitFriendPage;
-        Application.SynchronizationContext.Send(_Icon =>
+        Application.SynchronizationContext.Send(_ =>
         {
             _ExitFriendPage.Visibility = ViewStates.Visible;
         }, null);
@@ -2027,7 +2027,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     void HandleFriendButtonInvisible(object sender, Animation.AnimationEndEventArgs e)
     {
         _ExitFriendPage.Click -= HandleExitFriendPage;
-        Application.SynchronizationContext.Send(_Icon =>
+        Application.SynchronizationContext.Send(_ =>
         {
             _ExitFriendPage.Visibility = ViewStates.Invisible;
         }, null);
@@ -2036,7 +2036,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     void HandleStoreButtonVisible(object sender, Animation.AnimationStartEventArgs e)
     {
         _GotoXBOXStore.Click += HandleGotoXBOXStore;
-        Application.SynchronizationContext.Send(_Icon =>
+        Application.SynchronizationContext.Send(_ =>
         {
             _GotoXBOXStore.Visibility = ViewStates.Visible;
         }, null);
@@ -2045,7 +2045,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     void HandleStoreButtonInvisible(object sender, Animation.AnimationEndEventArgs e)
     {
         _GotoXBOXStore.Click -= HandleGotoXBOXStore;
-        Application.SynchronizationContext.Send(_Icon =>
+        Application.SynchronizationContext.Send(_ =>
         {
             _GotoXBOXStore.Visibility = ViewStates.Invisible;
         }, null);
@@ -2083,7 +2083,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
                 _SettingViewModel.BuyFriendMode = false;
             }
 
-            Application.SynchronizationContext.Send(_Icon =>
+            Application.SynchronizationContext.Send(_ =>
             {
                 if (_NavRemoveAds != null)
                 {
@@ -2162,7 +2162,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
 
     void ChangeFrameVisual(MENU_ITEM _Type)
     {
-        Application.SynchronizationContext.Send(_Icon =>
+        Application.SynchronizationContext.Send(_ =>
         {
             if (_Type == MENU_ITEM.GAMERTAG_CONNECTION_OPTION ||
                 _Type == MENU_ITEM.GAMERTAG_LOGIN)
@@ -2279,7 +2279,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
 
     void ToolbarIconSwitcher(MENU_ITEM _Type)
     {
-        Application.SynchronizationContext.Send(_Icon =>
+        Application.SynchronizationContext.Send(_ =>
         {
             if (_Type == MENU_ITEM.IN_THE_CAPTURES)
             {
@@ -2310,7 +2310,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     {
         if (_Type == MENU_ITEM.GAMERTAG_LOGIN)
         {
-            Application.SynchronizationContext.Send(_Icon =>
+            Application.SynchronizationContext.Send(_ =>
             {
                 _SETUPFrame_Layout.Visibility = _Visible;
             }, null);
@@ -2328,7 +2328,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
                 _FragmentSetup.ShowLoginPage(false);
             }
 
-            Application.SynchronizationContext.Send(_Icon =>
+            Application.SynchronizationContext.Send(_ =>
             {
                 _ToolBarFilterLayout.Visibility = _Visible;
                 _SETUPFrame_Layout.Visibility = _Visible;
@@ -2336,7 +2336,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         }
         else if(_Type == MENU_ITEM.GAMERTAG_SETUP_FROM_GAMEINFO)
         {
-            Application.SynchronizationContext.Send(_Icon =>
+            Application.SynchronizationContext.Send(_ =>
             {
                 _ToolBarFilterLayout.Visibility = _Visible;
                 _FriendViewPager.Visibility = _Visible;
@@ -2344,7 +2344,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         }
         else if (_Type == MENU_ITEM.GAMERTAG_SETUP)
         {
-            Application.SynchronizationContext.Send(_Icon =>
+            Application.SynchronizationContext.Send(_ =>
             {
                 _ToolBarFilterLayout.Visibility = _Visible;
                 _CommonMediaViewPager.Visibility = _Visible;
@@ -2355,7 +2355,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         }
         else if (_Type == MENU_ITEM.MY_CHOICES_FROM_GAMEINFO)
         {
-            Application.SynchronizationContext.Send(_Icon =>
+            Application.SynchronizationContext.Send(_ =>
             {
                 _ToolBarFilterLayout.Visibility = _Visible;
                 _CommonMediaViewPager.Visibility = _Visible;
@@ -2366,7 +2366,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         }
         else if (_Type == MENU_ITEM.MY_CHOICES_FROM_GAMEDISCOUNT)
         {
-            Application.SynchronizationContext.Send(_Icon =>
+            Application.SynchronizationContext.Send(_ =>
             {
                 _ToolBarFilterLayout.Visibility = _Visible;
                 _CommonMediaViewPager.Visibility = _Visible;
@@ -2377,7 +2377,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         }
         else if (_Type == MENU_ITEM.IN_THE_CAPTURES)
         {
-            Application.SynchronizationContext.Send(_Icon =>
+            Application.SynchronizationContext.Send(_ =>
             {
                 _ToolBarFilterLayout.Visibility = _Visible;
                 _MediaViewPager.Visibility = _Visible;
@@ -2390,7 +2390,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         {
             if (Enable_GAMEINFO_MODE())
             {
-                Application.SynchronizationContext.Send(_Icon =>
+                Application.SynchronizationContext.Send(_ =>
                 {
                     _ToolBarFilterLayout.Visibility = ViewStates.Gone;
                     _GameInfoViewPager.Visibility = _Visible;
@@ -2403,7 +2403,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         {
             if (Enable_GAMEDISCOUNT_MODE())
             {
-                Application.SynchronizationContext.Send(_Icon =>
+                Application.SynchronizationContext.Send(_ =>
                 {
                     _ToolBarFilterLayout.Visibility = ViewStates.Gone;
                     _GameDiscountViewPager.Visibility = _Visible;
@@ -2704,7 +2704,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
 
     void HandleToggleFriendMode()
     {
-        Application.SynchronizationContext.Send(_Icon =>
+        Application.SynchronizationContext.Send(_ =>
         {
             _ToolBarFriendGamerIcon.SetImageResource(Resource.Drawable.ic_friend);
         }, null);
@@ -2933,7 +2933,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
                 break;
         }
 
-        Application.SynchronizationContext.Post(_Icon =>
+        Application.SynchronizationContext.Post(_ =>
         {
             _DrawerLayout.CloseDrawers();
         }, null);
@@ -3195,7 +3195,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         {
             case Android.Resource.Id.Home:
                 {
-                    Android.App.Application.SynchronizationContext.Post(_Icon =>
+                    Android.App.Application.SynchronizationContext.Post(_ =>
                     {
                         _DrawerLayout.OpenDrawer((int)(GravityFlags.Start));
                     }, null);

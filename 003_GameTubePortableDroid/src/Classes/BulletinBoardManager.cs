@@ -165,7 +165,7 @@ namespace GameTubePortable.Droid.Classes
                     _BulletinBoardProgressBar.Visibility = ViewStates.Gone;
                     _Anim.AnimationEnd += delegate
                     {
-                        Android.App.Application.SynchronizationContext.Post(_X =>
+                        Android.App.Application.SynchronizationContext.Post(_ =>
                         {
                             _BulletinBoardButtonLayout.Visibility = ViewStates.Visible;
                         }, null);
@@ -213,7 +213,7 @@ namespace GameTubePortable.Droid.Classes
                     _Anim = AnimationUtils.LoadAnimation(this._AppContext, Resource.Animation.show_bulletinboard);
                     _Anim.AnimationStart += delegate
                     {
-                        Android.App.Application.SynchronizationContext.Post(_X =>
+                        Android.App.Application.SynchronizationContext.Post(_ =>
                         {
                             _BulletinBoardLayout.Visibility = ViewStates.Visible;
                         }, null);
@@ -227,7 +227,7 @@ namespace GameTubePortable.Droid.Classes
                     _Anim.FillAfter = true;
                     _Anim.AnimationEnd += delegate
                     {
-                        Android.App.Application.SynchronizationContext.Post(_Y =>
+                        Android.App.Application.SynchronizationContext.Post(_ =>
                         {
                             _BulletinBoardLayout.Visibility = ViewStates.Invisible;
                         }, null);

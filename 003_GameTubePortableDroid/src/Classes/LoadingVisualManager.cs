@@ -197,7 +197,7 @@ namespace GameTubePortable.Droid.Classes
                     _ProgressBar.Visibility = ViewStates.Gone;
                     _Anim.AnimationEnd += (object sender, Android.Views.Animations.Animation.AnimationEndEventArgs e) =>
                     {
-                        Application.SynchronizationContext.Post(_Z =>
+                        Application.SynchronizationContext.Post(_ =>
                         {
                             _LoadingButtonLayout.Visibility = ViewStates.Visible;
                         }, null);
@@ -246,7 +246,7 @@ namespace GameTubePortable.Droid.Classes
                     _Anim = AnimationUtils.LoadAnimation(_AppContext, Resource.Animation.proccessing_screen_show);
                     _Anim.AnimationStart += (object sender, Android.Views.Animations.Animation.AnimationStartEventArgs e) =>
                     {
-                        Application.SynchronizationContext.Post(_x => {                            
+                        Application.SynchronizationContext.Post(_ => {                            
                             _ProgressLayout.Visibility = ViewStates.Visible;
                         }, null);
                     };
@@ -260,7 +260,7 @@ namespace GameTubePortable.Droid.Classes
                     _Anim.FillAfter = true;
                     _Anim.AnimationEnd += (object sender, Android.Views.Animations.Animation.AnimationEndEventArgs e) =>
                     {
-                        Application.SynchronizationContext.Post(_Y =>
+                        Application.SynchronizationContext.Post(_ =>
                         {
                             _ProgressLayout.Visibility = ViewStates.Invisible;
                         }, null);
