@@ -14,12 +14,11 @@ namespace GameTubePortable.Models
         public String continueToken { get; set; }
 
         public BaseStub() {
-            String x, y, z;
-            id = scid = z = "";
-            gameName = y = z;
-            mainUri = x = y;
-            thumbnailUri  = x;
-            titleName = x;
+            id = scid = "";
+            gameName = "";
+            mainUri = "";
+            thumbnailUri = "";
+            titleName = "";
             duration = "00";
             publishedDate = "2017-08-02T02:57:13.1787207Z";
         }
