@@ -48,8 +48,7 @@ namespace GameTubePortable
             {
                 throw new System.ArgumentNullException("url");
             }
-            HttpWebRequest request = null;
-            request= System.Net.WebRequest.CreateHttp(url);
+            HttpWebRequest request = System.Net.WebRequest.CreateHttp(url);
             if (null == request)
             {
                 return;

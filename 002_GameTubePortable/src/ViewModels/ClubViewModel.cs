@@ -230,9 +230,8 @@ namespace GameTubePortable.ViewModels
             _IsRefreshing = true;
 
             Task<List<ClubStub>> LoginTask = null;
-            String LoadingMsg = String.Empty;
+            String LoadingMsg = MultipleLanguage.Description(DESCRIPTION_CONTENT.LOADING_CLUB_LIST);
 
-            LoadingMsg = MultipleLanguage.Description(DESCRIPTION_CONTENT.LOADING_CLUB_LIST);
             LoginTask = _XboxToken.GetClubListAsync();
 
             if (LoginTask != null)
@@ -395,9 +394,7 @@ namespace GameTubePortable.ViewModels
 
         private ClubDataModel PackageClubModel(ClubStub _ClubItem)
         {
-            ClubDataModel Data = new ClubDataModel(_ClubItem);
-
-            return (Data);
+            return new ClubDataModel(_ClubItem);
         }
 
         public bool IsRefreshing()

@@ -193,9 +193,8 @@ namespace GameTubePortable.ViewModels
         {
             _IsRefreshing = true;
             Task<List<FriendStub>> _DownloadFriendTask = null;
-            string _LoadingMessage = string.Empty;
+            string _LoadingMessage = MultipleLanguage.Description(DESCRIPTION_CONTENT.LOADING_FRIEND_LIST);
 
-            _LoadingMessage = MultipleLanguage.Description(DESCRIPTION_CONTENT.LOADING_FRIEND_LIST);
             _DownloadFriendTask = _XboxToken.GetFriendListAsync();
 
             if (_DownloadFriendTask != null)

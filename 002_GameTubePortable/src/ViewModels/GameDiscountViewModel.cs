@@ -307,8 +307,7 @@ namespace GameTubePortable.ViewModels
             _IsRefreshing = true;
 
             Task<List<GameDiscountStub>> _DownloadTask = null;
-            String cancelText = String.Empty;
-            cancelText = MultipleLanguage.Description(DESCRIPTION_CONTENT.LOADING_GAMEINFO);
+            String cancelText = MultipleLanguage.Description(DESCRIPTION_CONTENT.LOADING_GAMEINFO);
             
             _DownloadTask = _XboxToken.GetGameDiscountListAsync(_GameDiscountType);
             if (null != _DownloadTask)

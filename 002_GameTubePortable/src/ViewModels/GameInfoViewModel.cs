@@ -308,9 +308,7 @@ namespace GameTubePortable.ViewModels
             _IsRefreshing = true;
             Task<List<GameInfoStub>> _GameInfoTask = null;
 
-            string _LoadingMsg = string.Empty;
-
-            _LoadingMsg = MultipleLanguage.Description(DESCRIPTION_CONTENT.LOADING_GAMEINFO);
+            string _LoadingMsg = MultipleLanguage.Description(DESCRIPTION_CONTENT.LOADING_GAMEINFO);
 
             _GameInfoTask = _XboxToken.GetGameInfoListAsync(_GameInfoType);
 

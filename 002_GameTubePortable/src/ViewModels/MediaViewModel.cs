@@ -1189,8 +1189,7 @@ namespace GameTubePortable.ViewModels
             String _URL = "";
             if (_gameclipscid != "")
             {
-                Task<string> _DownURL = null;
-                _DownURL = _XboxToken.GetSingleGameClipAsync();
+                Task<string> _DownURL = _XboxToken.GetSingleGameClipAsync();
 
                 if (_DownURL != null && _DownURL.Wait(30000))
                 {
@@ -1418,7 +1417,6 @@ namespace GameTubePortable.ViewModels
                 int _CountList = CachedSortedList.Count;
                 for (int i = 0; i < _CountList; i++)
                 {
-                    MediaDataStub _Temp = new MediaDataStub();
                     MediaDataStub _TempData = new MediaDataStub();
                     if (_TempData != null)
                     {

@@ -60,8 +60,7 @@ namespace GameTubePortable.ViewModels
         {
             get
             {
-                string _Link = string.Empty;
-                _Link = GameTubePortable.Helpers.Settings.GameInfoStoreLink.Replace("/en-us", "");
+                string _Link = GameTubePortable.Helpers.Settings.GameInfoStoreLink.Replace("/en-us", "");
                 int _Index = _Link.IndexOf("?");
                 if (_Index > 0)
                 {

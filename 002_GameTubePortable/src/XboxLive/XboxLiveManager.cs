@@ -1151,7 +1151,6 @@ namespace GameTubePortable.XboxLive
         protected string ExtractContent(HttpWebResponse _Response)
         {
             var task = default(Task<string>);
-            string tempContent = string.Empty;
 
             try
             {
@@ -1192,7 +1191,6 @@ namespace GameTubePortable.XboxLive
         {
             lock (Mutex)
              {
-                List<K> _tempSet = new List<K>();
                 return (List<K>)JsonConvert.DeserializeObject(_ResponseContent, typeof(List<K>));
             }
         }
