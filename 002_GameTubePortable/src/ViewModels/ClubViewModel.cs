@@ -229,17 +229,17 @@ namespace GameTubePortable.ViewModels
         {
             _IsRefreshing = true;
 
-            Task<List<ClubStub>> LoginTask = null;
+            Task<List<ClubStub>> ClubTask = null;
             String LoadingMsg = MultipleLanguage.Description(DESCRIPTION_CONTENT.LOADING_CLUB_LIST);
 
-            LoginTask = _XboxToken.GetClubListAsync();
+            ClubTask = _XboxToken.GetClubListAsync();
 
-            if (LoginTask != null)
+            if (ClubTask != null)
             {
                 _LoadingAnimation.ShowLoading(LOADING_TYPE.START_LOADING, LoadingMsg,
                     MENU_ITEM.CLUB);
 
-                LoginTask.ContinueWith(TaskList => 
+                ClubTask.ContinueWith(TaskList => 
                 {
                     HandleListResult(TaskList);
                 }, TaskContinuationOptions.OnlyOnRanToCompletion);

@@ -307,12 +307,12 @@ namespace GameTubePortable.ViewModels
             _IsRefreshing = true;
 
             Task<List<GameDiscountStub>> _DownloadTask = null;
-            String cancelText = MultipleLanguage.Description(DESCRIPTION_CONTENT.LOADING_GAMEINFO);
+            String loadingText = MultipleLanguage.Description(DESCRIPTION_CONTENT.LOADING_GAMEINFO);
             
             _DownloadTask = _XboxToken.GetGameDiscountListAsync(_GameDiscountType);
             if (null != _DownloadTask)
             {
-                _LoadingAnimation.ShowLoading(LOADING_TYPE.START_LOADING, cancelText, MENU_ITEM.GAME_DISCOUNT, false, GetPageType());
+                _LoadingAnimation.ShowLoading(LOADING_TYPE.START_LOADING, loadingText, MENU_ITEM.GAME_DISCOUNT, false, GetPageType());
 
                 _DownloadTask.ContinueWith((TaskList) =>
                 {

@@ -189,22 +189,22 @@ namespace GameTubePortable.ViewModels
             _List.ElementAt(0).SHOW_HEADER = true;
             _List.ElementAt(0).TAG = _List.ElementAt(0).Title.ToString();
 
-            GameInfoDataModel _FirstItem = null;
+            GameInfoDataModel _PreviousItem = null;
             foreach (var _item in _List)
             {
-                if (_FirstItem != null)
+                if (_PreviousItem != null)
                 {
                     int _Index = _List.IndexOf(_item);
 
                     _List.ElementAt(_Index).TAG = _List.ElementAt(_Index).Title.ToString();
 
-                    if (_FirstItem.Title.ToString()!= _item.Title.ToString())
+                    if (_PreviousItem.Title.ToString()!= _item.Title.ToString())
                     {
                         _List.ElementAt(_Index).SHOW_HEADER = true;
                     }             
                 }
 
-                _FirstItem = _item;
+                _PreviousItem = _item;
             }
 
             return _List;

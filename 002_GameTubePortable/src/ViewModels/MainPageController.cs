@@ -73,7 +73,7 @@ namespace GameTubePortable.ViewModels
         }
 
         //handle clip player
-        private void HandleCilpPlayerInOut(Boolean _EnterClipPlayer,ShowcaseType _Type)
+        private void HandleClipPlayerInOut(Boolean _EnterClipPlayer,ShowcaseType _Type)
         {
             //raise up
             Delegate_EnterFullScreen_Updated?.Invoke(_EnterClipPlayer,_Type);

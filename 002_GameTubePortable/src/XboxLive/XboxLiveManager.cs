@@ -463,7 +463,7 @@ namespace GameTubePortable.XboxLive
         private string GetSingleGameClipStub()
         {
             NETWORK_STATUS tempConnectStatus = NETWORK_STATUS.NO_ERROR;
-            string tempGameDetailSet = this.GetSingleGameClip(ref tempConnectStatus);
+            string tempGameClipUri = this.GetSingleGameClip(ref tempConnectStatus);
 
             lock (TaskMutex)
             {
@@ -481,7 +481,7 @@ namespace GameTubePortable.XboxLive
                 }
             }
 
-            return tempGameDetailSet;
+            return tempGameClipUri;
         }
         private ProfileStub GetProfileStub()
         {
@@ -567,8 +567,8 @@ namespace GameTubePortable.XboxLive
         private List<GameDiscountStub> GetGameDiscountList(FilterType _Type)
         {
             _GameDiscount_Network_Status = NETWORK_STATUS.NO_ERROR;
-            List<GameDiscountSet> tempGameDiscountSetSetList = this.GetGameDiscount(ref _GameDiscount_Network_Status, _Type);
-            if (tempGameDiscountSetSetList == null)
+            List<GameDiscountSet> tempGameDiscountSetList = this.GetGameDiscount(ref _GameDiscount_Network_Status, _Type);
+            if (tempGameDiscountSetList == null)
             {
                 return null;
             }
@@ -588,7 +588,7 @@ namespace GameTubePortable.XboxLive
                 }
 
                 List<GameDiscountStub> _GameDiscountStubList = new List<GameDiscountStub>();
-                foreach (GameDiscountSet _GameDiscount in tempGameDiscountSetSetList)
+                foreach (GameDiscountSet _GameDiscount in tempGameDiscountSetList)
                 {
                     _GameDiscountStubList.Add(new GameDiscountStub(_GameDiscount));
                 }
@@ -599,8 +599,8 @@ namespace GameTubePortable.XboxLive
         private List<ClubStub> GetClubList()
         {
             _Club_Network_Status = NETWORK_STATUS.NO_ERROR;
-            List<ClubSet> tempClubSetSetList = this.GetClub(ref _Club_Network_Status);
-            if (tempClubSetSetList == null)
+            List<ClubSet> tempClubSetList = this.GetClub(ref _Club_Network_Status);
+            if (tempClubSetList == null)
             {
                 return null;
             }
@@ -620,7 +620,7 @@ namespace GameTubePortable.XboxLive
                 }
 
                 List<ClubStub> _ClubStubList = new List<ClubStub>();
-                foreach (ClubSet _Club in tempClubSetSetList)
+                foreach (ClubSet _Club in tempClubSetList)
                 {
                     _ClubStubList.Add(new ClubStub(_Club));
                 }
@@ -1089,7 +1089,7 @@ namespace GameTubePortable.XboxLive
         }
         private List<GameInfoSet> GetGameInfo(ref NETWORK_STATUS _NetworkStatus,FilterType _Type)
         {
-            List<GameInfoSet> gameInfoSetSetList = null;
+            List<GameInfoSet> gameInfoSetList = null;
 
             SERVER_URL_TYPE _URLType = SERVER_URL_TYPE.GAME_INFO_POPULAR;
             switch (_Type)
@@ -1108,13 +1108,13 @@ namespace GameTubePortable.XboxLive
             string resultContent = SendXBOXLiveRequest(ref _NetworkStatus, _URLType);
             if (_NetworkStatus == NETWORK_STATUS.NO_ERROR)
             {
-                gameInfoSetSetList = ExtractResponseListContent<GameInfoSet>(resultContent);
-                if (gameInfoSetSetList == null)
+                gameInfoSetList = ExtractResponseListContent<GameInfoSet>(resultContent);
+                if (gameInfoSetList == null)
                 {
                     _NetworkStatus = NETWORK_STATUS.NO_SERVER;
                 }
             }
-            return gameInfoSetSetList;
+            return gameInfoSetList;
         }
 
         private List<GameDiscountSet> GetGameDiscount(ref NETWORK_STATUS _NetworkStatus, FilterType _Type)
