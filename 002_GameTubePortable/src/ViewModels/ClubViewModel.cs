@@ -92,7 +92,7 @@ namespace GameTubePortable.ViewModels
 
         private bool IsTimeToRefresh()
         {
-            if (DateTime.Now.Subtract(_SettingViewModel.RefreshTime).TotalSeconds > 3600)
+            if (DateTime.Now.Subtract(_SettingViewModel.RefreshTime).TotalSeconds > GameTubeConfiguration.REFRESH_MEDIADATA_DURATION)
             {
                 return true;
             }

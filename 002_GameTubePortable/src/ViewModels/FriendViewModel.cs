@@ -86,7 +86,7 @@ namespace GameTubePortable.ViewModels
         private bool IsTimeToRefresh()
         {
             TimeSpan TimeSinceLastUpdate = (DateTime.Now - _SettingViewModel.RefreshTime);
-            return (TimeSinceLastUpdate.TotalSeconds > 3600);
+            return (TimeSinceLastUpdate.TotalSeconds > GameTubeConfiguration.REFRESH_MEDIADATA_DURATION);
         }
 
         public void Start(bool _ForceDownload = false)

@@ -81,7 +81,7 @@ namespace GameTubePortable.ViewModels
 
         private bool IsTimeToRefresh()
         {
-            return (DateTime.Now.Subtract(_SettingViewModel.RefreshTime).TotalSeconds > 3600);
+            return (DateTime.Now.Subtract(_SettingViewModel.RefreshTime).TotalSeconds > GameTubeConfiguration.REFRESH_MEDIADATA_DURATION);
         }
 
         private void SortDataList()

@@ -82,7 +82,7 @@ namespace GameTubePortable.ViewModels
 
         private bool IsTimeToRefresh()
         {
-            return ((DateTime.Now.Subtract(_SettingViewModel.RefreshTime)).TotalSeconds > 3600) ? true : false;
+            return ((DateTime.Now.Subtract(_SettingViewModel.RefreshTime)).TotalSeconds > GameTubeConfiguration.REFRESH_MEDIADATA_DURATION) ? true : false;
         }
 
         private void SortDataList()

@@ -1029,7 +1029,7 @@ namespace GameTubePortable.ViewModels
             {
                 _NeedInsertAdvert = true;
             }
-            else if ((_CurrentSlotPosition % _AdvertFrequency == 0) && (_CurrentSlotPosition > 0))
+            else if ((_CurrentSlotPosition % _AdvertFrequency == 0) && (_CurrentSlotPosition > _AdvertStartPosition))
             {
                 _NeedInsertAdvert = true;
             }
@@ -1208,11 +1208,11 @@ namespace GameTubePortable.ViewModels
         {
             if (inType == DvrHubShare.SHARE_TYPE.IMAGE)
             {
-                return "DVRXBOX/Screenshots";
+                return GameTubeConfiguration.FOLDER_NAME_SCREENSHOT;
             }
             else
             {
-                return "DVRXBOX/Gameclips";
+                return GameTubeConfiguration.FOLDER_NAME_GAMECLIP;
             }
         }
         private string GetFileName(string inID, string inTitle, DvrHubShare.SHARE_TYPE inType)

@@ -911,7 +911,7 @@ namespace GameTubePortable.XboxLive
                 if (myResponse != null)
                 {
                     resultContent = this.ExtractContent(myResponse);
-                    if (resultContent != "permission denied")
+                    if (resultContent != GameTubeConfiguration.PERMISSION_DENIED)
                     {
                         break;
                     }
@@ -952,7 +952,7 @@ namespace GameTubePortable.XboxLive
 
                 DVRHUBScreenshotSetList screenshotSetList = null;
                 var _ScreenshotPackage = new ScreenshotPackage();
-                if ((int)response.StatusCode == 200)
+                if ((int)response.StatusCode == RESPONSECODE_SUCCESS)
                 {
                     screenshotSetList = ExtractResponseContent<DVRHUBScreenshotSetList>(await response.Content.ReadAsStringAsync());
                     if (screenshotSetList.screenshots.Count > 0)
@@ -1019,7 +1019,7 @@ namespace GameTubePortable.XboxLive
 
                 DVRHUBGameclipSetList gameclipSetList = null;
                 var _GameClipPackage = new GameClipPackage(); 
-                if ((int)response.StatusCode == 200)
+                if ((int)response.StatusCode == RESPONSECODE_SUCCESS)
                 {
                     gameclipSetList = ExtractResponseContent<DVRHUBGameclipSetList>(await response.Content.ReadAsStringAsync());
                     if (gameclipSetList.gameClips.Count > 0)
