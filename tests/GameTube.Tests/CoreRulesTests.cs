@@ -223,8 +223,8 @@ namespace GameTube.Tests
         [MethodImpl(MethodImplOptions.NoInlining)]
         static SettingViewModel ReplaceStore()
         {
-            SettingViewModel.FroceInitialize();
-            return SettingViewModel.FroceInitialize();
+            SettingViewModel.ForceInitialize();
+            return SettingViewModel.ForceInitialize();
         }
 
         [Fact]

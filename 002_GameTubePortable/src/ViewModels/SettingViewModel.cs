@@ -27,7 +27,7 @@ namespace GameTubePortable.ViewModels
         private string _GamerTagStatus = "";
         private NETWORK_STATUS _NetworkStatus;
 
-        public static SettingViewModel FroceInitialize()
+        public static SettingViewModel ForceInitialize()
         {
             _Instance = new SettingViewModel();
             return _Instance;
@@ -254,7 +254,7 @@ namespace GameTubePortable.ViewModels
             }
         }
 
-        public bool IsNofitication
+        public bool IsNotification
         {
             get
             {

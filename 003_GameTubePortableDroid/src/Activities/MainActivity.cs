@@ -318,7 +318,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
             {
                 _PostIntent = new Intent(ApplicationContext, typeof(PostService));
 
-                if (_SettingViewModel.IsNofitication == false)
+                if (_SettingViewModel.IsNotification == false)
                 {
                     StopService(_PostIntent);
                     return;
@@ -339,7 +339,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
 
                 _Arranger.Initialize(Application.Context);
 
-                if (_SettingViewModel.IsNofitication == false)
+                if (_SettingViewModel.IsNotification == false)
                 {
                     _SwitchOn = false;
                 }

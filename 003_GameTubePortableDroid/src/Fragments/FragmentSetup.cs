@@ -313,7 +313,7 @@ namespace GameTubePortable.Droid.Fragments
 
         private void HandleNotificationClicked(object sender, EventArgs e)
         {
-            _SettingViewModel.IsNofitication = !_SettingViewModel.IsNofitication;
+            _SettingViewModel.IsNotification = !_SettingViewModel.IsNotification;
             UpdatePage();
         }
 
@@ -347,7 +347,7 @@ namespace GameTubePortable.Droid.Fragments
                 _LaterButton.Text = Text(DESCRIPTION_CONTENT.LOGIN_DO_IT_LATER);
                 _LanguageTitle.Text = Text(DESCRIPTION_CONTENT.SETUP_LANGUAGE);
                 _NotificationSwitch.Text = Text(DESCRIPTION_CONTENT.SETUP_NOTIFICATION_TITLE);
-                _NotificationSwitch.Checked = _SettingViewModel.IsNofitication;
+                _NotificationSwitch.Checked = _SettingViewModel.IsNotification;
             }, null);
         }
 
