@@ -554,7 +554,7 @@ namespace GameTubePortable.ViewModels
 
         public void ClearDownloadData()
         {
-            //Fixed AMP-3305 and 3306 - Clean whole LIST is more clear when we swith TAB
+            //Clean whole LIST is more clear when we switch TAB
             if (null != _GameDiscountListFromXBOXLive)
             {
                 _GameDiscountListFromXBOXLive.Clear();
