@@ -17,11 +17,11 @@ namespace GameTubePortable
                 return;
             }
 
-            string[] trad_ChineseSharing = { "Screenshot", "遊戲截圖", "游戏截图", "Captura de pantalla", "Screenshot", "Скриншот", "Скріншот", "Capturas de Tela", "Capture d'écran", "Screenshot" };
-            _LanguageTable.Add(0, trad_ChineseSharing);
+            string[] pageTitle_screenshot = { "Screenshot", "遊戲截圖", "游戏截图", "Captura de pantalla", "Screenshot", "Скриншот", "Скріншот", "Capturas de Tela", "Capture d'écran", "Screenshot" };
+            _LanguageTable.Add(0, pageTitle_screenshot);
 
-            string[] simp_ChineseSharing = { "Game Clip", "遊戲影片", "游戏影片", "Clip del juego", "Clipes de jogos", "Игровой клип", "Ігровий кліп", "Clipes de Jogos", "Extrait de jeu", "Videoaufnahmen" };
-            _LanguageTable.Add(1, simp_ChineseSharing);
+            string[] pageTitle_gameClip = { "Game Clip", "遊戲影片", "游戏影片", "Clip del juego", "Clipes de jogos", "Игровой клип", "Ігровий кліп", "Clipes de Jogos", "Extrait de jeu", "Videoaufnahmen" };
+            _LanguageTable.Add(1, pageTitle_gameClip);
 
 
             string[] sorting_sortByPublishTime = { "Publish Time", "發佈日期", "发布日期", "Tiempo de la publicacion", "Tempo de publicaçao ", "Публикованое время", "Опублікований час", "Data de Publicação", "Heure de publication", "Nach Veröffentlichung sortiert" };
@@ -86,11 +86,11 @@ namespace GameTubePortable
             string[] leftMenu_dashboard = { "Dashboard", "主頁面", "主页面", "Tablero", "Painel de controle", "панель приборов", "панель приладів", "Feed de Atividades", "Tableau de bord", "Startseite" };
             _LanguageTable.Add(40, leftMenu_dashboard);
             
-            string[] leftMenu_setting = { "Game clip", "遊戲影片", "游戏影片", "Clip de juego", "Clipes de jogos", "Игровой клип", "Ігровий кліп", "Clipes de Jogos", "Extrait de jeu", "Videoaufnahme" };
-            _LanguageTable.Add(41, leftMenu_setting);
+            string[] leftMenu_gameClip = { "Game clip", "遊戲影片", "游戏影片", "Clip de juego", "Clipes de jogos", "Игровой клип", "Ігровий кліп", "Clipes de Jogos", "Extrait de jeu", "Videoaufnahme" };
+            _LanguageTable.Add(41, leftMenu_gameClip);
             
-            string[] leftMenu_download = { "Setup", "設定", "设置", "Sistema", "Configuraçoes", "Настройки", "Налаштування", "Configurações", "Paramètres", "Einstellungen" };
-            _LanguageTable.Add(42, leftMenu_download);
+            string[] leftMenu_setup = { "Setup", "設定", "设置", "Sistema", "Configuraçoes", "Настройки", "Налаштування", "Configurações", "Paramètres", "Einstellungen" };
+            _LanguageTable.Add(42, leftMenu_setup);
             
             string[] leftMenu_account = { "Profile", "帳號資訊", "用户资料", "perfil", "Perfil", "Профиль", "Профіль", "Perfil", "Profil", "Profil" };
             _LanguageTable.Add(43, leftMenu_account);
@@ -242,8 +242,8 @@ namespace GameTubePortable
             string[] friend_empty_list = { "No friend in the list", "目前這裡沒有好友在列表中", "目前这里没有好友在列表中", "Ningún amigo en la lista", "Sem amigos na lista", "В списке нет друзей", "Немає друзів у списку", "Nenhum Amigo nessa Lista", "Pas d'ami dans la liste", "keine Freunde hier..." };
             _LanguageTable.Add(64, friend_empty_list);
 
-            string[] settings_privacy_title = { "Advertisement", "廣告", "广告", "Anuncio", "Propaganda", "Реклама", "Реклама", "Anúncio", "Publicité", "Werbung" };
-            _LanguageTable.Add(114, settings_privacy_title);
+            string[] settings_advertisement_title = { "Advertisement", "廣告", "广告", "Anuncio", "Propaganda", "Реклама", "Реклама", "Anúncio", "Publicité", "Werbung" };
+            _LanguageTable.Add(114, settings_advertisement_title);
 
             string[] settings_notification_title = { "Notification", "通知", "通知", "Notificación", "Notificaçao", "уведомление", "Сповіщення", "Notificações", "Notification", "Benachrichtigung" };
             _LanguageTable.Add(115, settings_notification_title);
