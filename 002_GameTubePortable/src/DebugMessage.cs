@@ -11,8 +11,8 @@ namespace GameTubePortable
         public List<string> _ToastMessageList = new List<string>();
 
         private System.DateTime _PreTime = System.DateTime.Now;
-        private double _AccmulateTime;
-        private System.Nullable<System.DateTime> _PreAccmulateTime;
+        private double _AccumulateTime;
+        private System.Nullable<System.DateTime> _PreAccumulateTime;
 
         public void ToastMessage(string _Message, DebugLevel _Level = DebugLevel.NONE)
         {
