@@ -92,7 +92,7 @@ namespace GameTubePortable.ViewModels
 
         private bool IsTimeToRefresh()
         {
-            if (DateTime.Now.Subtract(_SettingViewModel.RefreshTime).TotalSeconds > 3600)
+            if (DateTime.Now.Subtract(_SettingViewModel.RefreshTime).TotalSeconds > GameTubeConfiguration.REFRESH_MEDIADATA_DURATION)
             {
                 return true;
             }
@@ -229,18 +229,17 @@ namespace GameTubePortable.ViewModels
         {
             _IsRefreshing = true;
 
-            Task<List<ClubStub>> LoginTask = null;
-            String LoadingMsg = String.Empty;
+            Task<List<ClubStub>> ClubTask = null;
+            String LoadingMsg = MultipleLanguage.Description(DESCRIPTION_CONTENT.LOADING_CLUB_LIST);
 
-            LoadingMsg = MultipleLanguage.Description(DESCRIPTION_CONTENT.LOADING_CLUB_LIST);
-            LoginTask = _XboxToken.GetClubListAsync();
+            ClubTask = _XboxToken.GetClubListAsync();
 
-            if (LoginTask != null)
+            if (ClubTask != null)
             {
                 _LoadingAnimation.ShowLoading(LOADING_TYPE.START_LOADING, LoadingMsg,
                     MENU_ITEM.CLUB);
 
-                LoginTask.ContinueWith(TaskList => 
+                ClubTask.ContinueWith(TaskList => 
                 {
                     HandleListResult(TaskList);
                 }, TaskContinuationOptions.OnlyOnRanToCompletion);
@@ -395,9 +394,7 @@ namespace GameTubePortable.ViewModels
 
         private ClubDataModel PackageClubModel(ClubStub _ClubItem)
         {
-            ClubDataModel Data = new ClubDataModel(_ClubItem);
-
-            return (Data);
+            return new ClubDataModel(_ClubItem);
         }
 
         public bool IsRefreshing()

@@ -81,7 +81,7 @@ namespace GameTubePortable.ViewModels
 
         private bool IsTimeToRefresh()
         {
-            return (DateTime.Now.Subtract(_SettingViewModel.RefreshTime).TotalSeconds > 3600);
+            return (DateTime.Now.Subtract(_SettingViewModel.RefreshTime).TotalSeconds > GameTubeConfiguration.REFRESH_MEDIADATA_DURATION);
         }
 
         private void SortDataList()
@@ -307,13 +307,12 @@ namespace GameTubePortable.ViewModels
             _IsRefreshing = true;
 
             Task<List<GameDiscountStub>> _DownloadTask = null;
-            String cancelText = String.Empty;
-            cancelText = MultipleLanguage.Description(DESCRIPTION_CONTENT.LOADING_GAMEINFO);
+            String loadingText = MultipleLanguage.Description(DESCRIPTION_CONTENT.LOADING_GAMEINFO);
             
             _DownloadTask = _XboxToken.GetGameDiscountListAsync(_GameDiscountType);
             if (null != _DownloadTask)
             {
-                _LoadingAnimation.ShowLoading(LOADING_TYPE.START_LOADING, cancelText, MENU_ITEM.GAME_DISCOUNT, false, GetPageType());
+                _LoadingAnimation.ShowLoading(LOADING_TYPE.START_LOADING, loadingText, MENU_ITEM.GAME_DISCOUNT, false, GetPageType());
 
                 _DownloadTask.ContinueWith((TaskList) =>
                 {
@@ -555,7 +554,7 @@ namespace GameTubePortable.ViewModels
 
         public void ClearDownloadData()
         {
-            //Fixed AMP-3305 and 3306 - Clean whole LIST is more clear when we swith TAB
+            //Clean whole LIST is more clear when we switch TAB
             if (null != _GameDiscountListFromXBOXLive)
             {
                 _GameDiscountListFromXBOXLive.Clear();

@@ -1029,7 +1029,7 @@ namespace GameTubePortable.ViewModels
             {
                 _NeedInsertAdvert = true;
             }
-            else if ((_CurrentSlotPosition % _AdvertFrequency == 0) && (_CurrentSlotPosition > 0))
+            else if ((_CurrentSlotPosition % _AdvertFrequency == 0) && (_CurrentSlotPosition > _AdvertStartPosition))
             {
                 _NeedInsertAdvert = true;
             }
@@ -1189,8 +1189,7 @@ namespace GameTubePortable.ViewModels
             String _URL = "";
             if (_gameclipscid != "")
             {
-                Task<string> _DownURL = null;
-                _DownURL = _XboxToken.GetSingleGameClipAsync();
+                Task<string> _DownURL = _XboxToken.GetSingleGameClipAsync();
 
                 if (_DownURL != null && _DownURL.Wait(30000))
                 {
@@ -1209,11 +1208,11 @@ namespace GameTubePortable.ViewModels
         {
             if (inType == DvrHubShare.SHARE_TYPE.IMAGE)
             {
-                return "DVRXBOX/Screenshots";
+                return GameTubeConfiguration.FOLDER_NAME_SCREENSHOT;
             }
             else
             {
-                return "DVRXBOX/Gameclips";
+                return GameTubeConfiguration.FOLDER_NAME_GAMECLIP;
             }
         }
         private string GetFileName(string inID, string inTitle, DvrHubShare.SHARE_TYPE inType)
@@ -1418,7 +1417,6 @@ namespace GameTubePortable.ViewModels
                 int _CountList = CachedSortedList.Count;
                 for (int i = 0; i < _CountList; i++)
                 {
-                    MediaDataStub _Temp = new MediaDataStub();
                     MediaDataStub _TempData = new MediaDataStub();
                     if (_TempData != null)
                     {

@@ -27,7 +27,7 @@ namespace GameTubePortable.ViewModels
         private string _GamerTagStatus = "";
         private NETWORK_STATUS _NetworkStatus;
 
-        public static SettingViewModel FroceInitialize()
+        public static SettingViewModel ForceInitialize()
         {
             _Instance = new SettingViewModel();
             return _Instance;
@@ -60,8 +60,7 @@ namespace GameTubePortable.ViewModels
         {
             get
             {
-                string _Link = string.Empty;
-                _Link = GameTubePortable.Helpers.Settings.GameInfoStoreLink.Replace("/en-us", "");
+                string _Link = GameTubePortable.Helpers.Settings.GameInfoStoreLink.Replace("/en-us", "");
                 int _Index = _Link.IndexOf("?");
                 if (_Index > 0)
                 {
@@ -255,7 +254,7 @@ namespace GameTubePortable.ViewModels
             }
         }
 
-        public bool IsNofitication
+        public bool IsNotification
         {
             get
             {
