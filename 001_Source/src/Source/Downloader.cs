@@ -98,14 +98,14 @@ namespace downloadlibrary
             }
             catch (Exception lOuterException)
             {
-                string localmesssage = lOuterException.Message;
+                string localmessage = lOuterException.Message;
             }
         }
         private void MonitorDownloadStatus(long inDownloadID, string inKeyID, Android.Net.Uri inTargetFilePath, string inMimeType)
         {
             // 다운로드 스레드 핸들링 상태를 수신하는 PUSH 함수
 
-            bool lReportingDownloadProgresss = true;
+            bool lReportingDownloadProgress = true;
             bool lDownloadIsComplete = false;
             int lDownloadPendingTryCount = 10;
 
@@ -113,7 +113,7 @@ namespace downloadlibrary
 
             ListenDownloadStateChanged?.Invoke(DOWNLOAD_LIBRARY_STATE.START);
 
-            while (lReportingDownloadProgresss)
+            while (lReportingDownloadProgress)
             {
                 ICursor lCursor = gDownloadManager.InvokeQuery(lQueryParameter);
 
@@ -125,7 +125,7 @@ namespace downloadlibrary
                     }
                     else
                     {
-                        lReportingDownloadProgresss = false;
+                        lReportingDownloadProgress = false;
 
                         ListenDownloadStateChanged?.Invoke(DOWNLOAD_LIBRARY_STATE.FAIL, "99");
 
@@ -138,7 +138,7 @@ namespace downloadlibrary
 
                     if (lDownloadStatusCode == (int)DownloadManager.StatusSuccessful)
                     {
-                        lReportingDownloadProgresss = false;
+                        lReportingDownloadProgress = false;
 
                         MediaScannerConnection.ScanFile(Android.App.Application.Context, new string[] { inTargetFilePath.Path }, new string[] { inMimeType }, null);
 
@@ -153,9 +153,9 @@ namespace downloadlibrary
                         lDownloadIsComplete = true;
 
                         // 실패 유형 파악을 위한 콜백 함수 대기
-                        CatchDownloadFailRason(lDownloadReasonCode);
+                        CatchDownloadFailReason(lDownloadReasonCode);
 
-                        lReportingDownloadProgresss = false;
+                        lReportingDownloadProgress = false;
 
 
                         // 다운로드 받으려 만들어놓은 쓰레기 파일 정리
@@ -203,13 +203,13 @@ namespace downloadlibrary
                         {
                             // 다운로드 자체가 비정상임, 실패로 간주하고 스레드 중지
                             lDownloadIsComplete = true;
-                            lReportingDownloadProgresss = false;
+                            lReportingDownloadProgress = false;
 
 
                             ListenDownloadStateChanged?.Invoke(DOWNLOAD_LIBRARY_STATE.FAIL, lDownloadReasonCode.ToString());
 
 
-                            CatchDownloadPauseRason(lDownloadReasonCode);
+                            CatchDownloadPauseReason(lDownloadReasonCode);
                         }
                     }
 
@@ -217,7 +217,7 @@ namespace downloadlibrary
                 }
                 catch (Exception lOuterException)
                 {
-                    lReportingDownloadProgresss = false;
+                    lReportingDownloadProgress = false;
 
                     string lExceptionMessage = lOuterException.Message;
 
@@ -231,7 +231,7 @@ namespace downloadlibrary
 
             gDownloadQueue.Remove(inKeyID);
         }
-        private void CatchDownloadFailRason(int inReason)
+        private void CatchDownloadFailReason(int inReason)
         {
             switch (inReason)
             {
@@ -257,7 +257,7 @@ namespace downloadlibrary
                     break;
             }
         }
-        private void CatchDownloadPauseRason(int inReason)
+        private void CatchDownloadPauseReason(int inReason)
         {
             switch (inReason)
             {

@@ -21,7 +21,7 @@ namespace GameTubePortable.ViewModels
         private AUTHORIZATION_TOKEN_STATE _TokenState = AUTHORIZATION_TOKEN_STATE.INVALID_ID;
         private SettingViewModel _SettingViewModel = SettingViewModel.Instance;
 
-        public event MediaViewModel.Notify_Messgae_Updated Delegate_Notify_Messgae_Updated;
+        public event MediaViewModel.Notify_Message_Updated Delegate_Notify_Message_Updated;
 
         public static BootManagerViewModel Instance
         {
@@ -61,19 +61,19 @@ namespace GameTubePortable.ViewModels
             return _SettingViewModel.ShowAuthorizePrompt();
         }
 
-        public AUTHORIZATION_TOKEN_STATE GetTokenStatue()
+        public AUTHORIZATION_TOKEN_STATE GetTokenStatus()
         {
             return _TokenState;
         }
 
-        public void SetTokenStatue(AUTHORIZATION_TOKEN_STATE _State)
+        public void SetTokenStatus(AUTHORIZATION_TOKEN_STATE _State)
         {
             lock (_TokenMutex)
             {
                 _TokenState = _State;
                 Monitor.PulseAll(_TokenMutex);
             }
-            Delegate_Notify_Messgae_Updated?.Invoke("Token state : " + _State.ToString(), DebugLevel.BOOT);
+            Delegate_Notify_Message_Updated?.Invoke("Token state : " + _State.ToString(), DebugLevel.BOOT);
         }
 
         public void WaitTokenRefresh()

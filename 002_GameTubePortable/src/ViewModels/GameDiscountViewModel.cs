@@ -264,14 +264,14 @@ namespace GameTubePortable.ViewModels
                 }
             }
 
-            int iFixedSloteIndex = 100;
+            int iFixedSlotIndex = 100;
 
             GameDiscountDataModel advert = new GameDiscountDataModel(new GameDiscountStub());
             advert.tag = "Advert";
             advert.comment = MultipleLanguage.Description(DESCRIPTION_CONTENT.ADVERTISEMENT);
             _List.Insert(1, advert);
 
-            for (int count = 1; count < iFixedSloteIndex; count++)
+            for (int count = 1; count < iFixedSlotIndex; count++)
             {
                 advert = new GameDiscountDataModel(new GameDiscountStub());
                 advert.tag = "Advert";

@@ -27,8 +27,8 @@ namespace GameTubePortable.ViewModels
         public event Notify_Page_InOut_Updated Delegate_Notify_Page_InOut_Updated;
         public delegate void Notify_DownloadError(string _ErrorType, string _ErrorMessage);
         public event Notify_DownloadError Delegate_Notify_Download_Error;
-        public delegate void Notify_Messgae_Updated(string _Message, DebugLevel _Level);
-        public event Notify_Messgae_Updated Delegate_Notify_Messgae_Updated;
+        public delegate void Notify_Message_Updated(string _Message, DebugLevel _Level);
+        public event Notify_Message_Updated Delegate_Notify_Message_Updated;
 
 
         // object
@@ -107,15 +107,15 @@ namespace GameTubePortable.ViewModels
             switch (inState)
             {
                 case DvrHubDownload.DOWNLOAD_STATE.START:
-                    if (Delegate_Notify_Messgae_Updated != null)
+                    if (Delegate_Notify_Message_Updated != null)
                     {
-                        Delegate_Notify_Messgae_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_PREPARE), DebugLevel.MANDATORY);
+                        Delegate_Notify_Message_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_PREPARE), DebugLevel.MANDATORY);
                     }
                     break;
                 case DvrHubDownload.DOWNLOAD_STATE.DOWNLOAD_AGAIN:
-                    if (Delegate_Notify_Messgae_Updated != null)
+                    if (Delegate_Notify_Message_Updated != null)
                     {
-                        Delegate_Notify_Messgae_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_REDOWNLOAD), DebugLevel.MANDATORY);
+                        Delegate_Notify_Message_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_REDOWNLOAD), DebugLevel.MANDATORY);
                     }
                     break;
                 case DvrHubDownload.DOWNLOAD_STATE.FAIL:
@@ -126,16 +126,16 @@ namespace GameTubePortable.ViewModels
 
                     if (inMessage == "1006")
                     {
-						if (Delegate_Notify_Messgae_Updated != null)
+						if (Delegate_Notify_Message_Updated != null)
 						{
-							Delegate_Notify_Messgae_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_SPACE_FULL), DebugLevel.MANDATORY);
+							Delegate_Notify_Message_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_SPACE_FULL), DebugLevel.MANDATORY);
 						}
                     }
                     else
                     {
-						if (Delegate_Notify_Messgae_Updated != null)
+						if (Delegate_Notify_Message_Updated != null)
 						{
-							Delegate_Notify_Messgae_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_CANCELED), DebugLevel.MANDATORY);
+							Delegate_Notify_Message_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_CANCELED), DebugLevel.MANDATORY);
 						}
                     }
                     HandleExitShareTypeMessage();
@@ -144,16 +144,16 @@ namespace GameTubePortable.ViewModels
                     {
                         if (inMessage == "1" || inMessage == "2")
                         {
-							if (Delegate_Notify_Messgae_Updated != null)
+							if (Delegate_Notify_Message_Updated != null)
 							{
-								Delegate_Notify_Messgae_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_NETWORK_UNSTABLE), DebugLevel.MANDATORY);
+								Delegate_Notify_Message_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_NETWORK_UNSTABLE), DebugLevel.MANDATORY);
 							}
                         }
                         else
                         {
-							if (Delegate_Notify_Messgae_Updated != null)
+							if (Delegate_Notify_Message_Updated != null)
 							{
-                            Delegate_Notify_Messgae_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_CANCELED), DebugLevel.MANDATORY);
+                            Delegate_Notify_Message_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_CANCELED), DebugLevel.MANDATORY);
 							}
                         }
 
@@ -166,9 +166,9 @@ namespace GameTubePortable.ViewModels
                     }
                 case DvrHubDownload.DOWNLOAD_STATE.CANCEL:
                     {
-						if (Delegate_Notify_Messgae_Updated != null)
+						if (Delegate_Notify_Message_Updated != null)
 						{
-							Delegate_Notify_Messgae_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_CANCELED), DebugLevel.MANDATORY);
+							Delegate_Notify_Message_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_CANCELED), DebugLevel.MANDATORY);
 						}
                         HandleExitShareTypeMessage();
                         break;
@@ -186,15 +186,15 @@ namespace GameTubePortable.ViewModels
             switch (inStatus)
             {
                 case DvrHubShare.SHARE_STATUS.SHARE_DOWNLOAD:
-                    if (Delegate_Notify_Messgae_Updated != null)
+                    if (Delegate_Notify_Message_Updated != null)
                     {
-                        Delegate_Notify_Messgae_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_PREPARE), DebugLevel.MANDATORY);
+                        Delegate_Notify_Message_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_PREPARE), DebugLevel.MANDATORY);
                     }
                     break;
                 case DvrHubShare.SHARE_STATUS.SHARE_START:
-                    if (Delegate_Notify_Messgae_Updated != null)
+                    if (Delegate_Notify_Message_Updated != null)
                     {
-                        Delegate_Notify_Messgae_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.SETUP_SHARE), DebugLevel.MANDATORY);
+                        Delegate_Notify_Message_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.SETUP_SHARE), DebugLevel.MANDATORY);
                     }
                     break;
                 case DvrHubShare.SHARE_STATUS.DOWNLOAD_RUNNING:
@@ -204,16 +204,16 @@ namespace GameTubePortable.ViewModels
                     _LoadingAnimation.ShowLoading(LOADING_TYPE.STOP_LOADING, MultipleLanguage.Description(DESCRIPTION_CONTENT.LOADING_SHARE_DONE), GetCurrentMenuItemType(), false, GetCurrentPageType());
                     break;
                 case DvrHubShare.SHARE_STATUS.SHARE_CANCEL:
-                    if (Delegate_Notify_Messgae_Updated != null)
+                    if (Delegate_Notify_Message_Updated != null)
                     {
-                        Delegate_Notify_Messgae_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_CANCELED), DebugLevel.MANDATORY);
+                        Delegate_Notify_Message_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_CANCELED), DebugLevel.MANDATORY);
                     }
                     HandleExitShareTypeMessage();
                     break;
                 case DvrHubShare.SHARE_STATUS.DOWNLOAD_IS_BUSY:
-                    if (Delegate_Notify_Messgae_Updated != null)
+                    if (Delegate_Notify_Message_Updated != null)
                     {
-                        Delegate_Notify_Messgae_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_CANNOT_SHARE), DebugLevel.MANDATORY);
+                        Delegate_Notify_Message_Updated(MultipleLanguage.Description(DESCRIPTION_CONTENT.DOWNLOAD_CANNOT_SHARE), DebugLevel.MANDATORY);
                     }
                     break;
                 case DvrHubShare.SHARE_STATUS.DOWNLOAD_FAIL:

@@ -47,7 +47,7 @@ namespace GameTubePortable.XboxLive
         private XboxLiveApi gXboxLiveAPI;
         private HTTPRequest gHTTPRequest;
         private Task<List<MediaDataStub>> _GetScreenshotListTask;
-        private Task<List<MediaDataStub>> _GetGameCLipListTask;
+        private Task<List<MediaDataStub>> _GetGameClipListTask;
         private Task<List<FriendStub>> _GetFriendListTask;
         private Task<List<ClubStub>> _GetClubListTask;
         private Task<List<GameInfoStub>> _GetGameInfoListTask;
@@ -178,7 +178,7 @@ namespace GameTubePortable.XboxLive
         }
         protected HttpWebResponse CreateGetHttpResponse(string inURL, ref NETWORK_STATUS _ConnectStatus)
         {
-            HttpWebResponse reponseResult = null;
+            HttpWebResponse responseResult = null;
             var response = gHTTPRequest.HandleResponse(inURL);
             switch (response.RequestState)
             {
@@ -209,11 +209,11 @@ namespace GameTubePortable.XboxLive
                     else
                     {
                         _ConnectStatus = NETWORK_STATUS.NO_ERROR;
-                        reponseResult = response.RequestResult;
+                        responseResult = response.RequestResult;
                     }
                     break;
             }
-            return reponseResult;
+            return responseResult;
         }
         public WebExceptionStatus GetNetworkException()
         {
@@ -403,14 +403,14 @@ namespace GameTubePortable.XboxLive
         {
             lock (TaskMutex)
             {
-                ResetCancelToken(ref _GameclipTaskCancelToken, _GetGameCLipListTask);
-                _GetGameCLipListTask = Task.Factory.StartNew<List<MediaDataStub>>(() =>
+                ResetCancelToken(ref _GameclipTaskCancelToken, _GetGameClipListTask);
+                _GetGameClipListTask = Task.Factory.StartNew<List<MediaDataStub>>(() =>
                 {
                     return GetGameClipList(_GameclipTaskCancelToken.Token, _URLType, _ContinueToken);
                 }, _GameclipTaskCancelToken.Token);
 
             }
-            return _GetGameCLipListTask;
+            return _GetGameClipListTask;
         }
         private GameDetailStub GetGameDetailStub()
         {
@@ -737,9 +737,9 @@ namespace GameTubePortable.XboxLive
                 }
             }
 
-            if (_GetGameCLipListTask != null)
+            if (_GetGameClipListTask != null)
             {
-                if (_ForceCancel | ((_GetGameCLipListTask.IsCompleted == false) && (_GetGameCLipListTask.IsCanceled == false)))
+                if (_ForceCancel | ((_GetGameClipListTask.IsCompleted == false) && (_GetGameClipListTask.IsCanceled == false)))
                 {
                     if (_GameclipTaskCancelToken != null)
                     {

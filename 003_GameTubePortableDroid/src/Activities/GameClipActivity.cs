@@ -142,7 +142,7 @@ namespace GameTubePortable.Droid.Activities
             _LinearLayout_Advert.SetHorizontalGravity(GravityFlags.Center);
             _LinearLayout_Advert.AddView(_AdviewItem1);
         }
-        private void InitializeExoPlayer(string _TragetUri)
+        private void InitializeExoPlayer(string _TargetUri)
         {
             _UserAgent = Util.GetUserAgent(this, _DefaultUserAgent); 
             _DefaultHttpDataSourceFactory = new DefaultHttpDataSourceFactory(_UserAgent);   
@@ -152,7 +152,7 @@ namespace GameTubePortable.Droid.Activities
             _DefaultTrackSelector = new DefaultTrackSelector(_AdaptiveTrackSelectionFactory);       
             
             BuildPlayList();
-            ExoPlayer_Play(_TragetUri);
+            ExoPlayer_Play(_TargetUri);
 
             _StopMonitor = false;
         }

@@ -165,7 +165,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
             }
         }
     }
-    void RefreshProfilFilter(bool _SetVisible, bool _ClearGameIcon = false)
+    void RefreshProfileFilter(bool _SetVisible, bool _ClearGameIcon = false)
     {
         string _GameIcon = _ProfileViewModel.GetProfile().GameIcon;
         if (_ClearGameIcon)
@@ -222,12 +222,12 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         try
         {
             RefreshProfileOnScreen(true);
-            RefreshProfilFilter(true, true);
+            RefreshProfileFilter(true, true);
 
             if (_ProfileStub.GameTag != "")
             {
                 RefreshProfileOnScreen();
-                RefreshProfilFilter(true);
+                RefreshProfileFilter(true);
             }
         }
         catch (Exception _E)
@@ -267,7 +267,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         }
         else if (_PageManager.GetCurrentMenuItem() == MENU_ITEM.GAMERTAG_LOGIN)
         {
-            if (_BootManagerViewModel.GetTokenStatue() == BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.GAMERTAG_LOGIN_AUTHORIZING)
+            if (_BootManagerViewModel.GetTokenStatus() == BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.GAMERTAG_LOGIN_AUTHORIZING)
             {
                 CancelLogin();
             }
@@ -286,7 +286,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     void CancelLogin()
     {
         _FragmentSetup.CancelLogin();
-        _BootManagerViewModel.SetTokenStatue(BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.INVALID_ID);
+        _BootManagerViewModel.SetTokenStatus(BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.INVALID_ID);
     }
     protected override void OnStop()
     {
@@ -558,7 +558,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         {
             _NavGamesOnSale.SetVisible(false);
         }
-        UpdataMenuDescription();
+        UpdateMenuDescription();
 
     }
     bool Enable_GAMEINFO_MODE()
@@ -579,7 +579,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         return true;
     }
 
-    void UpdataSearchDescription()
+    void UpdateSearchDescription()
     {
         Application.SynchronizationContext.Post(_Data =>
         {
@@ -589,7 +589,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
             }
         }, null);
     }
-    void UpdataMenuDescription()
+    void UpdateMenuDescription()
     {
         Application.SynchronizationContext.Post(_Data =>
         {
@@ -993,8 +993,8 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
 
     void HandleLanguageUpdated()
     {
-        UpdataMenuDescription();
-        UpdataSearchDescription();
+        UpdateMenuDescription();
+        UpdateSearchDescription();
 
         if (_MediaViewPagerAdapter != null)
         {
@@ -1149,11 +1149,11 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
 
         if (_Expired)
         {
-            _BootManagerViewModel.SetTokenStatue(BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.TOKEN_EXPIRED);
+            _BootManagerViewModel.SetTokenStatus(BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.TOKEN_EXPIRED);
         }
         else
         {
-            _BootManagerViewModel.SetTokenStatue(BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.TOKEN_DIDNT_NEED_REFRESH);
+            _BootManagerViewModel.SetTokenStatus(BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.TOKEN_DIDNT_NEED_REFRESH);
         }
     }
 
@@ -1381,7 +1381,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         }
         else if (_SetupAction == FragmentSetup.SETUP_ACTION.APPLY_LOGIN)
         {
-            _BootManagerViewModel.SetTokenStatue(BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.GAMERTAG_LOGIN_AUTHORIZING);
+            _BootManagerViewModel.SetTokenStatus(BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.GAMERTAG_LOGIN_AUTHORIZING);
         }
         else if(_SetupAction == FragmentSetup.SETUP_ACTION.AUTHORIZE_FAILED)
         {
@@ -1393,17 +1393,17 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         }
         else if (_SetupAction == FragmentSetup.SETUP_ACTION.REFRESH_TOKEN_SUCCESS)
         {
-            _BootManagerViewModel.SetTokenStatue(BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.TOKEN_DIDNT_NEED_REFRESH);            
+            _BootManagerViewModel.SetTokenStatus(BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.TOKEN_DIDNT_NEED_REFRESH);            
         }
         else if (_SetupAction == FragmentSetup.SETUP_ACTION.REFRESH_TOKEN_FAIL)
         {
-            _BootManagerViewModel.SetTokenStatue(BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.TOKEN_REFRESH_FAIL);
+            _BootManagerViewModel.SetTokenStatus(BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.TOKEN_REFRESH_FAIL);
         }
     }
 
     void FinalizeBootManager()
     {
-        _BootManagerViewModel.Delegate_Notify_Messgae_Updated -= this.HandleMessageUpdated;
+        _BootManagerViewModel.Delegate_Notify_Message_Updated -= this.HandleMessageUpdated;
         _BootManagerViewModel = null;
     }
 
@@ -1450,7 +1450,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         _MediaViewPagerAdapter.Delegate_Notify_FragmentReady += _FragmentLifeCycleManager.HandleFragementReady;
         _MediaViewPagerAdapter.Delegate_Notify_DVB_Dismiss_Button_Clicked += Handle_DVB_Dismiss_Button_Clicked;
         _MediaViewPagerAdapter.Delegate_Notify_QA_Button_Clicked += Handle_QA_Button_Clicked;
-        _MediaViewPagerAdapter.Delegate_Notify_Messgae_Updated += HandleMessageUpdated;
+        _MediaViewPagerAdapter.Delegate_Notify_Message_Updated += HandleMessageUpdated;
         _MediaViewPagerAdapter.Delegate_Notify_SwipeToRefresh += HandleSwipeToRefresh;
         _MediaViewPagerAdapter.Delegate_Notify_Login_Clicked += HandleLoginClicked;
         _MediaViewPager.OffscreenPageLimit = 3;
@@ -1610,7 +1610,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         _MediaViewPagerAdapter.Delegate_Notify_FragmentReady -= _FragmentLifeCycleManager.HandleFragementReady;
         _MediaViewPagerAdapter.Delegate_Notify_DVB_Dismiss_Button_Clicked -= Handle_DVB_Dismiss_Button_Clicked;
         _MediaViewPagerAdapter.Delegate_Notify_QA_Button_Clicked -= Handle_QA_Button_Clicked;
-        _MediaViewPagerAdapter.Delegate_Notify_Messgae_Updated -= this.HandleMessageUpdated;
+        _MediaViewPagerAdapter.Delegate_Notify_Message_Updated -= this.HandleMessageUpdated;
 
         _MediaViewPager.RemoveOnPageChangeListener(this);
         _MediaViewPager.Adapter = null;
@@ -1706,7 +1706,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     void InitializeBootManager()
     {
         _BootManagerViewModel = ViewModels.BootManagerViewModel.Instance;
-        _BootManagerViewModel.Delegate_Notify_Messgae_Updated += this.HandleMessageUpdated;
+        _BootManagerViewModel.Delegate_Notify_Message_Updated += this.HandleMessageUpdated;
     }
 
     void InitializeBulletinBoard()
@@ -1796,12 +1796,12 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     }
     void SetPreviousSearchStatus()
     {
-        _PreviouseSearchStatus = _SearchBarShown;
+        _PreviousSearchStatus = _SearchBarShown;
     }
 
     bool GetPreviousSearchStatus()
     {
-        return _PreviouseSearchStatus;
+        return _PreviousSearchStatus;
     }
     void TurnSearchBarOnForPageSwitch(bool _SearchBar)
     {
@@ -3040,7 +3040,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
         _BulletinBoardTask.ContinueWith(_BulletinContent =>
         {
             MENU_ITEM _ShownPage = _TargetPage;
-            if (_BootManagerViewModel.GetTokenStatue() == BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.TOKEN_REFRESH_FAIL)
+            if (_BootManagerViewModel.GetTokenStatus() == BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.TOKEN_REFRESH_FAIL)
             {
                 _ShownPage = MENU_ITEM.GAMERTAG_LOGIN;
                 SwitchFrameLayout(_ShownPage);
@@ -3086,7 +3086,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
             }
         }
 
-        if (_BootManagerViewModel.GetTokenStatue() == BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.TOKEN_REFRESH_FAIL)
+        if (_BootManagerViewModel.GetTokenStatus() == BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.TOKEN_REFRESH_FAIL)
         {
             LoadingAnimation.Instance.ShowLoading(LOADING_TYPE.LOADING_TYPE_SIMPLE, MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_78), MENU_ITEM.GAMERTAG_CONNECTION_OPTION);
         }
@@ -3106,7 +3106,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
     {
         if (_TargetPage == MENU_ITEM.IN_THE_CAPTURES)
         {
-            if (_BootManagerViewModel.GetTokenStatue() == BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.TOKEN_EXPIRED)
+            if (_BootManagerViewModel.GetTokenStatus() == BootManagerViewModel.AUTHORIZATION_TOKEN_STATE.TOKEN_EXPIRED)
             {
                 Task.Factory.StartNew(() => LoadingAnimation.Instance.ShowLoading(LOADING_TYPE.LOADING_TYPE_CANCELABLE, MultipleLanguage.Description(DESCRIPTION_CONTENT.CONTENT_77) + " ...", MENU_ITEM.IN_THE_CAPTURES, false, PAGE_TYPE.IN_THE_CAPTURE_DVR));
 
@@ -3239,7 +3239,7 @@ public class MainActivity : BaseActivity, ViewPager.IOnPageChangeListener
 
     bool _ToolBarButtonShown = true;
     bool _FriendButtonShown = false;
-    bool _PreviouseSearchStatus = false;
+    bool _PreviousSearchStatus = false;
     bool _SearchBarShown = false;
     bool _XBOXStoreButtonShown = false;
 

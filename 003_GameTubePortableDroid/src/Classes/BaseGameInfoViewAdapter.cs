@@ -239,25 +239,25 @@ namespace GameTubePortable.Droid.Classes
                 return _ViewHolder;
             }
         }
-        private void InitializeImage(int _IndexPosition, int _ListIndex, Holder ViewHolder, ImageView _TargetImageVidew)
+        private void InitializeImage(int _IndexPosition, int _ListIndex, Holder ViewHolder, ImageView _TargetImageView)
         {
             if (_IndexPosition < _GameInfoViewlist[_ListIndex].Count)
             {
-                ImageMaker _ImageMaker = new ImageMaker(_GameInfoViewlist[_ListIndex][_IndexPosition].Image, _TargetImageVidew);
+                ImageMaker _ImageMaker = new ImageMaker(_GameInfoViewlist[_ListIndex][_IndexPosition].Image, _TargetImageView);
                 if (ViewHolder._ImageTask == null || ViewHolder._ImageTask.IsCancellationRequested)
                 {
                     ViewHolder._ImageTask = new CancellationTokenSource();
                 }
                 _ImageMaker.Initialize(ViewHolder._ImageTask, false, true, 100, 100);
-                _TargetImageVidew.Visibility = ViewStates.Visible;
-                _TargetImageVidew.Tag = new string[]{ _GameInfoViewlist[_ListIndex][_IndexPosition].GAMEID,
+                _TargetImageView.Visibility = ViewStates.Visible;
+                _TargetImageView.Tag = new string[]{ _GameInfoViewlist[_ListIndex][_IndexPosition].GAMEID,
                     _GameInfoViewlist[_ListIndex][_IndexPosition].Image,
                     _GameInfoViewlist[_ListIndex][_IndexPosition].Name,
                     _GameInfoViewlist[_ListIndex][_IndexPosition].WebLink};
             }
             else
             {
-                _TargetImageVidew.Visibility = ViewStates.Gone;
+                _TargetImageView.Visibility = ViewStates.Gone;
             }
         }
         public override View GetView(int position, View convertView, ViewGroup parent)

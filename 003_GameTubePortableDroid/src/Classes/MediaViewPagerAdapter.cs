@@ -31,8 +31,8 @@ namespace GameTubePortable.Droid.Classes
         public delegate void Notify_QA_Button_Clicked();
         public event Notify_QA_Button_Clicked Delegate_Notify_QA_Button_Clicked;
 
-        public delegate void Notify_Messgae_Updated(string _Message, DebugLevel _Level = DebugLevel.INFO);
-        public event Notify_Messgae_Updated Delegate_Notify_Messgae_Updated;
+        public delegate void Notify_Message_Updated(string _Message, DebugLevel _Level = DebugLevel.INFO);
+        public event Notify_Message_Updated Delegate_Notify_Message_Updated;
 
         public delegate void Notify_Login_Clicked();
         public event Notify_Login_Clicked Delegate_Notify_Login_Clicked;
@@ -63,7 +63,7 @@ namespace GameTubePortable.Droid.Classes
 
         private void HandleMessageUpdated(string _Message, DebugLevel _Level)
         {
-            Delegate_Notify_Messgae_Updated?.Invoke(_Message, _Level);
+            Delegate_Notify_Message_Updated?.Invoke(_Message, _Level);
         }
         public void NotifyDataTimeOutStatus(bool _Timeout)
         {
@@ -108,7 +108,7 @@ namespace GameTubePortable.Droid.Classes
                     _ScreenshotFragment.Delegate_Notify_DVB_Dismiss_Button_Clicked += Handle_DVB_Dismiss_Button_Clicked;
                     _ScreenshotFragment.Delegate_Notify_QA_Button_Clicked += Handle_QA_Button_Clicked;
                     _ScreenshotFragment.Delegate_Notify_MediaDownloadTriggerd += HandleDownloadTriggered;
-                    _ScreenshotFragment.Delegate_Notify_Messgae_Updated += HandleMessageUpdated;
+                    _ScreenshotFragment.Delegate_Notify_Message_Updated += HandleMessageUpdated;
                     _ScreenshotFragment.Delegate_Notify_SwipeToRefresh += HandleSwipeToRefresh;
                     _ScreenshotFragment.Delegate_Notify_Click_Showcase += HandleClickShowCase;
                     _ScreenshotFragment.Delegate_Notify_Login_Click += HandleLoginClicked;
@@ -124,7 +124,7 @@ namespace GameTubePortable.Droid.Classes
                     _GameclipFragment.Delegate_Notify_QA_Button_Clicked += Handle_QA_Button_Clicked;
                     _GameclipFragment.Delegate_Notify_MediaDownloadTriggerd += HandleDownloadTriggered;
                     _GameclipFragment.Delegate_Notify_SwipeToRefresh += HandleSwipeToRefresh;
-                    _GameclipFragment.Delegate_Notify_Messgae_Updated += HandleMessageUpdated;
+                    _GameclipFragment.Delegate_Notify_Message_Updated += HandleMessageUpdated;
                     _GameclipFragment.Delegate_Notify_Click_Showcase += HandleClickShowCase;
                     _GameclipFragment.Delegate_Notify_Login_Click += HandleLoginClicked;
 
@@ -175,7 +175,7 @@ namespace GameTubePortable.Droid.Classes
                 _ScreenshotFragment.Delegate_Notify_MediaDownloadTriggerd -= HandleDownloadTriggered;
                 _ScreenshotFragment.Delegate_Notify_DVB_Dismiss_Button_Clicked -= Handle_DVB_Dismiss_Button_Clicked;
                 _ScreenshotFragment.Delegate_Notify_QA_Button_Clicked -= Handle_QA_Button_Clicked;
-                _ScreenshotFragment.Delegate_Notify_Messgae_Updated -= HandleMessageUpdated;
+                _ScreenshotFragment.Delegate_Notify_Message_Updated -= HandleMessageUpdated;
                 _ScreenshotFragment.Delegate_Notify_SwipeToRefresh -= HandleSwipeToRefresh;
                 _ScreenshotFragment.Delegate_Notify_Click_Showcase -= HandleClickShowCase;
                 _ScreenshotFragment.Delegate_Notify_Login_Click -= HandleLoginClicked;
@@ -187,7 +187,7 @@ namespace GameTubePortable.Droid.Classes
                 _GameclipFragment.Delegate_Notify_DVB_Dismiss_Button_Clicked -= Handle_DVB_Dismiss_Button_Clicked;
                 _GameclipFragment.Delegate_Notify_QA_Button_Clicked -= Handle_QA_Button_Clicked;
                 _GameclipFragment.Delegate_Notify_SwipeToRefresh -= HandleSwipeToRefresh;
-                _GameclipFragment.Delegate_Notify_Messgae_Updated -= HandleMessageUpdated;
+                _GameclipFragment.Delegate_Notify_Message_Updated -= HandleMessageUpdated;
                 _GameclipFragment.Delegate_Notify_Click_Showcase -= HandleClickShowCase;
                 _GameclipFragment.Delegate_Notify_Login_Click -= HandleLoginClicked;
             }

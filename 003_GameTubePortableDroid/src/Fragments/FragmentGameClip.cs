@@ -28,8 +28,8 @@ namespace GameTubePortable.Droid.Fragments
 
         public FragmentGameClip() : base() { }
 
-        public delegate void Notify_Messgae_Updated(string _Message, DebugLevel _Level = DebugLevel.INFO);
-        public event Notify_Messgae_Updated Delegate_Notify_Messgae_Updated;
+        public delegate void Notify_Message_Updated(string _Message, DebugLevel _Level = DebugLevel.INFO);
+        public event Notify_Message_Updated Delegate_Notify_Message_Updated;
 
         public override void OnCreate(Android.OS.Bundle savedInstanceState)
         {
@@ -74,7 +74,7 @@ namespace GameTubePortable.Droid.Fragments
 
         protected override void NotifyMessageUpdated(string _Message, DebugLevel _Level)
         {
-            Delegate_Notify_Messgae_Updated?.Invoke(_Message, _Level);
+            Delegate_Notify_Message_Updated?.Invoke(_Message, _Level);
             return;
         }
 

@@ -40,7 +40,7 @@ namespace GameTubePortable.Droid.Fragments
         protected MEDIA_TYPE _MediaType = MEDIA_TYPE.MY_SCREENSHOT;
         private PermissionRequest _PermissionRequest = null;
 
-        private CancellationTokenSource _DownloadaskCancelToken;
+        private CancellationTokenSource _DownloadTaskCancelToken;
 
 
 
@@ -80,7 +80,7 @@ namespace GameTubePortable.Droid.Fragments
             _MediaViewModel.Delegate_Notify_Page_Recording_Update += HandleRecordingUpdated;
             _MediaViewModel.Delegate_Notify_MediaData_Updated += SortMediaData;
             _MediaViewModel.Delegate_Notify_ContinueMediaDataUpdated += HandleContinueDataUpdated;
-            _MediaViewModel.Delegate_Notify_Messgae_Updated += HandleMessageUpdated;
+            _MediaViewModel.Delegate_Notify_Message_Updated += HandleMessageUpdated;
             _MediaViewModel.Delegate_Notify_ContinueDownload += HandleContinueDownload;
             if (_LoadingVisualManager != null)
             {
@@ -213,7 +213,7 @@ namespace GameTubePortable.Droid.Fragments
 
                 _MediaViewModel.Delegate_Notify_Download_Error -= HandleDownloadError;
                 _MediaViewModel.Delegate_Notify_MediaData_Updated -= SortMediaData;
-                _MediaViewModel.Delegate_Notify_Messgae_Updated -= HandleMessageUpdated;
+                _MediaViewModel.Delegate_Notify_Message_Updated -= HandleMessageUpdated;
 
                 _MediaViewModel.Delegate_Notify_ContinueDownload -= HandleContinueDownload;
                 _MediaViewModel.Delegate_Notify_ContinueMediaDataUpdated -= HandleContinueDataUpdated;
@@ -635,10 +635,10 @@ namespace GameTubePortable.Droid.Fragments
                 return;
             }
 
-            _DownloadaskCancelToken = new CancellationTokenSource();
+            _DownloadTaskCancelToken = new CancellationTokenSource();
             System.Threading.Tasks.Task.Factory.StartNew(() 
                 => _MediaViewModel.Start(_ContinueToken, IsDisplayCacheReady(), IsDataDisplayed())
-            ,_DownloadaskCancelToken.Token);
+            ,_DownloadTaskCancelToken.Token);
         }
 
 

@@ -11,7 +11,7 @@ namespace GameTubePortable.Droid.Fragments
     {
         private MediaViewModel _ScreenshotViewModel = null;
 
-        public event MediaViewModel.Notify_Messgae_Updated Delegate_Notify_Messgae_Updated;
+        public event MediaViewModel.Notify_Message_Updated Delegate_Notify_Message_Updated;
 
         public override void OnCreate(Bundle savedInstanceState)
         {
@@ -49,7 +49,7 @@ namespace GameTubePortable.Droid.Fragments
 
         protected override void NotifyMessageUpdated(string _Message, DebugLevel _Level)
         {
-            Delegate_Notify_Messgae_Updated?.Invoke(_Message, _Level);
+            Delegate_Notify_Message_Updated?.Invoke(_Message, _Level);
         }
 
         protected override void HandleLoadingUpdated(LOADING_TYPE _Type, string _Label, MENU_ITEM _MenuItem, bool _UpdateTextOnly, PAGE_TYPE _Page)
