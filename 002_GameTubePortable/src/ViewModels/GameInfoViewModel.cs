@@ -77,12 +77,12 @@ namespace GameTubePortable.ViewModels
                 ClearDownloadData();
             }
 
-            return ((_GameInfoListFromXBOXLive == null || _GameInfoListFromXBOXLive.Count == 0)) ? false : true; ;
+            return !(_GameInfoListFromXBOXLive == null || _GameInfoListFromXBOXLive.Count == 0);
         }
 
         private bool IsTimeToRefresh()
         {
-            return ((DateTime.Now.Subtract(_SettingViewModel.RefreshTime)).TotalSeconds > GameTubeConfiguration.REFRESH_MEDIADATA_DURATION) ? true : false;
+            return ((DateTime.Now.Subtract(_SettingViewModel.RefreshTime)).TotalSeconds > GameTubeConfiguration.REFRESH_MEDIADATA_DURATION);
         }
 
         private void SortDataList()
@@ -238,7 +238,7 @@ namespace GameTubePortable.ViewModels
 
         private bool IsSearchMode()
         {
-            return (_Searchkeyword != "") ? true : false;
+            return (_Searchkeyword != "");
         }
 
         public void ResetSearch()

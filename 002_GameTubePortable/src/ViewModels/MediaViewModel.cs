@@ -1094,7 +1094,7 @@ namespace GameTubePortable.ViewModels
                     MediaDataModel _MediaDataItem = PackageMediaDataModel(_Item);
                     if (_MediaDataItem != null)
                     {
-                        _MediaDataItem.ShowTitle = (_CurrentFilterType == FilterType.PUBLISHED_DATE) ? true : false;
+                        _MediaDataItem.ShowTitle = (_CurrentFilterType == FilterType.PUBLISHED_DATE);
                         DataModelList.Add(_MediaDataItem);
                     }
                     _CurrentSlotPosition++;

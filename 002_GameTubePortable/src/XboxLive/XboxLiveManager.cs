@@ -422,7 +422,7 @@ namespace GameTubePortable.XboxLive
                 {               
                     Error = this.GetNetworkErrorMessage(tempConnectStatus),
                     ConnectStatus = (int)tempConnectStatus,
-                    Result = (tempConnectStatus == NETWORK_STATUS.NO_ERROR) ? true : false,
+                    Result = (tempConnectStatus == NETWORK_STATUS.NO_ERROR),
                 };
             }
 
@@ -455,7 +455,7 @@ namespace GameTubePortable.XboxLive
             _GameDetailStub.ConnectStatus = (int)tempConnectStatus;
             _GameDetailStub.RatingType = tempGameDetailSet.ratingtype;
             _GameDetailStub.Error = this.GetNetworkErrorMessage(tempConnectStatus);
-            _GameDetailStub.Result = (tempConnectStatus == NETWORK_STATUS.NO_ERROR) ? true : false;
+            _GameDetailStub.Result = (tempConnectStatus == NETWORK_STATUS.NO_ERROR);
             return _GameDetailStub;
         }
 
@@ -494,7 +494,7 @@ namespace GameTubePortable.XboxLive
                 {
                     Error = this.GetNetworkErrorMessage(tempConnectStatus),
                     ConnectStatus = (int)tempConnectStatus,
-                    Result = (tempConnectStatus == NETWORK_STATUS.NO_ERROR) ? true : false,
+                    Result = (tempConnectStatus == NETWORK_STATUS.NO_ERROR),
                 };
             }
 
@@ -525,7 +525,7 @@ namespace GameTubePortable.XboxLive
                 State = tempProfileSet.state,
                 ConnectStatus = (int)tempConnectStatus,
                 Error = this.GetNetworkErrorMessage(tempConnectStatus),
-                Result = (tempConnectStatus == NETWORK_STATUS.NO_ERROR) ? true : false,
+                Result = (tempConnectStatus == NETWORK_STATUS.NO_ERROR),
                 XUID = tempProfileSet.id,
 
             };
